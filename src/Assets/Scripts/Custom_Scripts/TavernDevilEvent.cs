@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class EquippedSkillHolder
+{
+    public int id = 0;
+    public Skill skill;
+}

@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+using UnityEngine;
+public class SceneLoader : MonoBehaviour
+{
+    public void LoadMainScene()
+    {
+        SceneManager.LoadScene(1);
+    }
+}
