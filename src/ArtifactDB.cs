@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 
-public class ArtifactDB
+public partial class ArtifactDB
 {
 
     public static ArtifactData GetArtifactData(int id)

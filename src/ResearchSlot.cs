@@ -96,7 +96,7 @@ public class ResearchSlot : MonoBehaviour
         if (progressBar != null)
         {
             progressBar.gameObject.SetActive(true);
-            progressBar.value = 1f - ((float)research.effortRequiredLeft / research.effortRequired);
+            progressBar.value = 1f - ((float)research.effortRequiredLeft / (float)research.effortRequired);
         }
         GM.tooltipPopup.tooltips[researchImage.name] = "<size=22>" + research.data.name + "</size>\n" + research.data.desc;
         if (slotType == ResearchSlotType.active)
@@ -242,7 +242,7 @@ public class ResearchSlot : MonoBehaviour
                 timeLeft.text = DisplayConversions.FormatTime_D_H_M_S((float)researchTeam.research.effortRequiredLeft / researchTeam.effortPerSec, 2);
                 UpdateResourcePools();
             }
-            progressBar.value = 1f - ((float)researchTeam.research.effortRequiredLeft / researchTeam.research.effortRequired);
+            progressBar.value = 1f - ((float)researchTeam.research.effortRequiredLeft / (float)researchTeam.research.effortRequired);
             if (GM.player.researchLab.funding <= 0)
             {
                 noFundingLabel.gameObject.SetActive(true);
@@ -250,7 +250,7 @@ public class ResearchSlot : MonoBehaviour
         }
         else //available
         {
-            progressBar.value = 1f - ((float)research.effortRequiredLeft / research.effortRequired);
+            progressBar.value = 1f - ((float)research.effortRequiredLeft / (float)research.effortRequired);
             levelText.text = research.level.ToString() + "/" + research.data.maxLevel.ToString();
         }
     }

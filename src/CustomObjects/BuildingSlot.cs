@@ -466,7 +466,7 @@ public class BuildingSlot : MonoBehaviour
         building.Unlock();
         this.InitializeBuilding();//redo initialization
         GM.PopUpBox("Building Unlocked", $"The {data.buildingName} building has been unlocked!  Go construct it right meow!",
-            thisType: 3, thisFeature: Feature.fortress, imagePath: "Icons/UI/exclamation");
+            importance: 3, source: Feature.fortress, customImage: "Icons/UI/exclamation");
         if (data.buildingType == BuildingType.Producer)
         {
             GM.fortressMgr.UpdateBuildingHintBoxes();

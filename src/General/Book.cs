@@ -10,6 +10,7 @@ public class Book
     [NonSerialized] public double currentChapterRequired;
     public int hero_reader_id; // heroes assigned to each book, this is what is saved
     [NonSerialized] public BookData data;
+    public const int militaOSTClear = 580; // the dive speed book
 
     public Book()
     {
@@ -35,7 +36,7 @@ public class Book
         currentChapterProgress = 0;
         GM.player.GainResource(ResourceType.particles, 1, GM, false, false);
         SetRequired(GM);
-        if (GetData().type == BookType.Global)
+        if (GetData().type == BookType.account)
         {
             GM.UpdateFeatureBonuses(CustomFunctions.GetRequiredFeatureUpdate(GetData().bonusType));
         }
@@ -172,7 +173,7 @@ public class Book
         {
             double extra = currentChapterProgress - currentChapterRequired;
             CompleteChapter(GM);
-            if (data.type == BookType.Global)
+            if (data.type == BookType.account)
             {
                 GM.cheevMgr.CheckCheevProgress(10050);
             }

@@ -26,7 +26,7 @@ public class Buff
         displayType = display;
     }
 
-    public void BoostDuration(float multBoost, float flatBoost)
+    public void BoostDuration(float multBoost, float flatBoost = 0)
     {
         if (buffDuration > 0)
         {

@@ -202,7 +202,7 @@ public class Building
         return buildingUpgrades.Find(upgrade => upgrade.upgradeID == upgradeID);
     }
 
-    public double GetBuildingUpgradeEffectAmount(int upgradeID, bool flatBonus)
+    public double GetBuildingUpgradeEffectAmount(int upgradeID, bool flatBonus = false)
     {
         BuildingUpgrade upgrade = GetBuildingUpgrade(upgradeID);
         if (upgrade == null && flatBonus)

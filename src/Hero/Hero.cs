@@ -1328,7 +1328,7 @@ public class Hero : Character {
         UpdateModifiedStats(GM);
     }
 
-    public StatusEffect RandomBattleStatusEffect(bool positive, GameManager GM, float duration)
+    public StatusEffect RandomBattleStatusEffect(bool positive, GameManager GM, float duration = 30)
     {
         StatusEffect status;
         if (positive)
@@ -1364,7 +1364,7 @@ public class Hero : Character {
         }
     }
 
-    public void ReduceItemCooldownTimer(GameManager GM,float percentAmount, float flatAmount)
+    public void ReduceItemCooldownTimer(GameManager GM,float percentAmount, float flatAmount = 0)
     {
         if (percentAmount > 0)
         {

@@ -138,7 +138,7 @@ public class PresitgeMgr : MonoBehaviour
 
     public void SetupOnStartup()
     {
-        sanctumBuilding = GM.player.fortress.GetBuilding((int) FortressBuildings.prestigeSanctum);
+        sanctumBuilding = GM.player.fortress.GetBuilding((int) Buildings.prestigeSanctum);
         ShowUpgradeTab(1);
     }
 

@@ -47,7 +47,7 @@ public class Bazaar
     public int CalculateEarnedUpgradePoints(GameManager GM, GameFeature bazaarFeature)
     {
         int totalPoints = bazaarFeature.level * 2;
-        totalPoints += Convert.ToInt32(GM.GetGlobalModValue(GlobalModTypes.bazaarUpgradePoints, true));
+        totalPoints += Convert.ToInt32(GM.GetGlobalModValue(GlobalModTypes.bazaarUpgradePoints, true, ModType.flat));
         totalPoints += Convert.ToInt32(GM.player.fortress.GetBuilding(51).GetBuildingUpgradeEffectAmount(3, true));
 
         foreach (int bought in boughtUpgradePoints)
@@ -121,7 +121,7 @@ public class Bazaar
 
     public int DetermineStoreSellItemCap(GameManager GM, int bazaarLvl)
     {
-        return Convert.ToInt32((8 + bazaarLvl + GM.GetGlobalModValue(GlobalModTypes.bazaarPurchSelection, true)) * GM.GetGlobalModValue(GlobalModTypes.bazaarPurchSelection, true, ModType.mult));
+        return Convert.ToInt32((8 + bazaarLvl + GM.GetGlobalModValue(GlobalModTypes.bazaarPurchSelection, true, ModType.flat)) * GM.GetGlobalModValue(GlobalModTypes.bazaarPurchSelection, true, ModType.mult));
     }
 
     public Item DetermineTradeItem(GameFeature bazaarFeature)
@@ -435,7 +435,7 @@ public class Bazaar
         int minQuality = 2 + Convert.ToInt32(((double)upgradeLevels[1] + (double)bazaarLvl) / 2);
         int minQuantity = Convert.ToInt32((2 + bazaarLvl) * GM.bazaarMgr.bazaarQuantity);
         int maxQuantity = Convert.ToInt32(minQuantity + 3 + ((double)bazaarLvl * 3 * GM.bazaarMgr.bazaarQuantity));
-        int[] itemIDs = GM.inventoryMgr.GetRandomMaterialsToSell(maxItemsToSell, minQuality, 0, GM.bazaarMgr.bazaarQuality);
+        var itemIDs = GM.inventoryMgr.GetRandomMaterialsToSell(maxItemsToSell, minQuality, 0, GM.bazaarMgr.bazaarQuality);
         foreach (int itemID in itemIDs)
         {
             int qty = UnityEngine.Random.Range(minQuantity, maxQuantity);

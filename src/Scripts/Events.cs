@@ -330,7 +330,7 @@ public class Event
 
                             AddItemToRewards(yoyo, Feature.adventure);
 
-                            if(yoyo.GetData().type == ItemType.usable)
+                            if(yoyo.GetData().type == ItemType.consumable)
                             {
                                 litemFound += yoyo.quantity;
                             }

@@ -89,7 +89,7 @@ public class Metrics
     	metric.SetValue(valueToSet);
     }
 
-    public double UpdateMetric(MetricType type, double amountChange)
+    public double UpdateMetric(MetricType type, double amountChange = 1)
     {
     	Metric metric = GetMetric(type);
 

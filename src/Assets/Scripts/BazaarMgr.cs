@@ -331,7 +331,7 @@ public class BazaarMgr : MonoBehaviour
         {
             marketplaceCredits.Gain(amount, GM);
         }
-        GM.cheevMgr.CheckCheevProgress(Achievements.Type.Marketcredits, 0);
+        GM.cheevMgr.CheckCheevProgress(5010, 0);
     }
 
     public void AwardWorkerExp(float duration)
@@ -1356,7 +1356,7 @@ public class BazaarMgr : MonoBehaviour
         Hint hint = GM.player.GetHint(46);
         if (!hint.completed)
         {
-            GM.GenerateHintBox(arrowDirection: ArrowDirection.none, text: "On the database screen, every material in the game has an entry, but you can only see info on items you've found.  Click one to see more details.", buttonText: "Choose\nOne"); hint.CompleteHint();
+            GM.GenerateHintBox(dir: ArrowDirection.none, 0, 0, message: "On the database screen, every material in the game has an entry, but you can only see info on items you've found.  Click one to see more details.", arrowMessage: "Choose\nOne"); hint.CompleteHint();
         }
     }
 
@@ -1424,7 +1424,7 @@ public class BazaarMgr : MonoBehaviour
         TradeOption tradeOption = GM.player.bazaar.tradeOptions[whichTrade];
         if (GM.player.CanAffordItem(tradeOption.itemGiven, GM, 1))
         {
-            GM.cheevMgr.CheckCheevProgress(Achievements.Type.Trade, 1);
+            GM.cheevMgr.CheckCheevProgress(5020, 1);
             GM.player.quester.ApplyQuestProgress(QuestType.trade, 1);
             GM.inventoryMgr.DestroyMaterial(tradeOption.itemGiven.id, tradeOption.itemGiven.quantity, Feature.bazaar);
             GM.inventoryMgr.GainItem(tradeOption.itemReceived, false, Feature.bazaar, false);

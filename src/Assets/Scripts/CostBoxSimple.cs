@@ -52,7 +52,7 @@ public class CostBoxSimple : MonoBehaviour
 
         tooltipImage.gameObject.SetActive(true);
         
-        if (item.GetData().type == ItemType.usable)
+        if (item.GetData().type == ItemType.consumable)
         {
             GM.tooltipPopup.tooltips[tooltipImage.gameObject.name] = item.GetData().GenerateUsableCostBoxTooltip(GM, item.quantity);
         }
@@ -91,7 +91,7 @@ public class CostBoxSimple : MonoBehaviour
         {
             return false;
         }
-        if (cost.type == ResourceType.None)
+        if (cost.type == ResourceType.none)
         {
             return false;
         }

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 public class DungeonMapCell : MonoBehaviour
 {
+    // moves as door flags (see Directions); NORTHEAST_EXT (north + east) is no single move
+    public const int NORTH_EXT = 1, EAST_EXT = 2, SOUTH_EXT = 4, WEST_EXT = 8, NORTHEAST_EXT = 3;
     public GameManager GM;
     public DungeonRoom room;
     public int y;
@@ -29,7 +31,7 @@ public class DungeonMapCell : MonoBehaviour
         }
         else if (room.visible == 1)
         {
-            double bonus = GM.adventureMgr.adventureParty.GetPassiveBonus(ClassDB.GetClass(ClassName.Explorer), 2) - 1;
+            double bonus = GM.adventureMgr.adventureParty.GetPassiveBonus(ClassDB.GetClass(0), 2) - 1;
             if (CustomFunctions.GetRandomNumber(0, 1d) < bonus)
             {
                 overlayImage.sprite = Resources.Load<Sprite>("Icons/MapEvents/" + room.eventType.ToString());

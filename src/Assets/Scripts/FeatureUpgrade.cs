@@ -83,7 +83,7 @@ public class FeatureUpgrade
 
     public float UpdateValue(FeatureUpgradeData data)
     {
-        if (data.modType == ModType.add)
+        if (data.modType == ModType.flat)
         {
             value = level * data.valuePerLevel;
             

@@ -771,7 +771,7 @@ public class Inventory : MonoBehaviour
         }
     }
 
-    public void DestroyConsumable(int itemID, int qtyToDestroy, Feature fromWhatFeature)
+    public void DestroyConsumable(int itemID, int qtyToDestroy, Feature fromWhatFeature = Feature.none)
     {
         ItemMetrics stats = GM.player.inv.GetItemMetrics(itemID);
         switch (fromWhatFeature)
@@ -950,7 +950,7 @@ public class Inventory : MonoBehaviour
         }
     }
 
-    public void GainItem(Item itemToGain, bool unequip, Feature fromWhatFeature, bool offlineGains = false)
+    public void GainItem(Item itemToGain, bool unequip = false, Feature fromWhatFeature = Feature.none, bool offlineGains = false)
     {
         if (itemToGain.quantity == 0)
         {
@@ -1422,7 +1422,7 @@ public class Inventory : MonoBehaviour
         return null;
     }
 
-    public List<Item> GetConsumableFromInventory(int itemID, bool adventureBag)
+    public List<Item> GetConsumableFromInventory(int itemID, bool adventureBag = false)
     {
         List<Item> matchingItems = new List<Item>();
         if (adventureBag)
@@ -1641,7 +1641,7 @@ public class Inventory : MonoBehaviour
         return itemList;
     }
 
-    public ItemData GetRandomEquipment(double level, double range)
+    public ItemData GetRandomEquipment(double level, double range = 2)
     {
         //+/- a little randomness in the level
         level += CustomFunctions.GetRandomNumber(-.66, .34);
@@ -1907,7 +1907,7 @@ public class Inventory : MonoBehaviour
         }
     }
 
-    public void RemoveItem(Item item, bool exploreBag, bool consumed = false)
+    public void RemoveItem(Item item, bool exploreBag = false, bool consumed = false)
     {
         switch (item.GetData().type)
         {
@@ -2369,61 +2369,61 @@ public class Inventory : MonoBehaviour
         float res = selectedHero.GetElementalAffinity(Element.air).GetEffectiveValue();
         float resClone = clonedHero.GetElementalAffinity(Element.air).GetEffectiveValue();
         diffDouble = resClone - res;
-        airAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        airAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.awesome).GetEffectiveValue();
         awesomeValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.awesome).GetEffectiveValue();
         diffDouble = resClone - res;
-        awesomeAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        awesomeAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.earth).GetEffectiveValue();
         earthValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.earth).GetEffectiveValue();
         diffDouble = resClone - res;
-        earthAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        earthAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.fire).GetEffectiveValue();
         fireValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.fire).GetEffectiveValue();
         diffDouble = resClone - res;
-        fireAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        fireAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.holy).GetEffectiveValue();
         holyValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.holy).GetEffectiveValue();
         diffDouble = resClone - res;
-        holyAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        holyAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.lightning).GetEffectiveValue();
         lightningValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.lightning).GetEffectiveValue();
         diffDouble = resClone - res;
-        lightningAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        lightningAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.pizza).GetEffectiveValue();
         pizzaValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.pizza).GetEffectiveValue();
         diffDouble = resClone - res;
-        pizzaAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        pizzaAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.stupid).GetEffectiveValue();
         stupidValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.stupid).GetEffectiveValue();
         diffDouble = resClone - res;
-        stupidAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        stupidAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.@void).GetEffectiveValue();
         voidValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.@void).GetEffectiveValue();
         diffDouble = resClone - res;
-        voidAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        voidAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
 
         res = selectedHero.GetElementalAffinity(Element.water).GetEffectiveValue();
         waterValue.text = DisplayConversions.FormatResistanceValue(res);
         resClone = clonedHero.GetElementalAffinity(Element.water).GetEffectiveValue();
         diffDouble = resClone - res;
-        waterAdjust.text = DisplayConversions.FormatResistanceValue(diffDouble, true, true);
+        waterAdjust.text = DisplayConversions.FormatResistanceValue((float)diffDouble, true, true);
     }
 
     public void ShowCurrentCompareEquip(Equipment compareEquip)

@@ -166,7 +166,7 @@ public class Party
             hero.GainRelicCharge(mode, amount, GM);
         }
     }
-    public float GetCombinedDamage(bool average)
+    public float GetCombinedDamage(bool average = false)
     {
         float result = 0;
 
@@ -181,7 +181,7 @@ public class Party
         return result;
     }
 
-    public double GetCombinedStat(Stats stat, bool average)
+    public double GetCombinedStat(Stats stat, bool average = false)
     {
         double combinedStat = 0.0;
 
@@ -241,7 +241,7 @@ public class Party
     {
         return heroes.Count;
     }
-    public double GetPassiveBonus(ClassData data, int which)
+    public double GetPassiveBonus(ClassData data, int which = 0)
     {
         double result = 1;
 
@@ -276,7 +276,7 @@ public class Party
         int which = Random.Range(0, heroes.Count);
         return heroes[which].name;
     }
-    public Hero RandomPartyHero(bool weightToFront, bool deadOK)
+    public Hero RandomPartyHero(bool weightToFront = false, bool deadOK = false)
     {
         if (heroes.Count == 0)
             return null;
@@ -345,10 +345,10 @@ public class Party
         }
         else
         {
-            return validTargets.GetRandomItemInList();
+            return CustomFunctions.GetRandomItemInList(validTargets);
         }
     }
-    public List<Hero> RandomPartyHeroes(int howMany, bool deadOK)
+    public List<Hero> RandomPartyHeroes(int howMany, bool deadOK = false)
     {
         if (howMany >= heroes.Count)
             return heroes;  //easy decision

@@ -31,7 +31,7 @@ public class Skill
 
     public void Cooldown(float duration, Character character)
     {
-        if (character.type == CharacterType.hero)
+        if (character.type == CombatantType.Hero)
         {
             duration /= StanceData.GetStanceData(character.ConvertToHero().currentBattleStance).skillCooldown;
         }
@@ -47,7 +47,7 @@ public class Skill
         float retval = coolDown * percentage;
 
         float newFlat = flat;
-        if (character.type == CharacterType.hero)
+        if (character.type == CombatantType.Hero)
         {
             newFlat /= StanceData.GetStanceData(character.ConvertToHero().currentBattleStance).skillCooldown;
         }
@@ -124,7 +124,7 @@ public class Skill
             afterSkillModRollup *= 1.25;
         }
 
-        if (character.type == CharacterType.hero)
+        if (character.type == CombatantType.Hero)
         {
             Hero hero = character.ConvertToHero();
             afterSkillModRollup += hero.GetTalent(7032).calculatedValue - 1;
@@ -144,7 +144,7 @@ public class Skill
     {
         double windupMod = character.GetCombatModRollup(GlobalModTypes.speedSkill, GM, true);
 
-        if (character.type == CharacterType.hero)
+        if (character.type == CombatantType.Hero)
         {
             Hero hero = character.ConvertToHero();
             windupMod /= hero.GetTalent(7034).GetTalentBonus(hero, false, 1);
@@ -176,7 +176,7 @@ public class Skill
         cooldownMod = character.GetCombatModRollup(GlobalModTypes.skillCooldown, GM, true);
 
 
-        if (character.type == CharacterType.hero)
+        if (character.type == CombatantType.Hero)
         {
             Hero hero = character.ConvertToHero();
             SkillAlignment alignment = ClassData.GetSkillAlignment(hero.currentClass.id, data.classID);
@@ -199,7 +199,7 @@ public class Skill
 
         coolDown = (float)(data.cooldown / cooldownMod * hourGlassNerf * stanceNerf) * healthBalancer;
 
-        if (character.type == CharacterType.hero)
+        if (character.type == CombatantType.Hero)
         {
             Talent talent = character.ConvertToHero().GetTalent(7042);
             if (talent.level > 0)

@@ -53,7 +53,7 @@ public class StoreSellSlot : MonoBehaviour
 
         if (equipment.GetData().slot == EquipSlot.weapon && elementImage != null)
         {
-            if ( equipment.element == StatusEffect.none )
+            if ( equipment.element == Element.none )
             {
                 elementImage.gameObject.SetActive(false);
             }

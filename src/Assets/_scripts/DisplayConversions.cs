@@ -196,7 +196,7 @@ public static class DisplayConversions
 
 		return retValue;
 	}
-    public static string FormatBonusForDisplay(GlobalModTypes modType, double value, UpgradeDisplayType displayType, int decimalPlaces)
+    public static string FormatBonusForDisplay(GlobalModTypes modType, double value, UpgradeDisplayType displayType, int decimalPlaces = 2)
     {
         string retVal;
         switch (modType)
@@ -423,7 +423,7 @@ public static class DisplayConversions
         }
         return spot;
     }
-    public static string FormatRarityString(Rarity rarity, string overwriteString = "")
+    public static string FormatRarityString(this Rarity rarity, string overwriteString = "")
     {
         string inText;
         if(overwriteString != "")
@@ -729,7 +729,7 @@ public static class DisplayConversions
 
         return (value * 100).ToString("n" + decimalPlaces.ToString()) + "%";
     }
-    public static string Production(double value, TimePerSettings setting)
+    public static string Production(double value, TimePerSettings setting = TimePerSettings.none)
     {
         if (value <= 0)
         {

@@ -23,7 +23,7 @@ public class ExploreUI : MonoBehaviour
         character.GetBattleSlot(this).Canx();
     }
 
-    public void DamageCharacter(Character character, double damage, int crit, Element element)
+    public void DamageCharacter(Character character, double damage, int crit, Element element = Element.none)
     {
         if (crit >= 3)
         {
@@ -211,7 +211,7 @@ public class ExploreUI : MonoBehaviour
     {
         if (character.type == CombatantType.Hero)
             heroBattleSlots[character.battleSlot].Thorns();
-        else if (character.enemyType == EnemyType.Normal)
+        else if (character.enemyType == EnemyType.normal)
             enemyBattleSlots[character.battleSlot].Thorns();
         else
             bossBattleSlots[character.battleSlot].Thorns();

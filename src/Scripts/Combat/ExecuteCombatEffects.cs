@@ -819,7 +819,7 @@ public class CombatEffect
 
     public CombatEffect() { }
 
-    public CombatEffect(CombatEffectType eff, TargetType tgtType, double effAmt, int tgts, float initialDelay = 0, bool carryOver = true, bool exempt = false)
+    public CombatEffect(CombatEffectType eff, TargetType tgtType, double effAmt, int tgts = 1, float initialDelay = 0, bool carryOver = true, bool exempt = false)
     {
         effectType = eff;
         effectTargetType = tgtType;

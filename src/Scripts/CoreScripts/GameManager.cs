@@ -993,7 +993,7 @@ public class GameManager : MonoBehaviour
     /// <param name="pause"></param>
     /// <param name="review"></param>
     /// <param name="awardParticle"></param>
-    public void GeneratePlotBox(int plot, bool pause, bool review = false, bool awardParticle = true)
+    public void GeneratePlotBox(int plot, bool pause = true, bool review = false, bool awardParticle = true)
     {
         plotBoxOpen = true;
         adventureMgr.roamer.StopRoamer();
@@ -1070,7 +1070,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public double GetGlobalModValue(GlobalModTypes mod, bool update, ModType modType)
+    public double GetGlobalModValue(GlobalModTypes mod, bool update = true, ModType modType = ModType.mult)
     {
         GlobalModifier globalMod = globalMods.Find(mods => mods.modifier == mod);
 
@@ -1207,7 +1207,7 @@ public class GameManager : MonoBehaviour
     /// <param name="source">title bar message to show on the notification panel</param>
     /// <param name="customImage">accepts icon path and file name, if customSprite is null</param>
     /// <param name="customSprite">if this sprite is defined, then use this/// </param>
-    public void PopUpBox(string title, string message, int importance, Feature source,
+    public void PopUpBox(string title, string message, int importance = 3, Feature source = Feature.none,
         string customImage = "Icons/UI/exclamation", Sprite customSprite = null)
     {
         //are low popups on?

@@ -20,10 +20,10 @@ public class MapData
     public List<int> enemiesEncountered = new List<int>();
     public List<int> miniBossesEncountered = new List<int>();
     public List<int> boss = new List<int>();
-    public Droptables rareEnemies = new Droptables();
-    public Droptables matDrops = new Droptables();
-    public Droptables usableDrops = new Droptables();
-    public Droptables equipDrops = new Droptables();
+    public DropTable rareEnemies = new DropTable();
+    public DropTable matDrops = new DropTable();
+    public DropTable usableDrops = new DropTable();
+    public DropTable equipDrops = new DropTable();
     public int mapLevel;
     public MapType mapType;
     public string mapName;

@@ -129,7 +129,7 @@ public class InventorySlot : MonoBehaviour
                 SetPropertySlots();
                 if (iTem.GetData().slot == EquipSlot.weapon && elementImage != null)
                 {
-                    if (iTem.element == WeaponElement.none)
+                    if (iTem.element == Element.none)
                     {
                         elementImage.gameObject.SetActive(false);
                     }
@@ -767,7 +767,7 @@ public class InventorySlot : MonoBehaviour
 
         if (item.GetData().slot == EquipSlot.weapon && elementImage != null)
         {
-            if (item.element == WeaponElement.none)
+            if (item.element == Element.none)
             {
                 elementImage.gameObject.SetActive(false);
             }

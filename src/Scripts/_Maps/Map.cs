@@ -116,7 +116,7 @@ public class Map
                 }
 
                 return mapLevel;
-            case dungeon:
+            case MapType.dungeon:
                 if (numCompletions == 1)
                 {
                     return mapLevel * 25;
@@ -151,7 +151,7 @@ public class Map
             return 0;
         }
 
-        if (mapType == dungeon)
+        if (mapType == MapType.dungeon)
         {
             if (numCompletions == 1)
             {
@@ -234,7 +234,7 @@ public class Map
 
         switch (mapType)
         {
-            case dungeon:
+            case MapType.dungeon:
                 effectiveLevel = mapLevel * 1.15;
                 break;
             case secret:
@@ -327,7 +327,7 @@ public class Map
         GetData();
         if (mapType == overworld && currentWave == data.waves)
         {
-            if (!GM.player.maps.GetMap(dungeon, mapLevel).unlocked)
+            if (!GM.player.maps.GetMap(MapType.dungeon, mapLevel).unlocked)
             {
                 var index = currentWaveEventTypes.Count - 1;
                 currentWaveEventTypes[index] = EventType.dungeon;
@@ -378,7 +378,7 @@ public class Map
 
     public void UpdateDurationMetrics()
     {
-        if (mapType == trial) return;
+        if (mapType == MapType.trial) return;
 
         var durationBesttMetric = metrics.GetMetric(MetricType.durationBest);
         var durationCurrentMetric = metrics.GetMetric(MetricType.durationCurrent);

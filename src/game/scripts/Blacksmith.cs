@@ -126,7 +126,7 @@ public class Blacksmith
         int totalPoints = 0;
         totalPoints += blacksmtihFeature.level;
         totalPoints += Convert.ToInt16(Math.Floor((double)blacksmtihFeature.level / 5));
-        totalPoints += Convert.ToInt16(GM.GetGlobalModValue(GlobalModTypes.blacksmithUpgPoints, true));
+        totalPoints += Convert.ToInt16(GM.GetGlobalModValue(GlobalModTypes.blacksmithUpgPoints, true, ModType.flat));
         totalPoints += Convert.ToInt32(GM.blacksmithMgr.blacksmithBuilding.GetBuildingUpgradeEffectAmount(0, true));
 
         foreach (int boughtPoint in boughtPoints)

@@ -168,7 +168,7 @@ public class Fade : MonoBehaviour
         Object.Destroy(FadingImage.gameObject);
     }
 
-    public void StartFade(GameManager GM, bool centered, FadeMode whichMode, float fadeDelayTime, float timeToFade = 1.5f)
+    public void StartFade(GameManager GM, bool centered, FadeMode whichMode = FadeMode.none, float fadeDelayTime = 0, float timeToFade = 1.5f)
     {
         this.GM = GM;
 

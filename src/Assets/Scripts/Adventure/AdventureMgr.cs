@@ -1939,7 +1939,7 @@ public class AdventureMgr : MonoBehaviour
     }
     public void PlayMusic(bool overrideMusic = false)
     {
-        double volume = GM.player.settings.audioVolume;
+        float volume = GM.player.settings.audioVolume;
 
         if (wipedOut == true)
         {
@@ -3144,17 +3144,4 @@ public class AdventureMgr : MonoBehaviour
         return false;
     }
     #endregion
-}
-public class ExplorePopUpMessage
-{
-    public string message;
-    public Sprite customImage;
-    public float delayUntilFade;
-    public ExplorePopUpMessage(string message, Sprite image, float delayUntilFade)
-    {
-        this.message = message;
-        this.customImage = image;
-        this.delayUntilFade = delayUntilFade;
-
-    }
 }

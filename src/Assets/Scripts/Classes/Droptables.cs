@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 
-public class Droptables
+public class DropTable
 {
     public List<Drop> drops = new List<Drop>();
 
-    public Droptables()
+    public DropTable()
     {
     }
 

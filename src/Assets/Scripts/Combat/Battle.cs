@@ -146,7 +146,7 @@ public class Battle
         {
             if (encounterType == EnemyType.normal)
             {
-                List<int> possibleRareEnemies = GM.adventureMgr.curMap.GetData().rareEnemies.DetermineRandomRareEnemy(rareAdjust);
+                var possibleRareEnemies = GM.adventureMgr.curMap.GetData().rareEnemies.DetermineRandomRareEnemy(rareAdjust);
                 if (possibleRareEnemies.Count > 0)
                 {
                     encounterType = EnemyType.rare;

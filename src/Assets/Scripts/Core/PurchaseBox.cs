@@ -71,9 +71,9 @@ public class PurchaseBox : MonoBehaviour
 
         //see if we're supposed to hide it
         bool show = true;
-        if (data.requiredFeature != Feature.None)
+        if (data.requiredFeature != Feature.none)
             show = GM.player.GetFeature(data.requiredFeature).unlocked;
-        if (data.reqdUnlock != UnlockableType.None)
+        if (data.reqdUnlock != Unlocks.none)
             show = GM.player.IsUnlocked(data.reqdUnlock);
 
         this.purchaseData = data;

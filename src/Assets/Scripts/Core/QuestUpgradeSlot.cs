@@ -33,9 +33,9 @@ public class QuestUpgradeSlot : MonoBehaviour
 
         //see if we're supposed to hide it
         bool show = true;
-        if (data.featureReq != Feature.None)
+        if (data.featureReq != Feature.none)
             show = GM.player.GetFeature(data.featureReq).unlocked;
-        if (data.unlockReq != UnlockableType.None)
+        if (data.unlockReq != Unlocks.none)
             show = GM.player.IsUnlocked(data.unlockReq);
 
 

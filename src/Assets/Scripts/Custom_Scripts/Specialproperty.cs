@@ -18,7 +18,7 @@ public class SpecialProperty {
         this.activationChance = activationChance;
     }
 
-    public bool ActivateCheck(float bonusToChance) {
+    public bool ActivateCheck(float bonusToChance = 1) {
         if(activationChance == 0)
         {
             activationChance = 1f;

@@ -50,7 +50,7 @@ public class GardenPlot {
 
     public double DetermineDurationMult(GameManager GM, int tier, float duration, int growthUpgradeLevel) {
 
-        float oneCycleDuration = PlantData.GetPlantData(tier).minimumGrowthDuration / GM.gardenMgr.gardenGrowthCycleTime;
+        float oneCycleDuration = PlantData.GetPlantData(tier).minimumGrowthDuration / (float)GM.gardenMgr.gardenGrowthCycleTime;
 
         if (duration < oneCycleDuration) {
             return 0;
@@ -99,7 +99,7 @@ public class GardenPlot {
         if (currentActivity != GardenPlotFunction.grow) {
             return 0;
         }
-        float oneCycleDuration = PlantData.GetPlantData(currentlyGrowing).minimumGrowthDuration / GM.gardenMgr.gardenGrowthCycleTime;
+        float oneCycleDuration = PlantData.GetPlantData(currentlyGrowing).minimumGrowthDuration / (float)GM.gardenMgr.gardenGrowthCycleTime;
         return (duration / oneCycleDuration);
     }
 

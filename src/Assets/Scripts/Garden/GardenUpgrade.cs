@@ -21,7 +21,7 @@ public class GardenUpgrade {
 
     public double GetBonusValue() {
         GetData();
-        if (data.ModType == ModifierType.flat) {
+        if (data.ModType == ModType.flat) {
             return data.valuePerLevel * level;
         }
         if (this.level == 0) {

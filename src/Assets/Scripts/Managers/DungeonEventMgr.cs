@@ -260,7 +260,7 @@ public class DungeonEventMgr : MonoBehaviour
                 case Consequences.damage:
                     foreach (Hero hero in selectedChoice.affectedHeroes)
                     {
-                        hero.TakeDamage(GM.dungeonMgr.dungeon.GetData().baseEnemyStats * selectedChoice.damageValue, DamageType.Raw, DamageSource.mapEvent, GM);
+                        hero.TakeDamage(GM.dungeonMgr.dungeon.GetData().baseEnemyStats * selectedChoice.damageValue, 2, DamageSource.mapEvent, GM);
                     }
                     break;
                 case Consequences.enemies:

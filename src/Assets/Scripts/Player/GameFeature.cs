@@ -65,7 +65,7 @@ public class GameFeature
     }
 
     /// <returns>true when they level up</returns>
-    public bool GainXP(double amount, GameManager GM, Party featureParty)
+    public bool GainXP(double amount, GameManager GM, Party featureParty = null)
     {
         if(level > 30)
         {

@@ -2,4 +2,5 @@ using UnityEngine;
 
 public class BuildingDB2
 {
+    public static BuildingData GetBuildingData(int id) => BuildingDB.GetBuildingData(id);
 }

@@ -74,7 +74,7 @@ public class GardenPlotBox : MonoBehaviour
 
         if (gardenPlot.currentActivity == GardenPlotFunction.grow)
         {
-            gardenPlot.Replant(GM, false);
+            gardenPlot.Replant(GM);
         }
         
         SetNewPlotActivity();

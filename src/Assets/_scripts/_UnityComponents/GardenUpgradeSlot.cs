@@ -124,7 +124,7 @@ public class GardenUpgradeSlot : MonoBehaviour
 
         upgradeModImage.sprite = CustomFunctions.GetGlobalModIcon(data.upgradeType);
 
-        if (data.ModType == GlobalModSubTypes.flat)
+        if (data.ModType == ModType.flat)
         {
             upgradeValueText.text = "+" + gardenUpgrade.GetBonusValue().ToString("n0");
         }

@@ -362,7 +362,7 @@ public class BlessingManager : MonoBehaviour
         SetUpOnStartUp();
     }
 
-    public string FormatBlessingTime(float timeToDisplay, bool bonusDecrease)
+    public string FormatBlessingTime(float timeToDisplay, bool bonusDecrease = false)
     {
         if (bonusDecrease)
         {

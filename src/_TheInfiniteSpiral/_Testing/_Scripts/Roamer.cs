@@ -419,8 +419,8 @@ public class Roamer : MonoBehaviour
                 ArtifactCharger chargingArtifact = GM.player.artifactory.GetRandomChargingArtifact();
                 if (chargingArtifact != null)
                 {
-                    float amount = (float)CustomFunctions.GetRandomNumber(120, 180) * (float)globalModifier;
-                    chargingArtifact.Charge(amount, GM);
+                    float amt = (float)CustomFunctions.GetRandomNumber(120, 180) * (float)globalModifier;
+                    chargingArtifact.Charge(amt, GM);
                     img = chargeArtifact;
                     desc = "One of your artifacts just got a bit of charge!  " + RandGen.GetExclamation();
                 }

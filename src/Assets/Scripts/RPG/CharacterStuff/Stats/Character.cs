@@ -404,7 +404,7 @@ public class Character
         }
     }
 
-    public float CalcRezTime(GameManager GM, Hero hero, bool combat)
+    public float CalcRezTime(GameManager GM, Hero hero, bool combat = false)
     {
         double speedModifier = GM.GetGlobalModValue(GlobalModTypes.speedRez, true, ModType.mult) * 
             GetPropertyValue(GlobalModTypes.speedRez) * GM.player.library.GetBookBonus(542, GM, hero) / ConvertToHero().GetPrestigeUpgrade(PrestigeUpgradeType.speedRez).GetValue(0);
@@ -531,7 +531,7 @@ public class Character
         }
     }
 
-    public void CooldownSkill(float percent, float flat, bool allSkills, bool randomSkill)
+    public void CooldownSkill(float percent, float flat = 0, bool allSkills = true, bool randomSkill = false)
     {
         if (allSkills)
         {
@@ -1120,11 +1120,11 @@ public class Character
         return false;
     }
 
-    public void TakeDamage(double damage, int crit, DamageSource damageSource, GameManager GM, Character damager)
+    public void TakeDamage(double damage, int crit, DamageSource damageSource, GameManager GM, Character damager = null)
     {
         if (damage <= 0.0) { return; }
 
-        if (damageSource == DamageSource.attack)
+        if (damageSource == DamageSource.regular)
         {
             StatusEffect sleepStatus = GetStatusEffect(StatusEffects.sleep);
             if (sleepStatus != null) { sleepStatus.durationLeft *= 0.5f; } //wake up early if getting attacked

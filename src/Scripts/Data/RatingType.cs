@@ -1,0 +1,6 @@
+/// <summary>
+/// Holder for map rating constants
+/// </summary>
+public static class RatingType
+{
+}

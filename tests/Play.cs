@@ -1,0 +1,28 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game through the host's own scene building, as a user does, in a fresh save folder.
+public static class Play
+{
+    public static string NewSaveFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "ati-tests", Path.GetRandomFileName());
+        Directory.CreateDirectory(dir);
+        Application.persistentDataPath = dir;
+        return dir;
+    }
+
+    public static GameManager NewGame(string username = "Tester")
+    {
+        NewSaveFolder();
+        Scenes.Start();
+        Menu title = EngineHost.Find<Menu>();
+        title.usernameInput.text = username;
+        title.StartNewGame();
+        EngineHost.Run(1);
+        return EngineHost.Find<GameManager>();
+    }
+}
