@@ -26,3 +26,17 @@ public static class Play
         return EngineHost.Find<GameManager>();
     }
 }
+
+public static class PlayExtensions
+{
+    // Back to the title screen (the game saves), where time may pass, then the first listed save is loaded.
+    public static GameManager ReloadThroughTitle(this GameManager GM, float secondsOnTitle = 1)
+    {
+        GM.ReturnToMainMenu();
+        EngineHost.Run(secondsOnTitle);
+        Menu title = EngineHost.Find<Menu>();
+        title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)[0].LoadSavedGame();
+        EngineHost.Run(1);
+        return EngineHost.Find<GameManager>();
+    }
+}

@@ -18,4 +18,38 @@ public class StartTests
         Assert.Equal(GM.exploreGroup, GM.currentTab);
         Assert.Empty(EngineHost.Errors);
     }
+
+    [Fact]
+    public void SavedGameLoadsBackTheSamePlayer()
+    {
+        GameManager GM = Play.NewGame("Bob");
+        EngineHost.Find<PlotPanel>().CloseBox();
+        GM.player.GainResource(ResourceType.wood, 123, GM);
+        GM.player.heroes[0].level = 7;
+
+        GameManager loaded = GM.ReloadThroughTitle();
+
+        Assert.NotSame(GM, loaded);
+        Assert.Equal("Bob", loaded.player.username);
+        Assert.Equal(123, loaded.player.GetResource(ResourceType.wood).amount);
+        Assert.Equal(10, loaded.player.GetResource(ResourceType.mullets).amount);
+        Assert.Equal(7, Assert.Single(loaded.player.heroes).level);
+        Assert.Same(loaded.player.heroes[0], loaded.adventureMgr.adventureParty.heroes[0]);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void TimeAwayFromASaveGivesOfflineProgressOnLoad()
+    {
+        GameManager GM = Play.NewGame();
+        EngineHost.Find<PlotPanel>().CloseBox();
+        float boost = GM.player.settings.advBoostTimeLeft;
+
+        GameManager loaded = GM.ReloadThroughTitle(3600);
+
+        Assert.StartsWith("You were offline for 1h", loaded.offlineTimeText.text);
+        Assert.InRange(loaded.player.settings.advBoostTimeLeft - boost, 350, 370);
+        loaded.CloseOfflineProgress();
+        Assert.False(loaded.offlineProgressPanel.activeSelf);
+    }
 }

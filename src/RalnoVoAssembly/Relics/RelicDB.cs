@@ -7,6 +7,8 @@ public static class RelicDB
     {
         switch (id)
         {
+            case 0: //no relic: an empty pedestal
+                return new RelicData { id = 0, name = "", desc = "", activationTimeReqd = 3600, chargeForFirstLevel = 1 };
             case 1:
                 return Make(id, "Crusty Mullet Comb", "A comb so old it still has some of the original mullet in it.  Mullets grow back faster around it.", Feature.fortress,
                     GlobalModTypes.mullets, 1.05, ResourceType.mullets, 50, GlobalModTypes.agility, .95, RelicChargeMode.kills, 25);

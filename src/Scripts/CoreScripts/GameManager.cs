@@ -1936,7 +1936,7 @@ public class GameManager : MonoBehaviour
     }
     public void VersionUpdateFixes(string[] version)
     {
-        if (player.GetFaction(12).level >= 7)
+        if (player.GetFaction(12)?.level >= 7)
         {
             Book book = player.library.GetBook(200);
             if (book == null)

@@ -208,7 +208,7 @@ public class ExpeditionManager : MonoBehaviour
             case ExpedType.treasure: return expedLevel >= 4;
             case ExpedType.craftRecipe: return expedLevel >= 10;
             case ExpedType.airshipParts: return expedLevel >= 15;
-            case ExpedType.ritualSite: return GM.player.GetFaction(7).level >= 10;
+            case ExpedType.ritualSite: return GM.player.GetFaction(7) != null && GM.player.GetFaction(7).level >= 10;
             case ExpedType.well: return GM.player.blacksmith.GetFeatureUpgrade(301).level > 0;
             case ExpedType.crestQuest: return GM.player.quester.GetQuestUpgrade(520).level > 0;
             case ExpedType.barn: return GM.player.GetFeature(Feature.garden).level >= 4;

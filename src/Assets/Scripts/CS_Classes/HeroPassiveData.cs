@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 //Contains the data for a hero passive: its text and the values each hero rarity can roll
-[Serializable]
 public class HeroPassiveData
 {
     public HeroPassiveType passiveType;

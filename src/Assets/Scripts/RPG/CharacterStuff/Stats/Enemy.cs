@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-[Serializable]
 public class Enemy : Character
 {
     public EnemyData enemyData;

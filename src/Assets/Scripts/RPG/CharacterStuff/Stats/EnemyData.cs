@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 
 //Contains the data for one kind of enemy; stats are multipliers on the map's base enemy stats
-[Serializable]
 public class EnemyData
 {
     public int id;
