@@ -403,6 +403,7 @@ public partial class ItemDB
         data.useSpeed = effect.effectType == CombatEffectType.bomb ? 1.2f : effect.effectTargetType == TargetType.adversary ? 1f : 0.8f;
         data.useCooldown = effect.effectType == CombatEffectType.resurrect ? 45 : effect.targets == 7 ? 30 : 20;
         data.replicateChance = 0.02f * tier;
+        data.consumeChance = variants ? 0.95f : 1f - 0.03f * tier;
         if (!variants)
         {
             if (tier > 0) { data.dilutesTo = id - 1; }

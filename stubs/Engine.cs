@@ -69,9 +69,11 @@ namespace UnityEngine
         // Number of blank children a blank object makes when asked for components in children it lacks:
         // DungeonMgr fills its 15x15 map grid from such children, and it covers every slot page and list.
         internal const int BlankChildren = 225;
-        // Number of blank elements in a serialized array or list of engine objects: the largest slot table the code
-        // indexes (ApothecaryManager's 50 database boxes) fits.
-        internal const int BlankElements = 50;
+        // Number of blank elements in a serialized array or list of engine objects: on a scene's own objects, the
+        // largest slot table the code indexes (ApothecaryManager's 50 database boxes) fits; on the blank slots and
+        // children that stand for prefab instances, their small tables (stars, property icons, cost rows) fit.
+        internal const int BlankElements = 50, PrefabBlankElements = 10;
+        static int inPrefab;
 
         internal static readonly HashSet<GameObject> objects = new HashSet<GameObject>();
         internal static readonly HashSet<Component> components = new HashSet<Component>();
@@ -224,12 +226,14 @@ namespace UnityEngine
         internal static void AddBlankChildren(GameObject go, Type type)
         {
             if (!typeof(Component).IsAssignableFrom(Concrete(type)) || Concrete(type).IsAbstract) return;
+            inPrefab++;
             for (int i = 0; i < BlankChildren; i++)
             {
                 var child = new GameObject(type.Name + " (" + i + ")", true);
                 child.transform.SetParent(go.transform, false);
                 AddBlank(child, type);
             }
+            inPrefab--;
         }
 
         internal static IEnumerable<Component> InChildren(GameObject go, Type type, bool includeInactive)
@@ -303,20 +307,22 @@ namespace UnityEngine
         // Arrays and lists of data stay empty.
         static Array BlankArray(Type type, string name)
         {
-            if (!typeof(Object).IsAssignableFrom(type)) return Array.CreateInstance(type, 0);
-            var array = Array.CreateInstance(type, BlankElements);
-            for (int i = 0; i < BlankElements; i++)
+            if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract && !IsEngineType(type)) return Array.CreateInstance(type, 0);
+            int count = inPrefab > 0 ? PrefabBlankElements : BlankElements;
+            var array = Array.CreateInstance(type, count);
+            inPrefab++;
+            for (int i = 0; i < count; i++)
             {
                 string n = name + " (" + i + ")";
                 if (typeof(Component).IsAssignableFrom(type) && !IsEngineType(type))
                 {
-                    if (type.IsAbstract) return Array.CreateInstance(type, 0);
                     var c = Create(new GameObject(n, true), type);
                     FillAndWake(c);
                     array.SetValue(c, i);
                 }
                 else array.SetValue(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) ? MakeFor(type, n) : CreateAsset(type, n), i);
             }
+            inPrefab--;
             return array;
         }
 
@@ -336,7 +342,10 @@ namespace UnityEngine
             if (type.IsAbstract) return sceneOnes.Values.FirstOrDefault(c => c != null && type.IsInstanceOfType(c));
             var go = new GameObject(type.Name, true);
             Component c = sceneOnes[type] = Create(go, type);
+            int outer = inPrefab;
+            inPrefab = 0;
             FillAndWake(c);
+            inPrefab = outer;
             return c;
         }
 

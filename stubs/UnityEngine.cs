@@ -237,12 +237,12 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
-        // Assets are not shipped: each path loads once as a blank asset named after the path.
+        // Assets are not shipped: each path loads once as a blank asset named, as in Unity, after its file (the path's last part).
         public static T Load<T>(string path) where T : Object
         {
             if (typeof(Component).IsAssignableFrom(typeof(T)) || typeof(T) == typeof(GameObject) || typeof(T).IsAbstract) return null;
             if (!loaded.TryGetValue((path, typeof(T)), out Object asset) || asset == null)
-                loaded[(path, typeof(T))] = asset = Engine.CreateAsset(typeof(T), path);
+                loaded[(path, typeof(T))] = asset = Engine.CreateAsset(typeof(T), path.Substring(path.LastIndexOf('/') + 1));
             return (T)asset;
         }
     }

@@ -97,6 +97,9 @@ public class BGMcontroller : MonoBehaviour
             case AudioTrack.overview:
                 newClip = overview;
                 break;
+            case AudioTrack.settings:
+                newClip = settings;
+                break;
             case AudioTrack.heroes:
                 newClip = heroes;
                 break;

@@ -306,10 +306,10 @@ public class BlacksmithMgr : MonoBehaviour
         actionButton.gameObject.SetActive(false);
     }
 
-    //the salvage tier that matches an equipment level
+    //the salvage tier (0 to 14) that matches an equipment level
     private int GetTier(double level)
     {
-        return Mathf.Clamp((int)(level / 10) + 1, 1, 15);
+        return Mathf.Clamp((int)(level / 10), 0, 14);
     }
 
     private Resource GetActionCost(Equipment equip, double mult, double costBonus)
@@ -448,7 +448,7 @@ public class BlacksmithMgr : MonoBehaviour
     public void SalvageItem(bool auto, Equipment equip)
     {
         int tier = GetTier(equip.level);
-        if (tier < 15 && CustomFunctions.GetRandomNumber(0, 1) < 1 - 1 / salvageTierBonus)
+        if (tier < 14 && CustomFunctions.GetRandomNumber(0, 1) < 1 - 1 / salvageTierBonus)
             tier++;
         double amount = (2 + (int)equip.rarity) * (1 + equip.level / 5) * salvageBonus;
         GM.player.GainResource(CustomFunctions.GetSalvageMatFromTier(tier), amount, GM);

@@ -76,7 +76,7 @@ public class HeaderMgr : MonoBehaviour
 
     private void Start()
     {
-        resourceBoxes = resourcesContainer.GetComponentsInChildren<ResourceBox>();
+        resourceBoxes = resourcesContainer.GetComponentsInChildren<ResourceBox>(true);
         currentTab = typesList.Count - 1;
         rotationTime = 14.5f;
     }
