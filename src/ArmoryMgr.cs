@@ -547,6 +547,15 @@ public class ArmoryMgr : MonoBehaviour
         selectedSellBox = slot;
         offerShownSellBox.AddItem(slot.item, false);
         Equipment slotEquipment = slot.item.ConvertToEquipment();
+        MakeSellOffer(slotEquipment);
+        sellResourceImage.sprite = CustomFunctions.GetResourceSprite(slotEquipment.sellOffer.type);
+        sellResourceText.text = DisplayConversions.ConvertNumberForDisplay(slotEquipment.sellOffer.amount);
+        slot.item = slotEquipment;
+    }
+
+    // the armorer's offer for one equipment, made once (on selecting it, or on selling all)
+    void MakeSellOffer(Equipment slotEquipment)
+    {
         if (slotEquipment.sellOffer == null)
         {
             double offer = CustomFunctions.GetRandomNumber(0, 1);
@@ -575,9 +584,6 @@ public class ArmoryMgr : MonoBehaviour
             if (slotEquipment.sellOffer.amount < 1d)
                 slotEquipment.sellOffer.amount = 1d;
         }
-        sellResourceImage.sprite = CustomFunctions.GetResourceSprite(slotEquipment.sellOffer.type);
-        sellResourceText.text = DisplayConversions.ConvertNumberForDisplay(slotEquipment.sellOffer.amount);
-        slot.item = slotEquipment;
     }
 
     public void SellAll()
@@ -588,6 +594,7 @@ public class ArmoryMgr : MonoBehaviour
             if (!equipment.locked)
             {
                 GainFeatureXP(equipment, true);
+                MakeSellOffer(equipment);
                 GM.player.GainResource(ResourceType.marketCredits, 10, GM, false, false);
                 GM.player.GainResource(equipment.sellOffer.type, equipment.sellOffer.amount, GM, false, true);
                 GM.player.inv.equipment.Remove(equipment);

@@ -1061,8 +1061,10 @@ public class Hero : Character {
 
 	public SkillLoadout GetSkillLoadout(int whichLoadoutSlot) {
 		SkillLoadout loadout = skillLoadouts.Find(_loadout => _loadout.loadoutSlot == whichLoadoutSlot);
-		if (loadout == null)
+		if (loadout == null) {
 			loadout = new SkillLoadout(whichLoadoutSlot);
+			skillLoadouts.Add(loadout);
+		}
 		return loadout;
 	}
 

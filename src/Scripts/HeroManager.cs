@@ -978,6 +978,7 @@ public class HeroManager : MonoBehaviour
         }
 
         GM.exploreUI.PopulateHeroSlots();
+        GM.adventureMgr.SetFormationPositions();
     }
 
     public void RefreshCurrentPanel(bool freshLoad = false)

@@ -317,9 +317,16 @@ public class BlacksmithMgr : MonoBehaviour
         return new Resource(CustomFunctions.GetSalvageMatFromTier(GetTier(equip.level)), Math.Max(1, mult * (1 + equip.level) * (1 + (int)equip.rarity) / costBonus));
     }
 
+    //a recipe takes mullets and a material of the item's world
     private Resource GetCraftCost(ItemData data)
     {
-        return new Resource(data.resourceCostType, Math.Max(1, data.baseValue) / craftCostBonus);
+        return new Resource(ResourceType.mullets, Math.Max(1, 5 * data.baseValue / craftCostBonus));
+    }
+
+    private Item GetCraftMaterial(ItemData data)
+    {
+        int world = Mathf.Clamp((int)data.level, 1, 12);
+        return new Item(10000 + world * 100 + (world == 1 ? 0 : data.id % 5), Math.Max(1, (int)Math.Ceiling(2 * data.level / craftCostBonus)));
     }
 
     private Resource GetFusionCost()
@@ -327,13 +334,14 @@ public class BlacksmithMgr : MonoBehaviour
         return new Resource(CustomFunctions.GetSalvageMatFromTier(GetTier((fuseEquipment[0].level + fuseEquipment[1].level) / 2)), Math.Max(1, 25 * (fuseEquipment[0].level + fuseEquipment[1].level) / fusionCostBonus));
     }
 
-    private bool ShowCosts(List<Resource> costs)
+    private bool ShowCosts(List<Resource> costs, Item material = null)
     {
         bool canAfford = true;
+        int count = costs.Count + (material == null ? 0 : 1);
         for (int i = 0; i < costBoxes.Length; i++)
         {
-            costBoxes[i].gameObject.SetActive(i < costs.Count);
-            if (i < costs.Count && !costBoxes[i].AddResourceCost(costs[i]))
+            costBoxes[i].gameObject.SetActive(i < count);
+            if (i < count && !(i < costs.Count ? costBoxes[i].AddResourceCost(costs[i]) : costBoxes[i].AddItemCost(material)))
                 canAfford = false;
         }
         return canAfford;
@@ -398,7 +406,7 @@ public class BlacksmithMgr : MonoBehaviour
                 }
                 break;
         }
-        actionButton.interactable = ShowCosts(costs) && ready;
+        actionButton.interactable = ShowCosts(costs, blacksmithMode == BlacksmithMode.Craft ? GetCraftMaterial(selectedEquipData) : null) && ready;
     }
 
     public void PerformAction()
@@ -413,14 +421,16 @@ public class BlacksmithMgr : MonoBehaviour
         }
     }
 
-    private bool Pay(Resource cost)
+    private bool Pay(Resource cost, Item material = null)
     {
-        if (!GM.player.CanAffordResource(cost))
+        if (!GM.player.CanAffordResource(cost) || (material != null && !GM.player.CanAffordItem(material, GM)))
         {
-            GM.PopUpBox("You Can't Afford That", "You need " + DisplayConversions.Display_KMBT(cost.amount) + " " + cost.DisplayName() + " for that.", 3, Feature.blacksmith, "Icons/UI/exclamation", null);
+            GM.PopUpBox("You Can't Afford That", "You need " + DisplayConversions.Display_KMBT(cost.amount) + " " + cost.DisplayName() + (material == null ? "" : " and " + material.quantity + " " + material.GetData().name) + " for that.", 3, Feature.blacksmith, "Icons/UI/exclamation", null);
             return false;
         }
         GM.player.SpendResource(cost.type, cost.amount);
+        if (material != null)
+            GM.inventoryMgr.DestroyMaterial(material.id, material.quantity, Feature.blacksmith);
         return true;
     }
 
@@ -515,13 +525,14 @@ public class BlacksmithMgr : MonoBehaviour
         if (data == null || data.blacksmithLevelReq > blacksmithFeature.level || !HasForgeOrQueueSpace())
             return;
         Resource cost = GetCraftCost(data);
-        if (!Pay(cost))
+        Item material = GetCraftMaterial(data);
+        if (!Pay(cost, material))
             return;
         BlacksmithForge forge = GetIdleForge();
         if (forge != null)
             forge.LoadItemForCrafting(data);
         else
-            GM.player.blacksmith.AddBlacksmithCraftQueue(data.id, new List<Resource> { cost }, new List<Item>());
+            GM.player.blacksmith.AddBlacksmithCraftQueue(data.id, new List<Resource> { cost }, new List<Item> { material });
         LoadForgeSlots();
         LoadQueueSlots();
         ShowAction();

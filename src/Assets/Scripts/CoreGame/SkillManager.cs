@@ -299,7 +299,7 @@ public class SkillManager : MonoBehaviour
         for(int i=0;i<5;i++)
         {
             Image skillImage = skillLoadoutEntry[i].GetComponentInChildren<Image>();
-            if (loadout.skillID[i] > 0)
+            if (i < loadout.skillID.Count && loadout.skillID[i] > 0)
             {
                 SkillData sd = GM.skillDB.GetSkillData(loadout.skillID[i]);
                 Skill sk = GM.heroMgr.selectedHero.GetSkill(loadout.skillID[i],false);

@@ -144,6 +144,7 @@ public class FortressMgr : MonoBehaviour
             return;
         }
 
+        GM.player.fortress.SyncForemen(GM);
         foreach (int id in startingBuildings)
         {
             Building building = GM.player.fortress.GetBuilding(id);
@@ -499,6 +500,7 @@ public class FortressMgr : MonoBehaviour
                 GM.player.GetFeature(Feature.dungeonDiving).Unlock(GM);
                 GM.dungeonDiverMgr.SetupOnStartup();
                 break;
+            case 71: GM.player.Unlock(Unlocks.prestige); GM.presitgeMgr.SetupOnStartup(); break;
         }
     }
 

@@ -149,7 +149,7 @@ public class Tavern : MonoBehaviour
 
     public double GetHireCost(Hero hero)
     {
-        return Math.Ceiling(100 * Math.Pow(1.5, GM.player.heroes.Count - 1) * Math.Pow((int)hero.heroRarity - (int)Rarity.crappy + 1, 2) * GM.GetGlobalModValue(GlobalModTypes.heroHireCost, true, ModType.mult));
+        return Math.Ceiling(100 * Math.Pow(1.5, GM.player.heroes.Count - 1) * Math.Pow((int)hero.heroRarity - (int)Rarity.crappy + 1, 2) / GM.GetGlobalModValue(GlobalModTypes.heroHireCost, true, ModType.mult));
     }
 
     public double GetThrowOutCost()
@@ -273,6 +273,7 @@ public class Tavern : MonoBehaviour
         GM.player.SpendResource(ResourceType.mullets, cost);
         Hero hero = selectedHero;
         GM.player.availableHeroes.Remove(hero);
+        hero.id = CustomFunctions.GetUniqueHeroID(GM.player);
         hero.hireDateTime = Epoch.Current();
         hero.activity = Activities.idle;
         GM.player.heroes.Add(hero);

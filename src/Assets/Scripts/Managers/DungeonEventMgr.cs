@@ -116,7 +116,7 @@ public class DungeonEventMgr : MonoBehaviour
                     }
                     if (extraTickets > 0)
                     {
-                        GM.dungeonMgr.GainTickets(1);
+                        GM.dungeonMgr.GainTickets(extraTickets);
                         pathMessage = pathMessage + "  Oh hey, an enemy had " + extraTickets.ToString() + " dungeon ticket" + CustomFunctions.PluralOrNot(extraTickets, false) + "!";
                     }
                 }

@@ -24,7 +24,7 @@ public class EnemyKillInfo
     {
         metrics.UpdateMetric(MetricType.attacks, 1);
         metrics.UpdateMetric(MetricType.damageTaken, damage);
-        if (crit > 0) metrics.UpdateMetric(MetricType.critsLanded, 1);
+        if (crit >= 3) metrics.UpdateMetric(MetricType.critsLanded, 1); // 3 = critical, 4 = total
 
         Stat hp = enemy.GetStat(Stats.maxHP);
         if (hp != null && hp.amountLeft <= 0 && hp.amountLeft + damage > 0) // this hit killed it

@@ -485,6 +485,7 @@ public class PurchaseManager : MonoBehaviour
         }
 
         selectedItemPurchaseData = itemData;
+        selectedDMupgrade = 0; //a usable, so the confirmation buys it and not the last unlock
         CustomFunctions.ShowObject(dragonMulletStoreConfirmationWindow, 0.5f, GM.player.settings.IsEnabled(SettingType.leanTween));
         confirmationCostText.text = itemData.baseValue.ToString("n0") + " Dragon Mullets?";
         confirmationPurchaseText.text = itemData.name;

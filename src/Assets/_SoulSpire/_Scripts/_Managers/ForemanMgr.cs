@@ -241,7 +241,6 @@ public class ForemanMgr : MonoBehaviour
 		Foreman foreman = GM.player.fortress.GetForeman(selectedForeman.id);
 		if (foreman.id != GM.player.fortress.currentForemanID)
 		{
-			currentForeman = foreman;
 			currentForeman.DemoteForeman();
 			foreman.PromoteForeman(GM);
 		}
@@ -369,9 +368,10 @@ public class ForemanMgr : MonoBehaviour
 		{
 			if(foreman.unlocked)
             {
+				bool lvlUp = false;
 				if (foreman.poutingCooldown <= 0)
 				{
-					foreman.TrainingTick(duration, GM);
+					lvlUp = foreman.TrainingTick(duration, GM);
 				}
 				else if (foreman.poutingCooldown > duration)
 				{
@@ -383,12 +383,11 @@ public class ForemanMgr : MonoBehaviour
 					foreman.PoutingCooldownTick(foreman.poutingCooldown);
 					if (foreman.currentlyUpgrading >= 0)
 					{
-						foreman.TrainingTick(t, GM);
+						lvlUp = foreman.TrainingTick(t, GM);
 					}
 				}
 
 				ForemanData FD = GetForemanData(foreman.id);
-				bool lvlUp = foreman.TrainingTick(duration, GM);
 				if(lvlUp)
                 {
 					GM.PopUpBox("Foreman Training Complete", FD.name + " finished a training course!  They are still dumb, though.", 1, Feature.fortress, "Icons/Foremen/foreman" + foreman.id.ToString());
