@@ -89,10 +89,14 @@ namespace UnityEngine
         }
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        // As Unity documents it: the object it is called on is always searched, whatever its active state; only the
+        // children are left out while inactive, unless includeInactive.
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            foreach (Component c in Engine.InChildren(this, typeof(T), includeInactive)) return (T)(object)c;
-            return blank && (includeInactive || activeInHierarchy) ? (T)(object)Engine.AddBlank(this, typeof(T)) : default;
+            foreach (Component c in components) if (c is T && !c.destroyed) return (T)(object)c;
+            foreach (Transform child in transform.children.ToList())
+                foreach (Component c in Engine.InChildren(child.gameObject, typeof(T), includeInactive)) return (T)(object)c;
+            return blank ? (T)(object)Engine.AddBlank(this, typeof(T)) : default;
         }
 
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);

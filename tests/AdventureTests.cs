@@ -17,14 +17,13 @@ public class AdventureTests
         }
     }
 
-    static GameManager NewGameInMap(int world = 1)
+    // A new game exploring world 1, chosen in the map window.
+    static GameManager NewGameInMap()
     {
         GameManager GM = global::Play.NewGame();
         EngineHost.Find<PlotPanel>().CloseBox();
         GM.ChangeTabs(GM.exploreGroup);
-        GM.mapSelectionMgr.mapPage = (world - 1) / 3 + 1;
-        GM.mapSelectionMgr.DisplayMapNodePage();
-        GM.mapSelectionMgr.mapNodes[(world - 1) % 3].SelectMap((int)MapType.overworld);
+        GM.mapSelectionMgr.mapNodes[0].SelectMap((int)MapType.overworld);
         GM.adventureMgr.ExploreMapButtonClick();
         return GM;
     }
@@ -99,11 +98,11 @@ public class AdventureTests
         Assert.Equal(2, map.currentWave);
         Assert.True(GM.player.metrics.GetMetricValue(MetricType.kills) > 0);
 
-        double plat = 0, dragon = 0, frags = 0; // as they stand right before the map is done
+        double plat = 0, dragon = 0, frags = 0, particles = 0; // as they stand right before the map is done
         Play(GM, 4000, () =>
         {
             if (map.metrics.GetMetricValue(MetricType.completions) > 0) return true;
-            (plat, dragon, frags) = (Res(GM, ResourceType.mullets5), Res(GM, ResourceType.mullets6), Res(GM, ResourceType.mathFragments));
+            (plat, dragon, frags, particles) = (Res(GM, ResourceType.mullets5), Res(GM, ResourceType.mullets6), Res(GM, ResourceType.mathFragments), Res(GM, ResourceType.particles));
             return false;
         });
 
@@ -111,6 +110,7 @@ public class AdventureTests
         Assert.Equal(plat + 10, Res(GM, ResourceType.mullets5));
         Assert.Equal(dragon + 1, Res(GM, ResourceType.mullets6));
         Assert.Equal(frags + 10, Res(GM, ResourceType.mathFragments));
+        Assert.Equal(particles + 1, Res(GM, ResourceType.particles));
         Assert.True(GM.player.GetFeature(Feature.fortress).unlocked); // the world-1 miniboss
         Assert.True(GM.player.maps.GetMap(MapType.dungeon, 1).unlocked); // its dungeon event
         Assert.True(GM.player.heroes[0].level > 1);

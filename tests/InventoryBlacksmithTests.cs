@@ -68,7 +68,7 @@ public class InventoryBlacksmithTests
         GameManager GM = NewGame();
         Inventory inv = GM.inventoryMgr;
         Hero hero = GM.player.heroes[0];
-        Equipment greaves = Drop(GM, 104), trousers = Drop(GM, 111); // legs: toughness/agility, then strength/agility
+        Equipment greaves = Drop(GM, 104), trousers = Drop(GM, 121); // legs: Turdtorial Greaves, Slime Trousers
         inv.ShowInventory(hero);
         double agility = hero.GetStat(Stats.agility).calculatedValue;
         InventorySlot slot = GM.inventoryUI.equipSlots[0];
@@ -112,7 +112,7 @@ public class InventoryBlacksmithTests
         Assert.Equal(new[] { 20 }, Stacks(GM.player.inv.advBag, 1000));
         Assert.Equal(40, inv.GetItemCountFromInventory(1000, ItemType.consumable));
 
-        GM.player.GainResource(ResourceType.mullets6, 10, GM); // bought in the dragon mullet store
+        GM.player.GainResource(ResourceType.mullets6, 10, GM); // dragon mullets, as maps award them, spent in their store
         GM.purchaseMgr.ShowRepeatableConfirmationBox(ItemDB.GetItemData(1000000));
         if (GM.player.settings.IsEnabled(SettingType.mulleteriaConfBox)) GM.purchaseMgr.ConfirmPurchaseButtonPressed();
         Assert.Equal(6, Res(GM, ResourceType.mullets6));
@@ -197,8 +197,7 @@ public class InventoryBlacksmithTests
         GM.mapSelectionMgr.DisplayMapNodePage();
         GM.mapSelectionMgr.mapNodes[0].SelectMap((int)MapType.overworld);
         GM.adventureMgr.ExploreMapButtonClick();
-        RunPlaying(GM, 300, () => GM.player.inv.GetItemMetrics(1030).GetMetricValue(MetricType.used) > 0);
-        Assert.Equal("x", GM.player.inv.GetItemMetrics(1030).GetMetricValue(MetricType.used) + " " + GM.player.metrics.GetMetric(MetricType.itemsUsed).value + " " + GM.player.metrics.GetMetric(MetricType.kills).value + " " + GM.adventureMgr.curMap?.mapLevel + " " + GM.gameIsRunning + " " + Stacks(GM.player.inv.advBag, 1030).Sum());
+        RunPlaying(GM, 300, () => GM.player.metrics.GetMetric(MetricType.itemsUsed).value > 0);
         Assert.True(GM.player.metrics.GetMetric(MetricType.itemsUsed).value > 0);
         Assert.True(inv.GetItemCountFromInventory(1030, ItemType.consumable, true, true) < 10);
         Assert.Empty(EngineHost.Errors);
@@ -287,8 +286,16 @@ public class InventoryBlacksmithTests
         Assert.True(GM.inventoryMgr.GetItemCountFromInventory(10200, ItemType.material) < 20);
         Assert.Equal(8005, GM.player.blacksmith.blacksmithForges[0].itemId);
         bm.equipSlots[1].UseItem(); // Artisan Hammer: the forge is busy, so it is queued
+        mullets = Res(GM, ResourceType.mullets);
         bm.PerformAction();
-        Assert.Equal(8100, Assert.Single(GM.player.blacksmith.blacksmithQueues).itemId);
+        BlacksmithQueue queued = Assert.Single(GM.player.blacksmith.blacksmithQueues);
+        Assert.Equal(8100, queued.itemId);
+        bm.ShowQueueDetails(queued);
+        bm.CancelQueue(); // half of what was paid comes back
+        Assert.Empty(GM.player.blacksmith.blacksmithQueues);
+        Assert.Equal(mullets - queued.resourcedPaid[0].amount / 2, Res(GM, ResourceType.mullets), 6);
+        Assert.Equal(20 - 8 + 2, GM.inventoryMgr.GetItemCountFromInventory(10200, ItemType.material));
+        bm.PerformAction();
 
         RunPlaying(GM, 600, () => GM.player.inv.equipment.Count == 2);
         Assert.Equal(new[] { 8005, 8100 }, GM.player.inv.equipment.Select(e => e.id).OrderBy(id => id));

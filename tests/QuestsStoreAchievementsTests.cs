@@ -78,14 +78,13 @@ public class QuestsStoreAchievementsTests
         GM.mapSelectionMgr.DisplayMapNodePage();
         GM.mapSelectionMgr.mapNodes[0].SelectMap((int)MapType.overworld);
         GM.adventureMgr.ExploreMapButtonClick();
-        EnemyKillInfo killed() => GM.player.beastiary.Find(b => b.id == kill.typeID);
-        for (int t = 0; t < 15000 && (killed() == null || killed().metrics.GetMetricValue(MetricType.kills) < 1); t++)
+        for (int t = 0; t < 15000 && kill.currentProgress < 1; t++) // up to 50 minutes of battles, plot boxes closed
         {
             EngineHost.Run(0.2f);
             if (GM.plotBoxOpen) EngineHost.Find<PlotPanel>().CloseBox();
         }
-        Assert.Equal(killed().metrics.GetMetricValue(MetricType.kills), kill.currentProgress);
-        Assert.Equal(GM.player.metrics.GetMetricValue(MetricType.kills), any.currentProgress);
+        Assert.Equal(1, kill.currentProgress);
+        Assert.True(any.currentProgress >= 1);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -254,7 +254,7 @@ public class AlchemyManager : MonoBehaviour {
 
 			//If the max is higher than the potential AND the entered amount is higher than the potential 
 			if (potentialLessOrEqualCurrent && potentialLessMax)
-				enteredValue *= 10;
+				enteredValue = potentialValue;
 			//If the max is less than the potential AND the entered amount is greater than the potential
 			else if (potentialLessOrEqualCurrent && !potentialLessMax)
 				enteredValue = currentMaxVatSize;

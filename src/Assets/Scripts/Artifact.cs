@@ -10,7 +10,6 @@ public class Artifact
     public bool autoUpgrade;
     public bool autoEject;
     [NonSerialized] public float chargePerSecond;
-    [NonSerialized] private ArtifactData data;
 
     public Artifact()
     {
@@ -22,11 +21,10 @@ public class Artifact
         chargeForLevel = GetData().GetChargeReqForNextLevel(level);
     }
 
+    //a fresh copy each time: CanAffordUpgrade divides the copy's costs by the discount
     public ArtifactData GetData()
     {
-        if (data == null)
-            data = ArtifactDB.GetArtifactData(id);
-        return data;
+        return ArtifactDB.GetArtifactData(id);
     }
 
     public bool IsMaxed()

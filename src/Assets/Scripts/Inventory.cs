@@ -2584,6 +2584,7 @@ public class Inventory : MonoBehaviour
     {
         CustomFunctions.ShowObject(confirmationPanel.gameObject, 0.5f, GM.player.settings.IsEnabled(SettingType.leanTween));
         confirmationMode = mode;
+        selectedHero.equipRelic = GM.player.reliquary.GetRelic(selectedHero.equippedRelicID);
         switch (mode)
         {
             case "equip":
@@ -2592,7 +2593,7 @@ public class Inventory : MonoBehaviour
                 break;
             case "unequip":
                 confirmationImage.sprite = selectedHero.equipRelic.GetData().icon;
-                confirmationText.text = "Are you sure you want to unequip " + selectedHero.equipRelic.GetData().name + "?  You won't be able to reequip it for " + DisplayConversions.FormatTime_D_H_M_S(currentCompareRelic.GetEquipCooldown(GM)) + "!";
+                confirmationText.text = "Are you sure you want to unequip " + selectedHero.equipRelic.GetData().name + "?  You won't be able to reequip it for " + DisplayConversions.FormatTime_D_H_M_S(selectedHero.equipRelic.GetEquipCooldown(GM)) + "!";
                 break;
             case "replace":
                 confirmationImage.sprite = currentCompareRelic.GetData().icon;

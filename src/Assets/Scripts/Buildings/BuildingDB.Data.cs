@@ -133,7 +133,7 @@ public partial class BuildingDB
                 d = Special(id, "Tavern North Wing", "More room for heroes to live in.", 2000, 300);
                 Upg(d, 0, "Bunk Rooms", "Maximum number of heroes", 4, 1, add, 20, flat);
                 Upg(d, 1, "Work Shifts", "Maximum heroes per activity", 2, 1, add, 10, flat);
-                Upg(d, 2, "Recruiting Posters", "Heroes cost less to hire", 1.1, 0.1, add, 10);
+                Upg(d, 2, "Recruiting Posters", "Heroes cost less to hire", 0.9, -0.05, add, 10);
                 Upg(d, 3, "Protein Shakes", "Heroes have better stats", 1.05, 0.05, add, 10);
                 return d;
             case 60:

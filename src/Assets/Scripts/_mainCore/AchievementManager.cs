@@ -42,7 +42,7 @@ public class AchievementManager : MonoBehaviour
         Group(251, "Quest Sprinter", "Complete {0} timed quests", 3, 2.5, 6, Feature.quests);
         Group(450, "Friends in Low Places", "Gain {0} faction levels", 3, 2.5, 8, Feature.factions, (3, GlobalModTypes.xpFaction, 1.1), (7, GlobalModTypes.xpFaction, 1.1));
         Group(500, "Hero Collector", "Gather a crew of heroes {0} times", 3, 2, 8, none);
-        Group(505, "Union Busting", "Hire {0} heroes from the tavern", 1, 2, 7, Feature.tavern, (0, GlobalModTypes.heroHireCost, 1.05), (1, GlobalModTypes.heroHireCost, 1.05), (2, GlobalModTypes.heroHireCost, 1.05), (3, GlobalModTypes.heroHireCost, 1.05), (4, GlobalModTypes.heroHireCost, 1.05), (5, GlobalModTypes.heroHireCost, 1.05), (6, GlobalModTypes.heroHireCost, 1.05));
+        Group(505, "Union Busting", "Hire {0} heroes from the tavern", 1, 2, 7, Feature.tavern, (0, GlobalModTypes.heroHireCost, 0.95), (1, GlobalModTypes.heroHireCost, 0.95), (2, GlobalModTypes.heroHireCost, 0.95), (3, GlobalModTypes.heroHireCost, 0.95), (4, GlobalModTypes.heroHireCost, 0.95), (5, GlobalModTypes.heroHireCost, 0.95), (6, GlobalModTypes.heroHireCost, 0.95));
         Group(510, "Level Headed", "Gain {0} hero levels", 10, 3, 8, none);
         Group(530, "Class Act", "Gain {0} class levels", 5, 3, 8, none, (2, GlobalModTypes.xpClass, 1.1), (5, GlobalModTypes.xpClass, 1.1));
         Group(600, "Busy Bees", "Gain {0} activity levels", 10, 2.5, 10, none, (2, GlobalModTypes.xpActivity, 1.05), (4, GlobalModTypes.xpActivity, 1.05), (6, GlobalModTypes.xpActivity, 1.05), (8, GlobalModTypes.xpActivity, 1.05), (10, GlobalModTypes.xpActivity, 1.05));

@@ -227,7 +227,7 @@ public class Garden
             case GlobalModTypes.gardenPrepTime: upgrade = gardenUpgrades.Find(upgrade => upgrade.id == 161); break;
             case GlobalModTypes.relicTriggerTime: upgrade = gardenUpgrades.Find(upgrade => upgrade.id == 162); break;
             case GlobalModTypes.interventionPointRegen: upgrade = gardenUpgrades.Find(upgrade => upgrade.id == 170); break;
-            case GlobalModTypes.allDungeonResources: upgrade = gardenUpgrades.Find(upgrade => upgrade.id == 170); break;
+            case GlobalModTypes.allDungeonResources: upgrade = gardenUpgrades.Find(upgrade => upgrade.id == 171); break;
             case GlobalModTypes.prints: upgrade = gardenUpgrades.Find(upgrade => upgrade.id == 180); break;
             case GlobalModTypes.relicCharge: upgrade = gardenUpgrades.Find(upgrade => upgrade.id == 181); break;
             case GlobalModTypes.dojoTrainSpeed: upgrade = gardenUpgrades.Find(upgrade => upgrade.id == 190); break;

@@ -233,6 +233,7 @@ public class ArtifactMgr : MonoBehaviour
             {
                 charger.Charge(tickTime, GM);
             }
+            //UpdateAllChargers();
             EjectArtifact();
             tickTime = 0;
         }
