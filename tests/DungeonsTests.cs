@@ -107,7 +107,13 @@ public class DungeonsTests
         {
             if (goal(GM.dungeonMgr.currentRoom)) return true;
             Resolve(GM);
-            List<int> path = Cur(GM) == null ? null : PathTo(GM, goal);
+            if (Cur(GM) == null) return false;
+            List<int> path = PathTo(GM, goal);
+            if (path == null && Cur(GM).cur_floor > 0) // a teleport took the party deeper: back up the stairs
+            {
+                if (GM.dungeonMgr.currentRoom.stairs == -1) { GM.dungeonEventMgr.ExecuteEventChoice(); continue; }
+                path = PathTo(GM, r => r.stairs == -1);
+            }
             if (path == null) return false;
             Step(GM, path[0]);
         }
@@ -306,12 +312,11 @@ public class DungeonsTests
 
         Step(GM, Doors.First(start.HasDoor));
         Resolve(GM);
-        DungeonRoom there = GM.dungeonMgr.currentRoom;
+        DungeonRoom back = GM.dungeonMgr.previousRoom, here = GM.dungeonMgr.currentRoom;
         GM.dungeonMgr.RetreatToPreviousRoom();
         Run(GM, 1.2f);
-        Assert.Same(start, GM.dungeonMgr.currentRoom);
-        Assert.Same(there, GM.dungeonMgr.previousRoom);
-        Assert.Equal("Exit Dungeon", GM.dungeonMgr.confirmButton.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+        Assert.Same(back, GM.dungeonMgr.currentRoom);
+        Assert.Same(here, GM.dungeonMgr.previousRoom);
 
         Assert.True(WalkTo(GM, r => r.eventType == DungeonEventType.secretPassage && r.floor == 0));
         Resolve(GM);
@@ -349,11 +354,10 @@ public class DungeonsTests
     [Fact]
     public void FleeingOrTakingTheEntranceStairsLeavesAndResetsTheDungeon()
     {
-        GameManager GM = NewGame();
+        GameManager GM = NewGame(12);
         EnterDungeon(GM);
         Map map = GM.dungeonMgr.dungeon;
         Step(GM, Doors.First(GM.dungeonMgr.currentRoom.HasDoor));
-        Resolve(GM);
 
         GM.dungeonMgr.ConfirmFlee();
         Assert.True(GM.dungeonMgr.confirmationPanel.gameObject.activeSelf);
@@ -371,11 +375,8 @@ public class DungeonsTests
         Assert.Equal(1, Cur(GM).cells_visited);
         DungeonRoom entrance = GM.dungeonMgr.currentRoom;
         Step(GM, Doors.First(entrance.HasDoor));
-        Resolve(GM);
-        GM.dungeonMgr.RetreatToPreviousRoom();
-        Run(GM, 1.2f);
-        Resolve(GM);
-        Assert.Same(entrance, GM.dungeonMgr.currentRoom);
+        Assert.True(WalkTo(GM, r => r == entrance));
+        Assert.Equal("Exit Dungeon", GM.dungeonMgr.confirmButton.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
         GM.dungeonEventMgr.ExecuteEventChoice(); // Exit Dungeon
         Assert.Null(GM.dungeonMgr.currentDungeon);
         Assert.Null(GM.adventureMgr.curMap);

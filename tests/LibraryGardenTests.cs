@@ -49,10 +49,16 @@ public class LibraryGardenTests
         return GM;
     }
 
-    // The player leaves for a while and loads the save again, closing the offline report.
+    // The player goes back to the title (the game saves), waits, and loads the newer of the two autosave slots (the
+    // one showing the most game time), then closes the offline report.
     static GameManager Away(GameManager GM, float seconds)
     {
-        GM = GM.ReloadThroughTitle(seconds);
+        GM.ReturnToMainMenu();
+        EngineHost.Run(seconds);
+        EngineHost.Find<Menu>().saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)
+            .Where(b => b.save != null).OrderBy(b => b.save.player.gameTimer).Last().LoadSavedGame();
+        EngineHost.Run(1);
+        GM = EngineHost.Find<GameManager>();
         SceneGarden(GM);
         GM.CloseOfflineProgress();
         EngineHost.Find<PlotPanel>()?.CloseBox();
@@ -124,11 +130,11 @@ public class LibraryGardenTests
         L.ChangeWorkerAmount(-1);
         Assert.Equal(2, library.assignedWorkers);
 
-        L.ToggleOverlay();
         LibraryUpgradeSlot slot = L.overlayUpgradesBox.GetComponentsInChildren<LibraryUpgradeSlot>()[0]; // upgrade 0, study speed
         slot.Upgrade(); // level 0: no point yet
         Assert.Equal(0, GM.player.library.upgradeLevels[0]);
         library.GainXP(1000, GM); // what studying pays out: levels 1 and 2 both start at 1000 XP
+        L.ToggleOverlay();
         Assert.Equal(2, GM.player.library.GetAvailableUpgradePoints(GM));
         double rate = L.CalculateTotalStudyBonus(GM.player.heroes[0]);
         for (int i = 0; i < 3; i++) slot.Upgrade(); // the third finds no point left

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -29,13 +30,14 @@ public static class Play
 
 public static class PlayExtensions
 {
-    // Back to the title screen (the game saves), where time may pass, then the first listed save is loaded.
+    // Back to the title screen (the game saves), where time may pass, then the latest save is loaded.
     public static GameManager ReloadThroughTitle(this GameManager GM, float secondsOnTitle = 1)
     {
         GM.ReturnToMainMenu();
         EngineHost.Run(secondsOnTitle);
         Menu title = EngineHost.Find<Menu>();
-        title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)[0].LoadSavedGame();
+        title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)
+            .Where(box => box.save != null).OrderBy(box => box.save.saveEpochTime).Last().LoadSavedGame();
         EngineHost.Run(1);
         return EngineHost.Find<GameManager>();
     }

@@ -288,11 +288,11 @@ public class ResearchExpeditionTests
         Assert.True(slot.undertakeExpedsButton.activeSelf);
 
         // the upgrades are reset for 5 platinum mullets
-        GM.player.GainResource(ResourceType.mullets5, 4, GM);
+        double plat = Res(GM, ResourceType.mullets5); // world 1's first completion gave 10
         slot.ShowTeamDetails();
         em.ResetSelectedTeam();
         Assert.All(team.upgradeLevels, l => Assert.Equal(0, l));
-        Assert.Equal(0, Res(GM, ResourceType.mullets5));
+        Assert.Equal(plat - 5, Res(GM, ResourceType.mullets5));
         Assert.Equal(team.DetermineAvailablePoints(GM) + " points", em.teamPointsText.text);
         Assert.Empty(EngineHost.Errors);
     }

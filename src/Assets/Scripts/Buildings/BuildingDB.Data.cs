@@ -61,13 +61,13 @@ public partial class BuildingDB
             case 20:
                 d = Special(id, "Blacksmithery", "Where equipment gets smashed, fixed and smashed again.", 500, 120);
                 Upg(d, 0, "Master Smiths", "More blacksmith upgrade points", 1, 1, add, 10, flat);
-                Upg(d, 3, "Cheaper Anvils", "Blacksmith costs are divided", 1.1, 0.1, add, 10);
+                Upg(d, 3, "Cheaper Anvils", "Blacksmith costs are divided", 0.95, 0.95, mult, 10);
                 Upg(d, 4, "Lucky Hammers", "Better drop chance for everything", 1.05, 0.05, add, 10);
                 return d;
             case 25:
                 d = Special(id, "Artifactory", "Artifacts get charged here.", 1000, 180);
                 Upg(d, 0, "Charge Coils", "All artifacts charge faster", 1.1, 0.1, add, 10);
-                Upg(d, 1, "Discount Polish", "Artifact upgrades cost less", 1.1, 0.1, add, 10);
+                Upg(d, 1, "Discount Polish", "Artifact upgrades cost less", 0.95, 0.95, mult, 10);
                 Upg(d, 2, "Extra Chargers", "More artifact chargers", 1, 1, add, 5, flat);
                 Upg(d, 4, "Power Crystals", "Artifacts are more powerful", 1.05, 0.05, add, 10);
                 return d;

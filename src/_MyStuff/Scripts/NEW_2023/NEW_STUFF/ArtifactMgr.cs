@@ -233,7 +233,7 @@ public class ArtifactMgr : MonoBehaviour
             {
                 charger.Charge(tickTime, GM);
             }
-            //UpdateAllChargers();
+            UpdateAllChargers();
             EjectArtifact();
             tickTime = 0;
         }
