@@ -97,19 +97,5 @@ public static class ES3
         return Serializer().Deserialize<T>(reader);
     }
 
-    public static T Load<T>(string key, string filePath, T defaultValue) => KeyExists(key, filePath) ? Load<T>(key, filePath) : defaultValue;
-
-    public static bool KeyExists(string key, string filePath)
-    {
-        string path = FullPath(filePath);
-        return File.Exists(path) && ReadFile(path).ContainsKey(key);
-    }
-
     public static bool FileExists(string filePath) => File.Exists(FullPath(filePath));
-
-    public static void DeleteFile(string filePath)
-    {
-        string path = FullPath(filePath);
-        if (File.Exists(path)) File.Delete(path);
-    }
 }

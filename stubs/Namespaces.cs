@@ -8,4 +8,5 @@ namespace Unity.Services.CloudSave { internal static class Placeholder { } }
 namespace Unity.Services.CloudSave.Models { internal static class Placeholder { } }
 namespace Unity.Services.CloudSave.Models.Data.Player { internal static class Placeholder { } }
 namespace UnityEngine.Audio { internal static class Placeholder { } }
+namespace UnityEngine.Events { internal static class Placeholder { } }
 namespace UnityEngine.PlayerLoop { internal static class Placeholder { } }

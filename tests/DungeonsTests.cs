@@ -226,10 +226,11 @@ public class DungeonsTests
     {
         GameManager GM = NewGame(12);
         EnterDungeon(GM);
-        GM.dungeonMgr.GainTickets(300); // as ticket rooms and fights award them
+        GM.dungeonMgr.GainTickets(400); // as ticket rooms and fights award them
         GM.dungeonMgr.ShowTicketBox();
-        for (int i = 0; i < 20; i++) GM.dungeonMgr.PurchaseTicketItem(8); // raise the ticket chance past two a fight
-        Assert.Equal(20, Cur(GM).ticketChanceIncreases);
+        for (int i = 0; i < 25; i++) GM.dungeonMgr.PurchaseTicketItem(8); // raise the ticket chance past two a fight
+        Assert.Equal(25, Cur(GM).ticketChanceIncreases);
+        Assert.True(0.4 / 1.05 * Cur(GM).CalcTicketChanceIncrease() > 2);
         GM.dungeonMgr.CloseTicketBox();
         WalkToEvent(GM, DungeonEventType.normalEnemies);
         GM.dungeonEventMgr.MakeDungeonChoice(FightChoice(GM));
@@ -308,10 +309,13 @@ public class DungeonsTests
     {
         GameManager GM = NewGame(12);
         EnterDungeonWithPassage(GM);
-        DungeonRoom start = GM.dungeonMgr.currentRoom;
 
-        Step(GM, Doors.First(start.HasDoor));
-        Resolve(GM);
+        bool CameThroughADoor(DungeonRoom from, DungeonRoom to) => from != null && from.floor == to.floor && Math.Abs(from.x - to.x) + Math.Abs(from.y - to.y) == 1;
+        for (int i = 0; i < 10 && (i == 0 || !CameThroughADoor(GM.dungeonMgr.previousRoom, GM.dungeonMgr.currentRoom)); i++)
+        {
+            Step(GM, Doors.First(GM.dungeonMgr.currentRoom.HasDoor)); // again if an event's teleport moved the party on
+            Resolve(GM);
+        }
         DungeonRoom back = GM.dungeonMgr.previousRoom, here = GM.dungeonMgr.currentRoom;
         GM.dungeonMgr.RetreatToPreviousRoom();
         Run(GM, 1.2f);

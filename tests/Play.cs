@@ -37,7 +37,7 @@ public static class PlayExtensions
         EngineHost.Run(secondsOnTitle);
         Menu title = EngineHost.Find<Menu>();
         title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)
-            .Where(box => box.save != null).OrderBy(box => box.save.saveEpochTime).Last().LoadSavedGame();
+            .Where(box => box.save != null).OrderBy(box => box.save.player.gameTimer).Last().LoadSavedGame();
         EngineHost.Run(1);
         return EngineHost.Find<GameManager>();
     }

@@ -17,7 +17,7 @@ public class ResearchExpeditionTests
     }
 
     // A new game whose fortress has opened and which built the research lab (35) or the expedition hall (30).
-    // Explored to its end, world 1 unlocks the fortress at its miniboss; else the fortress opens as that miniboss opens it.
+    // World 1 explored to its end opens the fortress at its miniboss; else the fortress opens as that miniboss opens it.
     static GameManager GameWithBuilding(int buildingId, bool exploreWorld1 = false)
     {
         GameManager GM = Play.NewGame();
@@ -48,7 +48,7 @@ public class ResearchExpeditionTests
     // the feature's level as its own work raises it
     static void ReachLevel(GameManager GM, GameFeature feature, int level)
     {
-        while (feature.level < level) feature.GainXP(5000, GM);
+        while (feature.level < level) feature.GainXP(feature.XPforNextLevel - feature.XP, GM);
     }
 
     // The team's project is chosen from the available projects panel and its details panel.
@@ -94,7 +94,7 @@ public class ResearchExpeditionTests
         ResearchTeam team = Assert.Single(lab.researchTeams);
         Assert.Equal(5, lab.projects.Count);
 
-        // funding from golden mullets, up to the cap
+        // every golden mullet owned becomes a fund, well below the cap
         rm.ShowFeatureOverlayPanel();
         double mullets = Res(GM, ResourceType.mullets), funding = lab.funding;
         rm.SelectFundingMullet(0);
@@ -212,12 +212,12 @@ public class ResearchExpeditionTests
         foreach (ResourceType type in expedCosts) GM.player.GainResource(type, 5000, GM);
     }
 
-    // The team's slot opens the available expeditions; the chosen one's details panel undertakes it.
-    static Expedition Undertake(GameManager GM, ExpeditionSlot teamSlot, Func<ExpeditionSlot, double> order)
+    // The team's slot opens the available expeditions; the nearest one's details panel undertakes it.
+    static Expedition Undertake(GameManager GM, ExpeditionSlot teamSlot)
     {
         ExpeditionManager em = GM.expeditionMgr;
         teamSlot.ShowAvailableExpedition();
-        ExpeditionSlot choice = em.availableSlots.Where(s => s.gameObject.activeSelf).OrderBy(order).First();
+        ExpeditionSlot choice = em.availableSlots.Where(s => s.gameObject.activeSelf).OrderBy(s => s.expedition.distanceRemaining).First();
         choice.ShowExpeditionDetails();
         em.UndertakeExpedition();
         return choice.expedition;
@@ -240,16 +240,17 @@ public class ResearchExpeditionTests
         ReachLevel(GM, em.expedFeature, 11);
         Wait(GM, 30);
         slot.ShowTeamDetails();
-        Assert.Equal("10 points", em.teamPointsText.text);
+        int points = em.expedFeature.level - 1; // a point per level past the first
+        Assert.Equal(points + " points", em.teamPointsText.text);
         double speed = team.currentSpeed;
-        for (int i = 0; i < 10; i++) em.UpgradeSelectedTeam(1);
-        Assert.Equal(10, team.upgradeLevels[1]);
+        for (int i = 0; i <= points; i++) em.UpgradeSelectedTeam(1);
+        Assert.Equal(points, team.upgradeLevels[1]);
         Assert.Equal(0, team.DetermineAvailablePoints(GM));
         Assert.True(team.currentSpeed > speed * 3);
 
         GainExpeditionFunds(GM);
         double[] before = expedCosts.Select(t => Res(GM, t)).ToArray();
-        Expedition exped = Undertake(GM, slot, s => s.expedition.distanceRemaining);
+        Expedition exped = Undertake(GM, slot);
         Assert.Same(exped, team.expedition);
         Assert.DoesNotContain(exped, expeds.availableExpeditions);
         Assert.Equal(expeds.numAvailableExpeditions, expeds.availableExpeditions.Count);
@@ -277,7 +278,7 @@ public class ResearchExpeditionTests
 
         // the next one is abandoned on the way, its cost spent
         GainExpeditionFunds(GM);
-        Expedition second = Undertake(GM, slot, s => -s.expedition.distanceRemaining);
+        Expedition second = Undertake(GM, slot);
         double mullets = Res(GM, second.costToUndertake[0].type);
         slot.ConfirmAbandon();
         Assert.True(em.confirmPanel.activeSelf);
@@ -294,6 +295,106 @@ public class ResearchExpeditionTests
         Assert.All(team.upgradeLevels, l => Assert.Equal(0, l));
         Assert.Equal(plat - 5, Res(GM, ResourceType.mullets5));
         Assert.Equal(team.DetermineAvailablePoints(GM) + " points", em.teamPointsText.text);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ResearchRefusesWhatIsUnaffordableLockedOrOverTheCap()
+    {
+        GameManager GM = GameWithBuilding(35);
+        ResearchManager rm = GM.researchMgr;
+        ResearchLab lab = GM.player.researchLab;
+        ResearchTeam team = lab.researchTeams[0];
+        GM.ChangeTabs(GM.researchGroup);
+
+        // no points, no upgrade; a funding tier above the team's is refused; no free worker, none added
+        rm.currentResearchSlots[0].ShowTeamDetailsPanel();
+        Assert.False(rm.teamUpgButton[0].interactable);
+        rm.UpgradeTeam(0);
+        rm.ChangeFundingTier(1);
+        rm.WorkerAddToTeam();
+        Assert.All(team.upgradeLevels, l => Assert.Equal(0, l));
+        Assert.Equal(0, team.fundingTier);
+        Assert.Equal(0, team.assignedWorkers);
+
+        // a reset costs 5 platinum mullets: with 1 it is refused
+        ReachLevel(GM, rm.researchFeature, 1);
+        rm.UpgradeTeam(0);
+        Assert.False(rm.resetUpgradesBtn.interactable);
+        rm.ResetTeamUpgrades();
+        Assert.Equal(1, team.upgradeLevels[0]);
+        Assert.Equal(1, Res(GM, ResourceType.mullets5));
+
+        // wood spent after the amount was entered: nothing is loaded
+        StartProject(GM, 0, 1);
+        GM.player.GainResource(ResourceType.wood, 1000, GM);
+        rm.SelectSourceResType(0);
+        rm.SelectSourceRes(0);
+        rm.ChangeAmountToLoadButton(99);
+        GM.player.SpendResource(ResourceType.wood, 500); // spent elsewhere meanwhile
+        rm.LoadIntoResourcePools();
+        rm.ConfirmAction();
+        Assert.Equal("You Cannot Afford That", GM.popupMessages[0].title);
+        Assert.Equal(0, team.GetTotalSlurry());
+        Assert.Equal(500, Res(GM, ResourceType.wood));
+        Wait(GM, 5); // no slurry, no progress
+        Assert.Equal(2000, lab.GetResearch(1).effortRequiredLeft);
+        Assert.Equal(0, team.effortPerSec);
+
+        // funding stops at its cap: only what fills it is taken, 36 funds per third-tier mullet
+        rm.ShowFeatureOverlayPanel();
+        GM.player.GainResource(ResourceType.mullets3, 10000, GM);
+        rm.SelectFundingMullet(2);
+        rm.ChangeMulletAmountToLoadButton(99);
+        double room = lab.fundingCap - lab.funding;
+        rm.LoadFunding();
+        rm.ConfirmAction();
+        Assert.Equal(lab.fundingCap, lab.funding, 6);
+        Assert.Equal(10000 - room / 36, Res(GM, ResourceType.mullets3), 6);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ExpeditionsRefuseWhatIsUnaffordableABusyTeamAndUpgradesWithoutPoints()
+    {
+        GameManager GM = GameWithBuilding(30);
+        ExpeditionManager em = GM.expeditionMgr;
+        Expeditions expeds = GM.player.expeditions;
+        ExpeditionTeam team = expeds.expeditionTeams[0];
+        ExpeditionSlot slot = em.teamSlots[0];
+        em.typeBoxes[0].type = ExpedType.depot; // boxes of the metrics panel, as the scene sets them
+        em.typeBoxes[1].type = ExpedType.ruins;
+        GM.ChangeTabs(GM.expeditionGroup);
+        Assert.Equal(Color.white, em.typeBoxes[0].expedImage.color);
+        Assert.Equal(Color.black, em.typeBoxes[1].expedImage.color); // ruins open at level 6
+        Assert.Equal("Currently unavailable", GM.tooltipPopup.tooltips[em.typeBoxes[1].expedImage.name]);
+
+        // no points, no upgrade; a reset without 5 platinum mullets is refused
+        slot.ShowTeamDetails();
+        em.UpgradeSelectedTeam(1);
+        em.ResetSelectedTeam();
+        Assert.All(team.upgradeLevels, l => Assert.Equal(0, l));
+        Assert.Equal(0, team.numberOfPointResets);
+        Assert.Equal("You Can't Afford That", GM.popupMessages[0].title);
+
+        // too poor for any expedition: the details panel won't undertake it, nothing is spent
+        double mullets = Res(GM, ResourceType.mullets);
+        Expedition poor = Undertake(GM, slot);
+        Assert.False(em.undertakeButton.interactable);
+        Assert.Null(team.expedition);
+        Assert.Contains(poor, expeds.availableExpeditions);
+        Assert.Equal(mullets, Res(GM, ResourceType.mullets));
+
+        // a team already under way takes no second one
+        GainExpeditionFunds(GM);
+        Expedition first = Undertake(GM, slot);
+        Assert.Same(first, team.expedition);
+        double[] funds = expedCosts.Select(t => Res(GM, t)).ToArray();
+        Expedition second = Undertake(GM, slot);
+        Assert.False(em.undertakeButton.interactable);
+        Assert.Same(first, team.expedition);
+        Assert.Contains(second, expeds.availableExpeditions);
+        Assert.Equal(funds, expedCosts.Select(t => Res(GM, t)));
         Assert.Empty(EngineHost.Errors);
     }
 }

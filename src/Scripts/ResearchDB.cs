@@ -88,7 +88,7 @@ public static class ResearchDB
     {
         ResearchData d = Make(id, name, desc, type, modType, perLevel, maxLevel, effort);
         d.displayType = modType == ModType.flat ? UpgradeDisplayType.flat : UpgradeDisplayType.xMultiplier;
-        d.bonus = (modType == ModType.flat ? "+" + perLevel : "+" + (perLevel * 100) + "%") + " " + CustomFunctions.GetGlobalModDescription(type) + " per milestone";
+        d.bonus = "+" + (modType == ModType.flat ? perLevel.ToString() : DisplayConversions.Percentage(perLevel, 0)) + " " + CustomFunctions.GetGlobalModDescription(type) + " per milestone";
         return d;
     }
 
@@ -105,7 +105,7 @@ public static class ResearchDB
     {
         return new ResearchData
         {
-            id = id, name = name, desc = desc, shortDesc = desc, bonusType = type, modType = modType, perLevelIncrease = perLevel, maxLevel = maxLevel,
+            name = name, desc = desc, shortDesc = desc, bonusType = type, modType = modType, perLevelIncrease = perLevel, maxLevel = maxLevel,
             bonusIncreaseMethod = IncreaseType.additive, effortRequired = effort, effortMultPerLevel = 1.75,
             completionMessage = "The lab rats are celebrating with cheese.", icon = Resources.Load<Sprite>("Icons/Research/" + id)
         };

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class ResearchData
 {
-    public int id;
     public string name;
     public string desc;
     public string shortDesc;

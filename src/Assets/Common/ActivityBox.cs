@@ -21,8 +21,7 @@ public class ActivityBox : MonoBehaviour
         activityIcon.sprite = Resources.Load<Sprite>("Icons/Activities/" + activity.activity);
         activityName.text = DisplayConversions.ActivityName(activity.activity);
         levelText.text = activity.level.ToString("n0");
-        double span = activity.expNext - activity.expLast;
-        xpBar.value = span > 0 ? (float)((activity.exp - activity.expLast) / span) : 0;
+        xpBar.value = CustomFunctions.PercentToNextLevel(activity.expLast, activity.expNext, activity.exp);
         GM.tooltipPopup.tooltips[tooltipImage.name] = activity.ShowTooltip(true);
     }
 

@@ -1751,7 +1751,10 @@ public class Blessing
 
             if (GM.player.CanAffordItem(tempItem, GM))
             {
-                GM.inventoryMgr.RemoveItem(tempItem);
+                ItemType type = tempItem.GetData().type; // a new Item is no stack in the inventory: spend the quantity
+                if (type == ItemType.consumable) GM.inventoryMgr.DestroyConsumable(tempItem.id, tempItem.quantity, Feature.blessings);
+                else if (type == ItemType.material) GM.inventoryMgr.DestroyMaterial(tempItem.id, tempItem.quantity, Feature.blessings);
+                else GM.inventoryMgr.RemoveItem(tempItem);
                 return true;
             }
         }

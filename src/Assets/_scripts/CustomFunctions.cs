@@ -316,7 +316,7 @@ public static class CustomFunctions
     };
     static readonly Dictionary<BlessingBonusType, string> blessingKinds = new Dictionary<BlessingBonusType, string>
     {
-        [BlessingBonusType.stat] = statMods + "agility allstats:1",
+        [BlessingBonusType.stat] = "strength toughness intelligence spirit perception luck aptitude mulletude agility allstats:1", // no maxHP blessing
         [BlessingBonusType.resource] = "allMullets allOoze allWood allOre mathFragments allGems allRunestones allTurds allPrints platMulletChance:1 allBlacksmithResources:2 allDungeonResources:3 allGardenResources:4 allAirshipResources:5",
         [BlessingBonusType.damage] = "damageRegular damageSkill damageCrit itemEffectiveness damageBoss:1 chanceSplash:2 damageSplash:3 damageAOE:4 airshipDamage:5",
         [BlessingBonusType.damageReduction] = "defendRegular defendSkill defendCrit:1 chanceCritRedux:2",

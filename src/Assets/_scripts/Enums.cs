@@ -299,7 +299,7 @@ public enum CombatEffectType
 
 public enum EffectSource { skill, item, talent, stance, roamer, combatRoamer, combatHelper, intervention, Event }
 
-public enum DamageType { none, physical, magical, psionic, Raw }
+public enum DamageType { none, physical, magical, psionic }
 
 public enum BazaarMode { none, purchase, trade, dispose, upgrades, database, emblem }
 

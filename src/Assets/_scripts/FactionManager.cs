@@ -64,6 +64,7 @@ public class FactionManager : MonoBehaviour
             GM.player.SpendResource(joinCost.type, joinCost.amount);
 
             GM.player.currentFactionID = selectedFaction.id;
+            selectedFaction.timesJoined++; // the join fee scales with it
             currentFaction = selectedFaction;
             currentFaction.GetData().SetExpNextAndLastAmounts(currentFaction);
 

@@ -9,7 +9,6 @@ public class ExpeditionManager : MonoBehaviour
     public GameManager GM;
     public GameFeature expedFeature;
     public Party expedParty;
-    public Building expedBuilding;
 
     private float tickTime;
     public float slowTickTime;
@@ -90,7 +89,6 @@ public class ExpeditionManager : MonoBehaviour
 
     public void SetupOnStartup()
     {
-        expedBuilding = GM.player.fortress.GetBuilding(30);
         UpdateBonuses();
         GM.player.expeditions.ConfirmExpeditionValues(GM);
         FillAvailableExpeditions();
@@ -435,7 +433,7 @@ public class ExpeditionManager : MonoBehaviour
         CustomFunctions.ShowObject(teamPanel, 0.5f, GM.player.settings.IsEnabled(SettingType.leanTween));
         team.UpdateSpeed(GM);
         teamNameText.text = team.ReturnTeamName();
-        teamLevelText.text = "Level " + team.level + " (" + DisplayConversions.Percentage((team.exp - team.expLast) / (team.expNext - team.expLast), 0) + ")";
+        teamLevelText.text = "Level " + team.level + " (" + DisplayConversions.Percentage(CustomFunctions.PercentToNextLevel(team.expLast, team.expNext, team.exp), 0) + ")";
         teamPointsText.text = team.DetermineAvailablePoints(GM).ToString("n0") + " points";
         teamWorkersText.text = team.assignedWorkers.ToString("n0");
         teamStatsText.text = "Range: " + team.GetMaxDistance(GM).ToString("n1") + " km (" + team.upgradeLevels[0] + ")\n" +

@@ -1,6 +1,5 @@
-// One building in the BuildingDB asset, known by its id (its data comes from BuildingDB.GetBuildingData)
+// One building in the BuildingDB asset (building data comes from BuildingDB.GetBuildingData)
 [System.Serializable]
 public class BuildingDef
 {
-    public int id;
 }

@@ -276,7 +276,7 @@ public class FortressMgr : MonoBehaviour
     public Building GetRandomUpgradingBuilding()
     {
         List<Building> upgrading = GM.player.fortress.buildings.FindAll(b => b.currentlyUpgrading >= 0);
-        return upgrading.Count == 0 ? null : upgrading[UnityEngine.Random.Range(0, upgrading.Count)];
+        return CustomFunctions.GetRandomItemInList(upgrading);
     }
 
     public int TotalBuildingBuilt()

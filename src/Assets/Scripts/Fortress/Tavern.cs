@@ -206,7 +206,7 @@ public class Tavern : MonoBehaviour
         string oddsText = "";
         for (int i = 0; i < odds.Count; i++)
         {
-            oddsText += (Rarity.crappy + i) + ": " + (odds[i] - (i == 0 ? 0 : odds[i - 1])).ToString("P1") + "\n";
+            oddsText += (Rarity.crappy + i) + ": " + DisplayConversions.Percentage(odds[i] - (i == 0 ? 0 : odds[i - 1])) + "\n";
         }
         rarityOddsText.text = oddsText;
         refreshTimerText.text = DisplayConversions.FormatTime_D_H_M_S((float)TimeLeft());
@@ -234,7 +234,7 @@ public class Tavern : MonoBehaviour
         selectedHero = GM.player.availableHeroes[index];
         CustomFunctions.ShowObject(selectedHeroBox.gameObject);
         selectedHeroAvatar.sprite = Resources.Load<Sprite>("Avatars/" + selectedHero.avatar);
-        selectedHeroRarity.sprite = Resources.Load<Sprite>("Icons/Rarity/" + selectedHero.heroRarity);
+        selectedHeroRarity.sprite = CustomFunctions.GetRaritySprite(selectedHero.heroRarity);
         selectedHeroName.text = selectedHero.name;
         string stats = "";
         foreach (Stat stat in selectedHero.stats)

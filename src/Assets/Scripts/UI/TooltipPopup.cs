@@ -9,7 +9,6 @@ public class TooltipPopup : MonoBehaviour
     public GameObject popupCanvasObject;
     public TextMeshProUGUI infoText;
     public Vector3 offset = new Vector3(15, -15, 0);
-    public bool showing;
 
     void Awake()
     {
@@ -26,12 +25,10 @@ public class TooltipPopup : MonoBehaviour
         infoText.text = text;
         popupCanvasObject.transform.position = Input.mousePosition + offset;
         popupCanvasObject.SetActive(true);
-        showing = true;
     }
 
     public void HideInfo()
     {
         popupCanvasObject.SetActive(false);
-        showing = false;
     }
 }

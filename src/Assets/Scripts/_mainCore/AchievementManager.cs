@@ -200,7 +200,7 @@ public class AchievementManager : MonoBehaviour
             int done = group == null ? 0 : group.HowManyComplete();
             AchievementData next = done < data.achievementData.Count ? data.achievementData[done] : null;
             cheevTexts[i].text = "<b>" + data.groupName + "</b> " + done + "/" + data.achievementData.Count + "\n"
-                + (next == null ? "All done!" : next.description + " (" + group.GetCheevTier(next.tier).percentComplete.ToString("P0") + ")");
+                + (next == null ? "All done!" : next.description + " (" + DisplayConversions.Percentage(group.GetCheevTier(next.tier).percentComplete, 0) + ")");
             if (i < cheevIcons.Length) cheevIcons[i].sprite = data.icon;
         }
 

@@ -6,7 +6,6 @@ public class ArtifactSlot : MonoBehaviour
 {
     public GameManager GM;
     public Artifact artifact;
-    public ArtifactData data;
     public Image artifactImage;
     public TMP_Text levelText;
     public Slider chargeBar;
@@ -21,7 +20,6 @@ public class ArtifactSlot : MonoBehaviour
     {
         gameObject.SetActive(true);
         this.artifact = artifact;
-        this.data = data;
         artifactImage.sprite = data.icon;
         if (artifact == null)
         {

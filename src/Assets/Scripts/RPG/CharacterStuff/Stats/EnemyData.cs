@@ -34,7 +34,6 @@ public class EnemyData
     //0 lets the battle pick a regular enemy of the map instead
     public int GetRandomMinion()
     {
-        if (minionID.Count == 0) return 0;
-        return minionID[UnityEngine.Random.Range(0, minionID.Count)];
+        return CustomFunctions.GetRandomItemInList(minionID);
     }
 }
