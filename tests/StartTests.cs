@@ -45,7 +45,7 @@ public class StartTests
         EngineHost.Find<PlotPanel>().CloseBox();
         float boost = GM.player.settings.advBoostTimeLeft;
 
-        GameManager loaded = GM.ReloadThroughTitle(3600);
+        GameManager loaded = GM.ReloadThroughTitle(3605);
 
         Assert.StartsWith("You were offline for 1h", loaded.offlineTimeText.text);
         Assert.InRange(loaded.player.settings.advBoostTimeLeft - boost, 350, 370);
