@@ -27,6 +27,7 @@ namespace UnityEngine
             Engine.pendingDestroy.Clear();
             Engine.deferred.Clear();
             Engine.sceneOnes.Clear();
+            Engine.managerKinds.Clear();
             Engine.scenes.Clear();
             Engine.pendingLoad = null;
             Engine.suspend = 0;
@@ -45,9 +46,17 @@ namespace UnityEngine
         {
             var go = new GameObject(name ?? typeof(T).Name, true);
             var c = (T)Engine.Create(go, typeof(T));
-            if (c is MonoBehaviour && !Engine.IsEngineType(typeof(T))) Engine.sceneOnes[typeof(T)] = c;
+            if (c is MonoBehaviour && !Engine.IsEngineType(typeof(T))) Engine.AddSceneOne(c);
             Engine.FillAndWake(c);
             return c;
+        }
+
+        // A blank child of parent holding a T, as a scene file lays out a prefab instance there.
+        public static T AddChild<T>(Transform parent) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name + " (" + parent.children.Count + ")", true);
+            go.transform.SetParent(parent, false);
+            return (T)Engine.AddPrefabBlank(go, typeof(T));
         }
 
         public static T Find<T>()
@@ -81,6 +90,9 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
         internal static readonly Dictionary<Type, Component> sceneOnes = new Dictionary<Type, Component>();
+        // The scene's managers: its roots and the game components that a root's fields name. A field of such a type
+        // holds the scene's one object; a field of another game component type holds a box or slot of its own.
+        internal static readonly HashSet<Type> managerKinds = new HashSet<Type>();
         internal static readonly SortedDictionary<int, (string name, Action build)> scenes = new SortedDictionary<int, (string, Action)>();
         internal static int? pendingLoad;
         internal static int suspend;
@@ -226,14 +238,70 @@ namespace UnityEngine
         internal static void AddBlankChildren(GameObject go, Type type)
         {
             if (!typeof(Component).IsAssignableFrom(Concrete(type)) || Concrete(type).IsAbstract) return;
-            inPrefab++;
             for (int i = 0; i < BlankChildren; i++)
             {
                 var child = new GameObject(type.Name + " (" + i + ")", true);
                 child.transform.SetParent(go.transform, false);
-                AddBlank(child, type);
+                AddPrefabBlank(child, type);
             }
-            inPrefab--;
+        }
+
+        internal static Component AddPrefabBlank(GameObject go, Type type)
+        {
+            inPrefab++;
+            try { return AddBlank(go, type); }
+            finally { inPrefab--; }
+        }
+
+        internal static void AddSceneOne(Component c)
+        {
+            sceneOnes[c.GetType()] = c;
+            managerKinds.Add(c.GetType());
+            foreach (FieldInfo f in Fields(c.GetType(), false))
+                if (typeof(MonoBehaviour).IsAssignableFrom(f.FieldType) && !IsEngineType(f.FieldType)) managerKinds.Add(f.FieldType);
+        }
+
+        // The game's fields that its own code assigns (read from the IL of every method of the game's assembly).
+        static HashSet<FieldInfo> assignedFields;
+        static readonly Dictionary<short, System.Reflection.Emit.OpCode> opCodes = typeof(System.Reflection.Emit.OpCodes)
+            .GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => (System.Reflection.Emit.OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
+
+        static bool SetAtRunTime(FieldInfo field)
+        {
+            if (assignedFields == null)
+            {
+                assignedFields = new HashSet<FieldInfo>();
+                const BindingFlags all = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                foreach (Type t in field.DeclaringType.Assembly.GetTypes())
+                    foreach (MethodInfo m in t.GetMethods(all)) AddAssigned(m); // not constructors: field initializers come before the scene's values
+            }
+            return assignedFields.Contains(field);
+        }
+
+        static void AddAssigned(MethodBase m)
+        {
+            byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+            for (int i = 0; il != null && i < il.Length;)
+            {
+                short code = il[i] == 0xFE ? (short)(0xFE00 | il[i + 1]) : il[i];
+                i += il[i] == 0xFE ? 2 : 1;
+                if (!opCodes.TryGetValue(code, out var op)) return;
+                if (op == System.Reflection.Emit.OpCodes.Stfld)
+                    try { assignedFields.Add(m.Module.ResolveField(BitConverter.ToInt32(il, i), m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null, m.IsGenericMethod ? m.GetGenericArguments() : null)); }
+                    catch (ArgumentException) { }
+                switch (op.OperandType)
+                {
+                    case System.Reflection.Emit.OperandType.InlineNone: break;
+                    case System.Reflection.Emit.OperandType.ShortInlineBrTarget:
+                    case System.Reflection.Emit.OperandType.ShortInlineI:
+                    case System.Reflection.Emit.OperandType.ShortInlineVar: i += 1; break;
+                    case System.Reflection.Emit.OperandType.InlineVar: i += 2; break;
+                    case System.Reflection.Emit.OperandType.InlineI8:
+                    case System.Reflection.Emit.OperandType.InlineR: i += 8; break;
+                    case System.Reflection.Emit.OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
+                    default: i += 4; break;
+                }
+            }
         }
 
         internal static IEnumerable<Component> InChildren(GameObject go, Type type, bool includeInactive)
@@ -294,7 +362,7 @@ namespace UnityEngine
                     if (v == null) f.SetValue(target, list);
                 }
                 else if (ft.IsArray) { }
-                else if (typeof(Object).IsAssignableFrom(ft)) { if ((Object)v == null) f.SetValue(target, MakeFor(ft, f.Name)); }
+                else if (typeof(Object).IsAssignableFrom(ft)) { if ((Object)v == null) f.SetValue(target, MakeFor(ft, f.Name, f)); }
                 else if (PlainSerializable(ft) && ft != target.GetType())
                 {
                     if (v == null) f.SetValue(target, v = NewPlain(ft));
@@ -326,11 +394,14 @@ namespace UnityEngine
             return array;
         }
 
-        static Object MakeFor(Type type, string name)
+        // A game component field: the scene's manager of that type; or, where the game's code sets the field at run
+        // time (what the player selects), nothing; else a box or slot of its own.
+        static Object MakeFor(Type type, string name, FieldInfo field = null)
         {
             if (type == typeof(GameObject)) return new GameObject(name, true);
             if (!typeof(Component).IsAssignableFrom(type)) return type.IsAbstract ? null : CreateAsset(type, name);
-            if (!IsEngineType(type)) return SceneOne(type);
+            if (!IsEngineType(type) && (field == null || type.IsAbstract || managerKinds.Contains(type))) return SceneOne(type);
+            if (!IsEngineType(type)) return SetAtRunTime(field) ? null : AddPrefabBlank(new GameObject(name, true), type);
             if (Concrete(type).IsAbstract) return null;
             var go = new GameObject(name, true);
             return typeof(Transform).IsAssignableFrom(type) ? go.transform : AddBlank(go, type);
@@ -404,7 +475,7 @@ namespace UnityEngine
                 else if (v is Object o && o != null)
                 {
                     if (map.TryGetValue(o, out Object mapped)) f.SetValue(to, mapped);
-                    else if (!blank || !(o is GameObject || o is Component) || (o is MonoBehaviour && !IsEngineType(o.GetType()))) f.SetValue(to, o);
+                    else if (!blank || !(o is GameObject || o is Component) || managerKinds.Contains(o.GetType())) f.SetValue(to, o);
                 }
             }
             if (blank && !engine) Fill(to, 0);
@@ -574,6 +645,7 @@ namespace UnityEngine
                     if (!scenes.TryGetValue(index, out var scene)) { Debug.LogError("Scene with build index " + index + " is not registered."); continue; }
                     foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.dontDestroy).ToList()) DestroyNow(go);
                     sceneOnes.Clear();
+                    managerKinds.Clear();
                     suspend++;
                     try { scene.build(); }
                     finally { suspend--; }

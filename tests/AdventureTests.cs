@@ -304,8 +304,6 @@ public class AdventureTests
         heroSlot.ChangeStance(other); // too soon
         Assert.Equal(stance, hero.currentBattleStance);
 
-        // the scene holds the 7 enemy slots that PopulateEnemies fills; the stand-in's extra blank ones hold default characters
-        GM.exploreUI.enemyBattleSlots = GM.exploreUI.enemyBattleSlots.Take(7).ToArray();
         BattleSlot slot = GM.exploreUI.enemyBattleSlots.First(s => s.character != null && s.character.status != CombatStatus.dead);
         slot.TargetMe();
         Assert.Same(slot.character, GM.combat.currentTargetedEnemy);

@@ -52,25 +52,11 @@ public class AlchemistApothecaryTests
         GM.apothecaryMgr.SetupOnStartup();
         GM.player.apothecary.RestockStore(GM);
         GM.marketplaceMgr.SetupOnStartup();
-        ApothecaryManager P = GM.apothecaryMgr;
-        // the scene's selected-item boxes are apothecary slots
-        P.selectedDonateItemSlot.slotLocation = P.selectedStorageItemSlot.slotLocation = P.selectedDistillerItemSlot.slotLocation = Feature.apothecary;
         GM.marketplaceMgr.DirectToApothecary("");
-        return P;
+        return GM.apothecaryMgr;
     }
 
-    static StoreSellSlot StoreSlot(ApothecaryManager P, int i)
-    {
-        StoreSellSlot slot = P.storeSellSlotContainer.GetComponentsInChildren<StoreSellSlot>()[i];
-        slot.feature = Feature.apothecary; // as the scene's store slots hold
-        return slot;
-    }
-
-    static InventorySlot Box(InventorySlot[] boxes, int i, Feature location)
-    {
-        boxes[i].slotLocation = location; // as the scene's boxes hold
-        return boxes[i];
-    }
+    static StoreSellSlot StoreSlot(ApothecaryManager P, int i) => P.storeSellSlotContainer.GetComponentsInChildren<StoreSellSlot>()[i];
 
     // distilling opens at apothecary level 1, brewing at 3: the XP that buying and donating earn
     static void ReachLevel(GameManager GM, int level)
@@ -219,7 +205,7 @@ public class AlchemistApothecaryTests
         ApothecaryManager P = NewApothecary(out GameManager GM);
         Drop(GM, 1400, 3);
         P.EnterDonateMode();
-        InventorySlot box = Box(P.donateInventorySlots, 0, Feature.apothecary);
+        InventorySlot box = P.donateInventorySlots[0];
         box.UseItem();
         P.ChangeQuantityButton(99);
         Assert.Equal(3, P.quantitySelectedForDonation);
@@ -241,11 +227,11 @@ public class AlchemistApothecaryTests
         GM.player.GainResource(ResourceType.marketCredits, 10, GM);
         P.EnterStorageMode();
 
-        Box(P.inventoryStorageDisplayBoxes, 0, Feature.adventure).UseItem();
+        P.inventoryStorageDisplayBoxes[0].UseItem();
         P.ChangeQuantityButton(99);
         Assert.True(P.storeRetrieveButton.interactable);
         P.TransferItemToOrFromStorage();
-        Box(P.inventoryStorageDisplayBoxes, 0, Feature.adventure).UseItem();
+        P.inventoryStorageDisplayBoxes[0].UseItem();
         P.ChangeQuantityButton(99);
         P.TransferItemToOrFromStorage();
         Assert.Empty(GM.player.inv.consumables);
@@ -253,7 +239,7 @@ public class AlchemistApothecaryTests
 
         P.SortStorage("type");
         Assert.Equal(new[] { 1400, 1520 }, GM.player.apothecary.storage.Select(s => s.itemID));
-        Box(P.storageDisplayBoxes, 0, Feature.apothecary).UseItem();
+        P.storageDisplayBoxes[0].UseItem();
         Assert.Equal("Retrieve", P.storeRetreiveButtonText.text);
         P.transferItemAmountInput.text = "12";
         P.ValidateAmountEntered();
@@ -279,7 +265,7 @@ public class AlchemistApothecaryTests
         GM.player.GainResource(ResourceType.marketCredits, 100, GM);
         P.EnterDistillMode();
         P.ShowDistillerPanel();
-        Box(P.inventoryDistillerDisplayBoxes, 1, Feature.apothecary).UseItem();
+        P.inventoryDistillerDisplayBoxes[1].UseItem();
         P.SetConcentrateOrDilute();
         Assert.True(P.concentrating);
         P.ChangeQuantityButton(99);
@@ -314,7 +300,7 @@ public class AlchemistApothecaryTests
         GM.player.GainResource(ResourceType.marketCredits, 100, GM);
         P.EnterDistillMode();
         P.ShowDistillerPanel();
-        Box(P.inventoryDistillerDisplayBoxes, 0, Feature.apothecary).UseItem();
+        P.inventoryDistillerDisplayBoxes[0].UseItem();
         P.SetConcentrateOrDilute();
         P.ChangeQuantityButton(99);
         Assert.False(P.loadDistillerButton.interactable); // two are too few to concentrate
@@ -346,7 +332,6 @@ public class AlchemistApothecaryTests
         ItemData data = box.data;
         int ingredient = data.brewIngredients[0];
         Drop(GM, ingredient, 4);
-        box.slotLocation = Feature.apothecary; // as the scene's boxes hold
         box.UseItem();
         Assert.Same(data, P.selectedBrewItemData);
         P.ChangeQuantityButton(99);
@@ -375,7 +360,6 @@ public class AlchemistApothecaryTests
         P.EnterBrewMode();
         P.ShowBrewSelectItemPanel(0);
         InventorySlot box = P.brewingItemSelectionDisplayBoxes.First(b => b.gameObject.activeSelf && b.data != null && b.data.brewIngredients.Count == 1);
-        box.slotLocation = Feature.apothecary;
         box.UseItem();
         P.ChangeQuantityButton(99);
         Assert.Equal(0, P.quantitySelectedForBrewing);
@@ -397,7 +381,6 @@ public class AlchemistApothecaryTests
     public void UpgradePointsAreBoughtAndSpentOnUpgrades()
     {
         ApothecaryManager P = NewApothecary(out GameManager GM);
-        P.upgPointCostBoxes = P.upgPointCostBoxes.Take(7).ToArray(); // the scene's seven point boxes
         GM.player.GainResource(ResourceType.mullets, 1990, GM);
         P.EnterUpgradeMode();
 

@@ -6,14 +6,11 @@ using Xunit;
 // Issue 21: artifacts, chargers, the artifactory's upgrade nodes and workers, and relics, played as a user would.
 public class ArtifactsRelicsTests
 {
-    // A new game whose fortress is open, with the artifactory (25) or the reliquary (50) built for mullets; the
-    // upgrade tree's nodes first get the ids that the scene file gives them.
-    static GameManager Built(int building, params int[] nodeIds)
+    // A new game whose fortress is open, with the artifactory (25) or the reliquary (50) built for mullets.
+    static GameManager Built(int building)
     {
         GameManager GM = Play.NewGame();
         EngineHost.Find<PlotPanel>().CloseBox();
-        Transform tree = building == 25 ? GM.artifactMgr.upgradeNodeContainer : GM.relicMgr.upgradeNodeContainer;
-        SetNodeIds(tree, nodeIds);
         GM.player.fortress.UnlockFortress(GM);
         EngineHost.Run(1.5f);
         EngineHost.Find<PlotPanel>()?.CloseBox();
@@ -22,38 +19,7 @@ public class ArtifactsRelicsTests
         GM.fortressMgr.GetBuildingSlot(building).PressManageButton();
         GM.fortressMgr.StartConstruction();
         EngineHost.Run(building == 25 ? 185 : 605);
-        GM.relicMgr.selectedUpgNode = null; // the scene holds no node there until one is clicked
         return GM;
-    }
-
-    static void SetNodeIds(Transform tree, int[] ids)
-    {
-        FeatureUpgradeNode[] nodes = tree.GetComponentsInChildren<FeatureUpgradeNode>();
-        for (int i = 0; i < ids.Length; i++) nodes[i].upgradeID = ids[i];
-    }
-
-    // Back to the title, where time passes, then the newest save is loaded and the offline report closed.
-    static GameManager Reload(GameManager GM, float secondsAway)
-    {
-        GM.ReturnToMainMenu();
-        EngineHost.Run(secondsAway);
-        Menu title = EngineHost.Find<Menu>();
-        title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)
-            .Where(b => b.save != null).OrderByDescending(b => b.save.saveEpochTime).First().LoadSavedGame();
-        EngineHost.Run(1);
-        GM = EngineHost.Find<GameManager>();
-        GM.CloseOfflineProgress();
-        return GM;
-    }
-
-    // what the third world's second battle does when it brings workers
-    static void UnlockWorkers(GameManager GM)
-    {
-        GM.player.Unlock(Unlocks.workers);
-        GM.player.fortress.workers = 3;
-        GM.headerMgr.SetupOnStartup();
-        GM.fortressMgr.GetBuildingSlot(500).UnlockBuilding();
-        GM.fortressMgr.UpdateWorkerText();
     }
 
     static ArtifactChargerSlot RedCharger(GameManager GM) => GM.artifactMgr.chargingShelfSlots.First(s => s.charger == GM.player.artifactory.GetCharger(ArtifactColor.red));
@@ -76,7 +42,8 @@ public class ArtifactsRelicsTests
         RedCharger(GM).ShowDetails();
         AM.LoadSelectedArtifact();
 
-        GM = Reload(GM, 6 * 3600);
+        GM = GM.ReloadThroughTitle(6 * 3600);
+        GM.CloseOfflineProgress();
         AM = GM.artifactMgr;
         GM.ChangeTabs(GM.artifactsGroup);
         brain = GM.player.artifactory.GetArtifact(80);
@@ -107,7 +74,6 @@ public class ArtifactsRelicsTests
     {
         GameManager GM = Built(25);
         ArtifactMgr AM = GM.artifactMgr;
-        AM.artifactShelfSlots = AM.artifactShelfSlots.Take(18).ToArray(); // the scene's shelf holds 18
         GM.ChangeTabs(GM.artifactsGroup);
         Assert.Equal("Shelf 1 of 3", AM.currentShelfText.text);
         AM.PrevPage();
@@ -150,7 +116,8 @@ public class ArtifactsRelicsTests
         Assert.Equal(0, red.charger.artifactId);
         Assert.True(AM.chargerLoadArtButton.gameObject.activeSelf);
 
-        GM = Reload(GM, 9 * 3600); // the empty charger stores charge
+        GM = GM.ReloadThroughTitle(9 * 3600); // the empty charger stores charge
+        GM.CloseOfflineProgress();
         AM = GM.artifactMgr;
         GM.ChangeTabs(GM.artifactsGroup);
         red = RedCharger(GM);
@@ -186,10 +153,9 @@ public class ArtifactsRelicsTests
         RedCharger(GM).ShowDetails();
         AM.LoadSelectedArtifact();
         AM.EjectSelectedArtifact();
-        GM = Reload(GM, 9 * 3600);
+        GM = GM.ReloadThroughTitle(9 * 3600);
+        GM.CloseOfflineProgress();
         AM = GM.artifactMgr;
-        SetNodeIds(AM.upgradeNodeContainer, new[] { 100, 101 });
-        AM.LoadUpgradeNodes(); // as the load did, with the scene's ids
         GM.ChangeTabs(GM.artifactsGroup);
         RedCharger(GM).ShowDetails();
         AM.LevelUpCharger(); // a charger level is an upgrade point
@@ -206,7 +172,7 @@ public class ArtifactsRelicsTests
         Assert.True(nodes[1].upgrade.unlocked);
         Assert.Equal(0, AM.availableUpgPoints);
 
-        UnlockWorkers(GM);
+        GM.UnlockWorkers();
         double speed = AM.allChargeSpeedMult;
         AM.ChangeWorkerAmount(1);
         Assert.Equal(1, AM.artifactFeature.assignedWorkers);
@@ -223,7 +189,7 @@ public class ArtifactsRelicsTests
     [Fact]
     public void ArtifactActionsAreRefusedWithoutChargeStorageTargetPointsOrWorkers()
     {
-        GameManager GM = Built(25, 100);
+        GameManager GM = Built(25);
         ArtifactMgr AM = GM.artifactMgr;
         GM.ChangeTabs(GM.artifactsGroup);
         ArtifactChargerSlot red = RedCharger(GM);
@@ -247,7 +213,7 @@ public class ArtifactsRelicsTests
 
         AM.ChangeWorkerAmount(1); // no workers yet
         Assert.Equal(0, AM.artifactFeature.assignedWorkers);
-        UnlockWorkers(GM);
+        GM.UnlockWorkers();
         for (int i = 0; i < 5; i++) AM.ChangeWorkerAmount(1);
         Assert.Equal(3, AM.artifactFeature.assignedWorkers);
         for (int i = 0; i < 5; i++) AM.ChangeWorkerAmount(-1);
@@ -258,7 +224,7 @@ public class ArtifactsRelicsTests
     [Fact]
     public void RelicsActivateOnAFreePedestalTriggerAndProduceOverRunAndCoolDownWhenDeactivated()
     {
-        GameManager GM = Built(50, 100, 101);
+        GameManager GM = Built(50);
         RelicMgr RM = GM.relicMgr;
         Assert.True(GM.player.GetFeature(Feature.relics).unlocked);
         Assert.Equal(2, GM.player.reliquary.relics.Count);
@@ -296,7 +262,7 @@ public class ArtifactsRelicsTests
         Assert.Equal(1.1, RM.relicFeatureXpGain, 4);
         RM.ToggleOverlay();
 
-        UnlockWorkers(GM);
+        GM.UnlockWorkers();
         double cycle = RM.relicTriggerCycleBonus;
         RM.AdjustWorkers(1);
         Assert.Equal(1, RM.relicFeature.assignedWorkers);

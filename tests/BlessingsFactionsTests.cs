@@ -27,8 +27,7 @@ public class BlessingsFactionsTests
         return GM;
     }
 
-    // ... then the fortress opens and the shrine is built, which unlocks blessings. The offering slots get the
-    // ids that the scene file gives them.
+    // ... then the fortress opens and the shrine is built, which unlocks blessings.
     static GameManager ShrineBuilt(string name)
     {
         GameManager GM = WorldsBeaten(name);
@@ -39,8 +38,6 @@ public class BlessingsFactionsTests
         GM.fortressMgr.StartConstruction();
         EngineHost.Run(250);
         Assert.True(GM.player.GetFeature(Feature.blessings).unlocked);
-        OfferingSlot[] slots = Offerings(GM);
-        for (int i = 0; i < slots.Length; i++) slots[i].slot = i;
         return GM;
     }
 

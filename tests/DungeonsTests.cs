@@ -457,13 +457,10 @@ public class DungeonsTests
         Assert.Empty(EngineHost.Errors);
     }
 
-    // The Divers' Den built in the fortress opens diving; the upgrade tree's nodes hold the ids the scene file gives them.
+    // The Divers' Den built in the fortress opens diving.
     static GameManager DivingGame()
     {
         GameManager GM = NewGame();
-        int[] ids = Enum.GetValues(typeof(DiverUpgradeTypes)).Cast<int>().ToArray();
-        DiverUpgradeNode[] nodes = GM.dungeonDiverMgr.upgradeNodeContainer.GetComponentsInChildren<DiverUpgradeNode>();
-        for (int i = 0; i < nodes.Length; i++) nodes[i].upgradeID = ids[i % ids.Length];
         GM.player.fortress.UnlockFortress(GM);
         Run(GM, 1.5f);
         GM.player.GainResource(ResourceType.mullets, 5000, GM);

@@ -6,16 +6,10 @@ using Xunit;
 public class FortressTests
 {
     // A new game whose fortress opens the way beating the first miniboss opens it, with the tab shown.
-    static GameManager FortressGame(int[] nodeIds = null)
+    static GameManager FortressGame()
     {
         GameManager GM = Play.NewGame();
         EngineHost.Find<PlotPanel>().CloseBox();
-        if (nodeIds != null)
-        {
-            // the ids that the scene file gives the upgrade tree's nodes
-            FeatureUpgradeNode[] nodes = GM.fortressMgr.upgradeNodeContainer.GetComponentsInChildren<FeatureUpgradeNode>();
-            for (int i = 0; i < nodeIds.Length; i++) nodes[i].upgradeID = nodeIds[i];
-        }
         GM.player.fortress.UnlockFortress(GM);
         CloseStory();
         GM.fortressMgr.ActivateTab();
@@ -37,16 +31,6 @@ public class FortressTests
     {
         GM.fortressMgr.GetBuildingSlot(id).PressManageButton();
         GM.fortressMgr.StartConstruction();
-    }
-
-    // what the third world's second battle does when it brings workers
-    static void UnlockWorkers(GameManager GM)
-    {
-        GM.player.Unlock(Unlocks.workers);
-        GM.player.fortress.workers = 3;
-        GM.headerMgr.SetupOnStartup();
-        GM.fortressMgr.GetBuildingSlot(500).UnlockBuilding();
-        GM.fortressMgr.UpdateWorkerText();
     }
 
     [Fact]
@@ -126,7 +110,7 @@ public class FortressTests
     {
         GameManager GM = FortressGame();
         Mullets(GM, 4200);
-        UnlockWorkers(GM);
+        GM.UnlockWorkers();
         CloseStory();
         GM.player.Unlock(Unlocks.queuedBuilds);
         GM.fortressMgr.GetBuildingSlot(51).UnlockBuilding();
@@ -177,7 +161,7 @@ public class FortressTests
     [Fact]
     public void UpgradePointsRaiseTheChosenNodeItsBonusAndUnlockTheNext()
     {
-        GameManager GM = FortressGame(new[] { 200, 201 });
+        GameManager GM = FortressGame();
         Mullets(GM, 500);
         GM.player.Unlock(Unlocks.queuedBuilds);
         foreach (int id in new[] { 2, 3, 4, 5, 13, 15 }) Build(GM, id);
@@ -189,7 +173,7 @@ public class FortressTests
         GM.fortressMgr.ToggleOverlay();
         Assert.Equal("2", GM.fortressMgr.currentUpgPointsText.text);
         FeatureUpgradeNode[] nodes = GM.fortressMgr.upgradeNodeContainer.GetComponentsInChildren<FeatureUpgradeNode>();
-        FeatureUpgradeNode outspaceous = nodes[0], hastyHammers = nodes[1];
+        FeatureUpgradeNode outspaceous = nodes.First(n => n.upgradeID == 200), hastyHammers = nodes.First(n => n.upgradeID == 201);
         Assert.False(hastyHammers.upgrade.unlocked);
 
         outspaceous.UpgradeConfirmation();
@@ -254,7 +238,7 @@ public class FortressTests
     {
         GameManager GM = FortressGame();
         Mullets(GM, 100);
-        UnlockWorkers(GM);
+        GM.UnlockWorkers();
         CloseStory();
         Build(GM, 15);
         EngineHost.Run(61);

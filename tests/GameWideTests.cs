@@ -20,24 +20,15 @@ public class GameWideTests
 
     static HintBox[] Hints(GameManager GM) => GM.mainCanvas.GetComponentsInChildren<HintBox>();
 
-    // a settings box as the scene sets it up: its setting type, then loaded by the settings tab
-    static SettingsBox SettingBox(GameManager GM, int slot, SettingType type)
-    {
-        SettingsBox box = GM.settingsMgr.settingsBoxes[slot];
-        box.settingType = type;
-        box.LoadSetting();
-        return box;
-    }
+    static SettingsBox SettingBox(GameManager GM, SettingType type) => GM.settingsMgr.settingsBoxes.First(b => b.settingType == type);
 
     [Fact]
     public void MenuButtonsChangeTabsKeepLockedOnesShutAndFlashAlerts()
     {
         GameManager GM = Start();
         MenuButton[] buttons = GM.menuController.menuButtons;
-        MenuButton fortress = buttons[0], overview = buttons[1], research = buttons[2];
-        fortress.requiredFeature = Feature.fortress; fortress.target = GM.fortressGroup; fortress.bigButton = true;
-        overview.target = GM.overviewGroup;
-        research.requiredFeature = Feature.research; research.target = GM.researchGroup;
+        MenuButton fortress = buttons.Single(b => b.target == GM.fortressGroup), overview = buttons.Single(b => b.target == GM.overviewGroup),
+            research = buttons.Single(b => b.target == GM.researchGroup);
 
         GM.menuController.CheckButtonUnlocks();
         Assert.False(fortress.menuButton.interactable);
@@ -118,7 +109,7 @@ public class GameWideTests
     public void AutosaveSettingFlipsOnceAndTheGameStopsAndResumesSaving()
     {
         GameManager GM = Start();
-        SettingsBox box = SettingBox(GM, 0, SettingType.autoSave);
+        SettingsBox box = SettingBox(GM, SettingType.autoSave);
         Assert.True(box.settingToggle.isOn);
 
         box.ToggleSetting();
@@ -140,14 +131,14 @@ public class GameWideTests
     {
         GameManager GM = Start();
         int hints = Hints(GM).Length;
-        SettingBox(GM, 0, SettingType.hints).ToggleSetting();
+        SettingBox(GM, SettingType.hints).ToggleSetting();
         GM.mapSelectionMgr.mapNodes[0].SelectMap((int)MapType.overworld);
         Assert.Equal(hints, Hints(GM).Length);
 
         GM.player.GainResource(ResourceType.mullets6, 9, GM);
         GM.purchaseMgr.ShowDragonMulletStore();
         PurchaseBox warp = GM.purchaseMgr.usablesBoxContainer.GetComponentsInChildren<PurchaseBox>(true).First(b => b.itemData?.id == 1000100);
-        SettingBox(GM, 1, SettingType.mulleteriaConfBox).ToggleSetting();
+        SettingBox(GM, SettingType.mulleteriaConfBox).ToggleSetting();
         warp.ItemPurchase(); // no confirmation box: bought at once
         Assert.False(GM.purchaseMgr.dragonMulletStoreConfirmationWindow.activeSelf);
         Assert.Equal(0, GM.player.GetResource(ResourceType.mullets6).amount);

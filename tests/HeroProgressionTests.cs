@@ -17,17 +17,6 @@ public class HeroProgressionTests
         for (float t = 0; t < seconds && (done == null || !done()); t += 2) { CloseBoxes(GM); EngineHost.Run(2); }
     }
 
-    // Back to the title (the game saves its current slot), time passes, and that save is loaded.
-    static GameManager Reload(GameManager GM, float secondsOnTitle)
-    {
-        int slot = GM.currentSaveSlot;
-        GM.ReturnToMainMenu();
-        EngineHost.Run(secondsOnTitle);
-        EngineHost.Find<Menu>().saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)[slot - 1].LoadSavedGame();
-        EngineHost.Run(1);
-        return EngineHost.Find<GameManager>();
-    }
-
     static GameManager NewGame()
     {
         GameManager GM = Play.NewGame();
@@ -41,18 +30,7 @@ public class HeroProgressionTests
         GM.heroMgr.SwitchHeroDetailsPanel(panel);
     }
 
-    // The talent grid as the scene holds it: one slot per talent; the stand-in's surplus blank slots hold none.
-    static TalentSlot[] TalentSlots(GameManager GM)
-    {
-        TalentSlot[] slots = GM.heroMgr.talentManager.upgradesContainer.GetComponentsInChildren<TalentSlot>();
-        int[] ids = Enumerable.Range(0, 10000).Where(i => TalentDB.GetTalentData(i) != null).ToArray();
-        for (int i = 0; i < slots.Length; i++)
-        {
-            if (i < ids.Length) slots[i].slotID = ids[i];
-            else slots[i].talent = null;
-        }
-        return slots;
-    }
+    static TalentSlot[] TalentSlots(GameManager GM) => GM.heroMgr.talentManager.upgradesContainer.GetComponentsInChildren<TalentSlot>(true);
 
     // Talents open in world 3, where the game unlocks them and resets every hero's talents.
     static Hero UnlockTalents(GameManager GM, int levels)
@@ -98,9 +76,8 @@ public class HeroProgressionTests
         EngineHost.Run(1.2f);
         Assert.False(tm.resetPointsButton.interactable); // the unlock started the reset countdown
 
-        GM = Reload(GM, 5); // loading sets each hero's class again, which clears the countdown (HeroManager.SetUpOnStartup)
+        GM = GM.ReloadThroughTitle(5); // loading sets each hero's class again, which clears the countdown (HeroManager.SetUpOnStartup)
         h = GM.player.heroes[0];
-        TalentSlots(GM);
         ShowHeroDetails(GM, 0, "talents");
         EngineHost.Run(1.2f);
         Assert.Equal(1, h.GetTalent(1010).level);
@@ -246,9 +223,7 @@ public class HeroProgressionTests
         GM.presitgeMgr.SetupOnStartup();
         PresitgeMgr pm = GM.presitgeMgr;
         GM.heroMgr.ShowPrestigePanel();
-        PrestigeUpgradeBox box = pm.statUpgBoxes[0];
-        box.upgradeType = PrestigeUpgradeType.strength; // the box's upgrade, as the scene sets it
-        box.stat = Stats.strength;
+        PrestigeUpgradeBox box = pm.statUpgBoxes.First(b => b.upgradeType == PrestigeUpgradeType.strength);
         pm.ChangeHero(0);
         Assert.False(pm.reinmulletateButton.gameObject.activeSelf);
         box.AddLevel();
@@ -318,7 +293,7 @@ public class HeroProgressionTests
         EngineHost.Run(60);
         Assert.True(h.GetDojoProgress(task.id).effortToNextLevelLeft[0] < left);
 
-        GM = Reload(GM, 50000); // offline time counts up to 12 hours
+        GM = GM.ReloadThroughTitle(50000); // offline time counts up to 12 hours
         h = GM.player.heroes[0];
         task = GM.player.dojo.trainingItems[0];
         Assert.Equal(1, h.GetDojoProgress(task.id).level[0]);
@@ -326,7 +301,7 @@ public class HeroProgressionTests
         Assert.Equal(DojoActivity.repairing, task.currentActivity);
         GM.CloseOfflineProgress();
 
-        GM = Reload(GM, 20000);
+        GM = GM.ReloadThroughTitle(20000);
         h = GM.player.heroes[0];
         task = GM.player.dojo.trainingItems[0];
         Assert.Equal(DojoActivity.inUse, task.currentActivity);

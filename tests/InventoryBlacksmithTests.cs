@@ -134,9 +134,7 @@ public class InventoryBlacksmithTests
         GM.marketplaceMgr.UnlockMarket();
         GM.player.GetResource(ResourceType.marketCredits).Gain(100, GM);
         GM.apothecaryMgr.EnterStorageMode();
-        GM.apothecaryMgr.selectedStorageItemSlot.slotLocation = Feature.apothecary; // as the scene sets the slots
         InventorySlot storageSlot = GM.apothecaryMgr.inventoryStorageDisplayBoxes[0];
-        storageSlot.slotLocation = Feature.adventure;
         storageSlot.QuickFunction(); // the whole stack goes to storage
         Assert.Equal(new[] { 10 }, Stacks(GM.player.inv.consumables, 1000));
         Assert.Equal(30, GM.player.apothecary.storage.Where(s => s.itemID == 1000).Sum(s => s.quantity));

@@ -15,13 +15,6 @@ public class LibraryGardenTests
         EngineHost.Find<PlotPanel>()?.CloseBox();
     }
 
-    // The scene's garden holds 10 plot boxes (the most plots there can be) and a troll page of 12 slots.
-    static void SceneGarden(GameManager GM)
-    {
-        GM.gardenMgr.gardenPlotBoxes = GM.gardenMgr.gardenPlotBoxes.Take(10).ToArray();
-        GM.gardenMgr.gardenUpgradeSlots = GM.gardenMgr.gardenUpgradeSlots.Take(12).ToArray();
-    }
-
     // A new game with the fortress open (as the first miniboss opens it), workers if asked (as world 3 brings them),
     // and the building built from its manage panel with the mullets it costs.
     static GameManager WithBuilding(int id, bool workers = false)
@@ -32,36 +25,15 @@ public class LibraryGardenTests
         CloseStory();
         if (workers)
         {
-            GM.player.Unlock(Unlocks.workers);
-            GM.player.fortress.workers = 3;
-            GM.headerMgr.SetupOnStartup();
-            GM.fortressMgr.GetBuildingSlot(500).UnlockBuilding();
-            GM.fortressMgr.UpdateWorkerText();
+            GM.UnlockWorkers();
             CloseStory();
         }
-        SceneGarden(GM);
         GM.player.GainResource(ResourceType.mullets, 5000, GM);
         GM.fortressMgr.GetBuildingSlot(id).PressManageButton();
         GM.fortressMgr.StartConstruction();
         EngineHost.Run(id == 48 ? 301 : 241);
         CloseStory();
         GM.ChangeTabs(id == 48 ? GM.gardenGroup : GM.libraryGroup);
-        return GM;
-    }
-
-    // The player goes back to the title (the game saves), waits, and loads the newer of the two autosave slots (the
-    // one showing the most game time), then closes the offline report.
-    static GameManager Away(GameManager GM, float seconds)
-    {
-        GM.ReturnToMainMenu();
-        EngineHost.Run(seconds);
-        EngineHost.Find<Menu>().saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)
-            .Where(b => b.save != null).OrderBy(b => b.save.player.gameTimer).Last().LoadSavedGame();
-        EngineHost.Run(1);
-        GM = EngineHost.Find<GameManager>();
-        SceneGarden(GM);
-        GM.CloseOfflineProgress();
-        EngineHost.Find<PlotPanel>()?.CloseBox();
         return GM;
     }
 
@@ -99,7 +71,7 @@ public class LibraryGardenTests
         Assert.InRange(book.currentChapterProgress, 1, 3600);
         Assert.True(L.libraryFeature.XP > 0);
 
-        GM = Away(GM, 20000); // enough for one chapter at an adventurer's study rate
+        GM = GM.ReloadThroughTitle(20000); // enough for one chapter at an adventurer's study rate
         L = GM.libraryMgr;
         book = GM.player.library.GetBook(200);
         Assert.Equal(1, book.chaptersComplete);
@@ -174,7 +146,7 @@ public class LibraryGardenTests
         EngineHost.Run(30);
         Assert.InRange(plot.duration, prep - 31, prep - 29);
 
-        GM = Away(GM, 12 * Hour); // 2 h preparing, then growing
+        GM = GM.ReloadThroughTitle(12 * Hour); // 2 h preparing, then growing
         G = GM.gardenMgr;
         plot = GM.player.garden.gardenPlots[0];
         Assert.Equal(GardenPlotFunction.grow, plot.currentActivity);
@@ -187,7 +159,7 @@ public class LibraryGardenTests
         Assert.True(G.gardenFeature.XP > xp);
         Assert.Equal((GardenPlotFunction.replant, 1), (plot.currentActivity, plot.consecutiveHarvestCount));
 
-        GM = Away(GM, 2 * Hour);
+        GM = GM.ReloadThroughTitle(2 * Hour);
         plot = GM.player.garden.gardenPlots[0];
         GardenPlotBox box = GM.gardenMgr.gardenPlotBoxes[0];
         corn = Res(GM, ResourceType.garden1);
@@ -196,7 +168,7 @@ public class LibraryGardenTests
         Assert.Equal((GardenPlotFunction.replant, 2), (plot.currentActivity, plot.consecutiveHarvestCount));
         Assert.Equal(corn + harvest, Res(GM, ResourceType.garden1), 6);
 
-        GM = Away(GM, 2 * Hour);
+        GM = GM.ReloadThroughTitle(2 * Hour);
         G = GM.gardenMgr;
         plot = GM.player.garden.gardenPlots[0];
         corn = Res(GM, ResourceType.garden1);
@@ -209,8 +181,8 @@ public class LibraryGardenTests
         G.StartEngineering();
         G.ConfirmAction();
         Assert.Equal(GardenPlotFunction.engineer, plot.currentActivity);
-        GM = Away(GM, 12 * Hour);
-        GM = Away(GM, 12 * Hour); // 20 h of one plot's effort
+        GM = GM.ReloadThroughTitle(12 * Hour);
+        GM = GM.ReloadThroughTitle(12 * Hour); // 20 h of one plot's effort
         Assert.Equal(2, GM.player.garden.highestUnlockedPlant);
         int troll = GardenUpgradeData.GetUpgradeIdList().First(id => GardenUpgradeData.GetGardenUpgradeData(id).plantTypeCost == ResourceType.garden2);
         Assert.NotNull(GM.player.garden.GetGardenUpgrade(troll)); // the new plant lured its troll
@@ -228,7 +200,7 @@ public class LibraryGardenTests
         G.ConfirmAction();
         Assert.Equal(GardenPlotFunction.transition, GM.player.garden.gardenPlots[0].currentActivity);
 
-        GM = Away(GM, 12 * Hour);
+        GM = GM.ReloadThroughTitle(12 * Hour);
         G = GM.gardenMgr;
         GardenPlot plot = GM.player.garden.gardenPlots[0];
         G.ToggleConfirmationBox(1); // no more questions

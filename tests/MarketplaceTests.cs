@@ -40,20 +40,13 @@ public class MarketplaceTests
     {
         GM.armoryMgr.EnterPurchaseMode();
         StoreSellSlot slot = GM.armoryMgr.armorySlots[0];
-        slot.feature = Feature.armory; // as the scene's slot holds
         Equipment equipment = slot.item.ConvertToEquipment();
         slot.SelectItem();
         GM.armoryMgr.PurchaseItem();
         return equipment;
     }
 
-    // the scene's sell boxes are tavern-located slots (InventorySlot.UseItem)
-    static InventorySlot SellBox(GameManager GM, int i)
-    {
-        InventorySlot box = GM.armoryMgr.equipmentSellBoxes[i];
-        box.slotLocation = Feature.tavern;
-        return box;
-    }
+    static InventorySlot SellBox(GameManager GM, int i) => GM.armoryMgr.equipmentSellBoxes[i];
 
     static int Count(GameManager GM, int id) => GM.inventoryMgr.GetItemCountFromInventory(id, ItemType.material, false);
 
@@ -122,7 +115,6 @@ public class MarketplaceTests
         GM.player.SpendResource(ResourceType.mullets, 10); // the starting mullets, spent
         GM.armoryMgr.EnterPurchaseMode();
         StoreSellSlot slot = GM.armoryMgr.armorySlots[0];
-        slot.feature = Feature.armory;
         slot.SelectItem();
         Assert.False(GM.armoryMgr.purchaseButton.interactable);
         GM.armoryMgr.PurchaseItem();
@@ -205,13 +197,11 @@ public class MarketplaceTests
         GM.armoryMgr.EnterStorageMode();
 
         InventorySlot invBox = GM.armoryMgr.equipmentDisplayBoxes[0];
-        invBox.slotLocation = Feature.armory; // the scene's inventory boxes in storage mode
         invBox.UseItem();
         Assert.Empty(GM.player.inv.equipment);
         Assert.Same(equipment, Assert.Single(GM.player.armorer.storedEquipment));
 
         InventorySlot storeBox = GM.armoryMgr.storageDisplayBoxes[0];
-        storeBox.slotLocation = Feature.cartographer; // the scene's storage boxes
         storeBox.UseItem();
         Assert.Empty(GM.player.armorer.storedEquipment);
         Assert.Same(equipment, Assert.Single(GM.player.inv.equipment));
@@ -240,7 +230,6 @@ public class MarketplaceTests
         GM.marketplaceMgr.DirectToBazaar("");
         GM.bazaarMgr.NavButtonPress("purchase");
         StoreSellSlot slot = GM.bazaarMgr.storeSellSlots[0];
-        slot.feature = Feature.bazaar;
         ItemStock stock = GM.player.bazaar.itemStock[0];
         ResourceType costType = ItemDB.GetItemData(stock.itemID).resourceCostType;
         GM.player.GainResource(costType, 5000, GM);
@@ -270,7 +259,6 @@ public class MarketplaceTests
         GM.bazaarMgr.NavButtonPress("disposal");
         GM.bazaarMgr.ChangeOozeDisposalOutput(1);
         StoreSellSlot slot = GM.bazaarMgr.donateSlotContainer.GetComponentsInChildren<StoreSellSlot>()[0];
-        slot.feature = Feature.bazaar;
 
         slot.SelectItem();
         GM.bazaarMgr.ChangeQuantityButton(99);
@@ -338,7 +326,6 @@ public class MarketplaceTests
     {
         GameManager GM = NewBazaar();
         BazaarMgr bazaar = GM.bazaarMgr;
-        bazaar.upgPointCostBoxes = bazaar.upgPointCostBoxes.Take(7).ToArray(); // the scene's seven point boxes
         GM.player.GainResource(ResourceType.mullets, 1990, GM);
         GM.marketplaceMgr.DirectToBazaar("upgrade");
 

@@ -30,15 +30,25 @@ public static class Play
 
 public static class PlayExtensions
 {
-    // Back to the title screen (the game saves), where time may pass, then the latest save is loaded.
+    // Back to the title screen (the game saves its current slot), where time may pass, then that save is loaded.
     public static GameManager ReloadThroughTitle(this GameManager GM, float secondsOnTitle = 1)
     {
+        int slot = GM.currentSaveSlot;
         GM.ReturnToMainMenu();
         EngineHost.Run(secondsOnTitle);
         Menu title = EngineHost.Find<Menu>();
-        title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)
-            .Where(box => box.save != null).OrderBy(box => box.save.player.gameTimer).Last().LoadSavedGame();
+        title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)[slot - 1].LoadSavedGame();
         EngineHost.Run(1);
         return EngineHost.Find<GameManager>();
+    }
+
+    // What the third world's second battle does when it brings workers.
+    public static void UnlockWorkers(this GameManager GM)
+    {
+        GM.player.Unlock(Unlocks.workers);
+        GM.player.fortress.workers = 3;
+        GM.headerMgr.SetupOnStartup();
+        GM.fortressMgr.GetBuildingSlot(500).UnlockBuilding();
+        GM.fortressMgr.UpdateWorkerText();
     }
 }

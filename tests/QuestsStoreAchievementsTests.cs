@@ -296,7 +296,7 @@ public class QuestsStoreAchievementsTests
         EngineHost.Find<PlotPanel>().CloseBox();
         GM.marketplaceMgr.UnlockMarket();
         Resource dms = GM.player.GetResource(ResourceType.mullets6);
-        Assert.Equal("1 / 1", GM.cheevMgr.pageText.text);
+        Assert.Equal("1 / 3", GM.cheevMgr.pageText.text);
         Assert.StartsWith("0 of ", GM.cheevMgr.summaryText.text);
 
         EngineHost.Run(3650); // "Idle Hands": twelve five-minute stretches
@@ -308,7 +308,7 @@ public class QuestsStoreAchievementsTests
         Assert.Equal(1, GM.player.achievements.Find(a => a.id == 999999).achievements[0].completionProgress);
         Assert.StartsWith("1 of ", GM.cheevMgr.summaryText.text);
         GM.cheevMgr.ChangePage(1);
-        Assert.Equal("1 / 1", GM.cheevMgr.pageText.text);
+        Assert.Equal("2 / 3", GM.cheevMgr.pageText.text);
         Assert.Empty(EngineHost.Errors);
     }
 

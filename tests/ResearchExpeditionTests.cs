@@ -22,7 +22,6 @@ public class ResearchExpeditionTests
     {
         GameManager GM = Play.NewGame();
         EngineHost.Find<PlotPanel>().CloseBox();
-        foreach (ResearchSlot s in GM.researchMgr.currentResearchSlots) s.slotType = ResearchSlotType.active; // the lab's team slots, as the scene sets them
         if (exploreWorld1)
         {
             GM.ChangeTabs(GM.exploreGroup);
@@ -128,6 +127,15 @@ public class ResearchExpeditionTests
         Assert.True(project.effortRequiredLeft < 2000);
         Assert.True(lab.funding < funding + mullets);
         Assert.True(team.GetTotalSlurry() < 10000);
+
+        // reloaded, the team goes on with its project
+        GM = GM.ReloadThroughTitle();
+        GM.CloseOfflineProgress();
+        lab = GM.player.researchLab;
+        team = lab.researchTeams[0];
+        project = lab.GetResearch(1);
+        Assert.Equal(1, team.researchID);
+        Assert.Equal(0, project.slot);
 
         double speed = GM.GetGlobalModValue(GlobalModTypes.researchSpeed);
         for (int i = 0; i < 30 && project.level == 0; i++) Wait(GM, 100);

@@ -20,21 +20,11 @@ public class InventoryUI : MonoBehaviour
 
     void Awake()
     {
-        exploreBagSlots = SlotsOf(exploreBagBox, Feature.exploreBagSlots);
-        consumableSlots = SlotsOf(consumableBox, Feature.inventory);
-        equipSlots = SlotsOf(equipBox, Feature.inventory);
-        materialsSlots = SlotsOf(materialsBox, Feature.inventory);
-        specialSlots = SlotsOf(specialBox, Feature.inventory);
-    }
-
-    InventorySlot[] SlotsOf(Transform box, Feature location)
-    {
-        InventorySlot[] slots = box.GetComponentsInChildren<InventorySlot>();
-        foreach (InventorySlot slot in slots)
-        {
-            slot.slotLocation = location;
-        }
-        return slots;
+        exploreBagSlots = exploreBagBox.GetComponentsInChildren<InventorySlot>();
+        consumableSlots = consumableBox.GetComponentsInChildren<InventorySlot>();
+        equipSlots = equipBox.GetComponentsInChildren<InventorySlot>();
+        materialsSlots = materialsBox.GetComponentsInChildren<InventorySlot>();
+        specialSlots = specialBox.GetComponentsInChildren<InventorySlot>();
     }
 
     public void UpdateUI(ItemType type, bool exploreBag = false)

@@ -93,21 +93,7 @@ public class BlacksmithMgr : MonoBehaviour
         queueSlots = queueContainer.GetComponentsInChildren<BlacksmithQueueSlot>();
         equipSlots = equipContainer.GetComponentsInChildren<InventorySlot>();
         costBoxes = costBoxContainer.GetComponentsInChildren<CostBoxSimple>();
-        //nodes the scene left without an upgrade take the blacksmith's upgrades in tree order; any extra node is hidden
-        List<FeatureUpgradeNode> nodes = new List<FeatureUpgradeNode>();
-        int[] upgradeIds = { 100, 101, 102, 200, 201, 202, 300, 301, 302, 400, 401, 402, 500, 600, 700, 701, 800, 802, 803, 900, 901, 902, 903, 1000, 1001, 1100, 1101, 1200 };
-        foreach (FeatureUpgradeNode node in upgradeNodeContainer.GetComponentsInChildren<FeatureUpgradeNode>())
-        {
-            if (node.upgradeID == 0 && nodes.Count < upgradeIds.Length)
-                node.upgradeID = upgradeIds[nodes.Count];
-            if (node.upgradeID == 0)
-                node.gameObject.SetActive(false);
-            else
-                nodes.Add(node);
-        }
-        featureUpgradeNodes = nodes.ToArray();
-        foreach (InventorySlot slot in equipSlots)
-            slot.slotLocation = Feature.blacksmith;
+        featureUpgradeNodes = upgradeNodeContainer.GetComponentsInChildren<FeatureUpgradeNode>();
         //each forge shows its two fusion items, each queue slot its two item images
         foreach (ForgeSlot forge in forgeSlots)
             if (forge.fusionSlots == null || forge.fusionSlots.Length < 2)

@@ -104,35 +104,9 @@ public class FortressMgr : MonoBehaviour
         {
             buildingSlots = new List<BuildingSlot>(buildingSlotContainer.GetComponentsInChildren<BuildingSlot>());
         }
-        //slots without a building get the buildings not yet placed
-        List<int> ids = BuildingDB.GetBuildingIdList();
-        ids.RemoveAll(id => buildingSlots.Exists(slot => slot.buildingId == id));
-        foreach (BuildingSlot slot in buildingSlots)
-        {
-            if (slot.buildingId == 0 && ids.Count > 0)
-            {
-                slot.buildingId = ids[0];
-                ids.RemoveAt(0);
-            }
-            //a slot laid out here gets its production icons and amounts from its own children
-            if (slot.productionImage == null || slot.productionImage.Length == 0)
-            {
-                slot.productionImage = slot.GetComponentsInChildren<Image>();
-                slot.productionAmount = slot.GetComponentsInChildren<TextMeshProUGUI>();
-            }
-        }
-
         upgradeButtons = upgradeButtonContainer.GetComponentsInChildren<Button>();
         costBoxes = costBoxContainer.GetComponentsInChildren<CostBoxSimple>();
-        foreach (CostBoxSimple box in costBoxes)
-        {
-            box.boxLocation = Feature.fortress;
-        }
         resProdSlots = resProdSlotContainer.GetComponentsInChildren<ResProdSlot>();
-        for (int i = 0; i < resProdSlots.Length; i++)
-        {
-            resProdSlots[i].slot = i;
-        }
         featureUpgradeNodes = upgradeNodeContainer.GetComponentsInChildren<FeatureUpgradeNode>();
     }
 

@@ -24,8 +24,6 @@ public class ClassManager : MonoBehaviour
     void Start()
     {
         classSlots = classSlotsBox.GetComponentsInChildren<ClassSlot>();
-        // the grid holds the classes in id order
-        for (int i = 0; i < classSlots.Length; i++) { classSlots[i].slotID = i; }
         CustomFunctions.HideObject(comparePanel, 0, false);
     }
 
