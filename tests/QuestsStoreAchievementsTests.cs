@@ -330,4 +330,20 @@ public class QuestsStoreAchievementsTests
         Assert.Equal(1, dps.HowManyComplete());
         Assert.Equal(2, dms.amount);
     }
+
+    [Fact]
+    public void ApothecaryStorageUpkeepCountsTowardTheUpkeepGroupOnly()
+    {
+        GameManager GM = Play.NewGame("Keeper");
+        EngineHost.Find<PlotPanel>().CloseBox();
+        GM.marketplaceMgr.UnlockMarket();
+        GM.player.GetFeature(Feature.apothecary).Unlock(GM);
+        GM.apothecaryMgr.SetupOnStartup();
+
+        EngineHost.Run(301); // one storage upkeep and payday (ApothecaryManager.Update), nothing stored
+        Assert.Equal(1, GM.player.achievements.Find(a => a.id == 5210).GetCheevTier(1).completionProgress);
+        Assert.Contains("upkeep", GM.GetAchievementData(5210).achievementData[0].description);
+        Assert.Equal(0, GM.player.achievements.Find(a => a.id == 5190).GetCheevTier(1).completionProgress);
+        Assert.Equal(1, GM.player.achievements.Find(a => a.id == 5140).GetCheevTier(1).completionProgress);
+    }
 }

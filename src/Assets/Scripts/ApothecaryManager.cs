@@ -395,7 +395,7 @@ public class ApothecaryManager : MonoBehaviour
 		{
 			ProcessHeroWorkerCreditPay(payTickPeriod);
 			GM.player.GetResource(ResourceType.marketCredits).Spend(CalculateStorageCharge(payTickPeriod, false));
-			GM.cheevMgr.CheckCheevProgress(3020, 0);
+			GM.cheevMgr.CheckCheevProgress(AchievementType.apothStorageSpend, 0);
 			payTickTime -= payTickPeriod;
 		}
 	}
@@ -493,7 +493,7 @@ public class ApothecaryManager : MonoBehaviour
 		{
 			GM.player.GainResource(new Resource(ResourceType.marketCredits, amount * apothecaryCreditBonus), GM, false);
 		}
-		GM.cheevMgr.CheckCheevProgress(3030, 0);
+		GM.cheevMgr.CheckCheevProgress(AchievementType.apothCreditGain, 0);
 	}
 
 	public void BrewStuff(float duration)
@@ -565,7 +565,7 @@ public class ApothecaryManager : MonoBehaviour
 				}
 			}
 		}
-		GM.cheevMgr.CheckCheevProgress(3010, 0);
+		GM.cheevMgr.CheckCheevProgress(AchievementType.apothStorage, 0);
 		DisplayInventoryForStorage();
 		DisplayStorageForRetrieval();
 		UpdateStoragePerHourCost();
@@ -1412,7 +1412,7 @@ public class ApothecaryManager : MonoBehaviour
 		if (distiller.targetItemID > distiller.sourceItemID) //only update concentrate metrics, not dilute
 		{
 			GM.player.inv.GetItemMetrics(itemToGive.id).UpdateMetric(MetricType.concentrated, giveAmount);
-			GM.cheevMgr.CheckCheevProgress(3050, 0);
+			GM.cheevMgr.CheckCheevProgress(AchievementType.apothGainConcentrated, 0);
 		}
 		else
 		{
@@ -1506,7 +1506,7 @@ public class ApothecaryManager : MonoBehaviour
 		{
 			brewer.Brew(0);
 		}
-		GM.cheevMgr.CheckCheevProgress(3060, 0);
+		GM.cheevMgr.CheckCheevProgress(AchievementType.apothBrewGain, 0);
 
 		apothecaryFeature.GainXP(giveAmount * itemToGive.GetData().level * 10, GM, apothecaryParty);
 		GM.marketplaceMgr.CheckNotifications();
@@ -2064,7 +2064,7 @@ public class ApothecaryManager : MonoBehaviour
 		{
 			apothecaryFeature.GainXP(creditsAwarded, GM, apothecaryParty);
 			GM.player.GetResource(ResourceType.marketCredits).Gain(creditsAwarded, GM);
-			GM.cheevMgr.CheckCheevProgress(3030, 0);
+			GM.cheevMgr.CheckCheevProgress(AchievementType.apothCreditGain, 0);
 		}
 		return 0;
 	}
@@ -2101,7 +2101,7 @@ public class ApothecaryManager : MonoBehaviour
 			selectedPurchaseGridSlot.DeselectItem();
 			GM.PopUpMessage("You bought " + quantitySelectedForPurchase + " " + selectedPurchaseItemSlot.data.name + " for " + DisplayConversions.ConvertNumberForDisplay(selectedItemTotalPurchaseCost.amount) + " mullets!");
 			GM.player.inv.GetItemMetrics(purchase.id).UpdateMetric(MetricType.bought, purchase.quantity);
-			GM.cheevMgr.CheckCheevProgress(3040, 0);
+			GM.cheevMgr.CheckCheevProgress(AchievementType.apothGainBought, 0);
 			GM.player.quester.ApplyQuestProgress(QuestType.marketplacePurchase, quantitySelectedForPurchase);
 
 			//clean up a pseudo-value to prevent false cost comparisons
@@ -2285,7 +2285,7 @@ public class ApothecaryManager : MonoBehaviour
 		{
 			storeRetrieveButton.interactable = true;
 		}
-		GM.cheevMgr.CheckCheevProgress(3010, 0);
+		GM.cheevMgr.CheckCheevProgress(AchievementType.apothStorage, 0);
 	}
 
 	public void SetConcentrateOrDilute()
@@ -3105,7 +3105,7 @@ public class ApothecaryManager : MonoBehaviour
 			GM.player.apothecary.RemoveItemFromStorage(transiteItem.id, transiteItem.quantity);
 		}
 
-		GM.cheevMgr.CheckCheevProgress(3010, 0);
+		GM.cheevMgr.CheckCheevProgress(AchievementType.apothStorage, 0);
 		ConsolidateStorage();
 		DisplayInventoryForStorage();
 		DisplayStorageForRetrieval();

@@ -331,7 +331,7 @@ public class BazaarMgr : MonoBehaviour
         {
             marketplaceCredits.Gain(amount, GM);
         }
-        GM.cheevMgr.CheckCheevProgress(5010, 0);
+        GM.cheevMgr.CheckCheevProgress(Achievements.Type.Marketcredits, 0);
     }
 
     public void AwardWorkerExp(float duration)
@@ -1424,7 +1424,7 @@ public class BazaarMgr : MonoBehaviour
         TradeOption tradeOption = GM.player.bazaar.tradeOptions[whichTrade];
         if (GM.player.CanAffordItem(tradeOption.itemGiven, GM, 1))
         {
-            GM.cheevMgr.CheckCheevProgress(5020, 1);
+            GM.cheevMgr.CheckCheevProgress(Achievements.Type.Trade, 1);
             GM.player.quester.ApplyQuestProgress(QuestType.trade, 1);
             GM.inventoryMgr.DestroyMaterial(tradeOption.itemGiven.id, tradeOption.itemGiven.quantity, Feature.bazaar);
             GM.inventoryMgr.GainItem(tradeOption.itemReceived, false, Feature.bazaar, false);

@@ -137,7 +137,7 @@ public class DerpManager : MonoBehaviour
             talentsButton.gameObject.SetActive(false);
         }
 
-        if (GM.player.fortress.GetBuilding(48).level > 0)
+        if (GM.player.fortress.GetBuilding(BuildingName.greenGarden).level > 0)
         {
             remulletationButton.gameObject.SetActive(true);
         }

@@ -132,7 +132,7 @@ public class DojoMgr : MonoBehaviour
 
         GM.player.dojo.UpdateTrainingItems(); // just some safety for those caught in the middle with unlocked activities but no tasks
 
-        dojoBuilding = GM.player.fortress.GetBuilding(49);
+        dojoBuilding = GM.player.fortress.GetBuilding(BuildingName.dojo);
 
         AdjustWorkers(0);
 
@@ -156,7 +156,7 @@ public class DojoMgr : MonoBehaviour
 
         CalculateMaxHeroPage();
 
-        Hint hint = GM.player.GetHint(740);
+        Hint hint = GM.player.GetHint(HintName.dojoWelcome);
         if (!hint.completed)
         {
             GM.GenerateHintBox(ArrowDirection.none, 0, 0, "Welcome to the DoughJough.  Here you will assign your heroes to training tasks to increase their stats and attributes.", "", 740);
@@ -272,7 +272,7 @@ public class DojoMgr : MonoBehaviour
     {
         CustomFunctions.HideObject(assignHeroPanel.gameObject, 0.5f, GM.player.settings.IsEnabled(SettingType.leanTween));
 
-        Hint hint = GM.player.GetHint(747);
+        Hint hint = GM.player.GetHint(HintName.dojoTrainingProgress);
         if (!hint.completed)
         {
             GM.GenerateHintBox(ArrowDirection.left, -135, 67, "Here you can see what is being trained, the current bonus amount, and how long until the next level.  Each hero has their own progress on each task.", "Look\nHere", 747);
@@ -321,7 +321,7 @@ public class DojoMgr : MonoBehaviour
         trainingItemImage.sprite = slot.trainingImage.sprite;
         trainingItemNameText.text = slot.trainingItemData.name;
 
-        Hint hint = GM.player.GetHint(744);
+        Hint hint = GM.player.GetHint(HintName.dojoAssignHero);
         if (!hint.completed)
         {
             GM.GenerateHintBox(ArrowDirection.none, 0, 0, "Now you are presented with a list of all your heroes to choose one to assigned to the task", "", 744);

@@ -31,7 +31,7 @@ public class DungeonMapCell : MonoBehaviour
         }
         else if (room.visible == 1)
         {
-            double bonus = GM.adventureMgr.adventureParty.GetPassiveBonus(ClassDB.GetClass(0), 2) - 1;
+            double bonus = GM.adventureMgr.adventureParty.GetPassiveBonus(ClassDB.GetClass(ClassName.Explorer), 2) - 1;
             if (CustomFunctions.GetRandomNumber(0, 1d) < bonus)
             {
                 overlayImage.sprite = Resources.Load<Sprite>("Icons/MapEvents/" + room.eventType.ToString());

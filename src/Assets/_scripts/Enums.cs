@@ -331,7 +331,35 @@ public enum CombatPriority { Standard, LowHP, Strong, Buffer, AOE }
 public enum DojoActivity { vacant, inUse, repairing }
 
 // achievement group ids (CheckCheevProgress(int))
-public enum AchievementType { prestigePoints = 710, prestige0Points = 720 }
+public static class AchievementType
+{
+    public const int prestigePoints = 710, prestige0Points = 720, apothCreditGain = 5140, apothBrewGain = 5150, apothGainBought = 5160, apothStorage = 5190,
+        apothStorageSpend = 5210, apothGainConcentrated = 5230;
+}
+
+// achievement group ids (CheckCheevProgress(int))
+public static class Achievements
+{
+    public static class Type { public const int Marketcredits = 5220, Trade = 5240; }
+}
+
+// achievement group id of class levels (CheckCheevProgress(int))
+public static class Cheevo { public const int acquire = 530; }
+
+// talent ids of the class-family talents (Hero.GetTalent(int))
+public static class TalentTree { public const int familyBrawler = 1000, familyEngineer = 3000, familyRogue = 5000, familyMagus = 7000; }
+
+// building ids (Fortress.GetBuilding(int))
+public static class BuildingName { public const int greenGarden = 48, dojo = 49; }
+
+// hint ids (Player.GetHint(int))
+public static class HintName { public const int dojoWelcome = 740, dojoAssignHero = 744, dojoTrainingProgress = 747; }
+
+// class ids (ClassDB.GetClass(int)): class 0, the noob, has the third passive that reveals dungeon rooms
+public static class ClassName { public const int Explorer = 0; }
+
+// the upgrade type of the relic capacity upgrade (relic feature upgrade 103, "Pretty Pedestals")
+public static class UpgradeType { public const GlobalModTypes Capacity = GlobalModTypes.unlock; }
 
 public enum SkillType { technique, spell }
 

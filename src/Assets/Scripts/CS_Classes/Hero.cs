@@ -102,16 +102,16 @@ public class HeroClass
             switch (family)
             {
                 case ClassFamily.Brawler:
-                    hero.GetTalent(1000).GetTalentBonus(hero);
+                    hero.GetTalent(TalentTree.familyBrawler).GetTalentBonus(hero);
                     break;
                 case ClassFamily.Engineer:
-                    hero.GetTalent(3000).GetTalentBonus(hero);
+                    hero.GetTalent(TalentTree.familyEngineer).GetTalentBonus(hero);
                     break;
                 case ClassFamily.Rogue:
-                    hero.GetTalent(5000).GetTalentBonus(hero);
+                    hero.GetTalent(TalentTree.familyRogue).GetTalentBonus(hero);
                     break;
                 case ClassFamily.Magus:
-                    hero.GetTalent(7000).GetTalentBonus(hero);
+                    hero.GetTalent(TalentTree.familyMagus).GetTalentBonus(hero);
                     break;
             }
         }
@@ -153,7 +153,7 @@ public class HeroClass
 
         hero.CalcTalentPoints(GM);
         hero.UpdateModifiedStats(GM);
-        GM.cheevMgr.CheckCheevProgress(520, 0);
+        GM.cheevMgr.CheckCheevProgress(Cheevo.acquire, 0);
     }
 
     public ClassData GetData()

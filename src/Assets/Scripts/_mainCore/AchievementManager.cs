@@ -11,11 +11,6 @@ public class AchievementManager : MonoBehaviour
 
     //groups whose value is a best-so-far, not a running total
     static readonly int[] bestValueGroups = { 640, 700 };
-    //event ids that count toward the group whose bonuses they earn
-    static readonly Dictionary<int, int> countsToward = new Dictionary<int, int>
-    {
-        { 520, 530 }, { 3010, 5190 }, { 3020, 5210 }, { 3030, 5140 }, { 3040, 5160 }, { 3050, 5230 }, { 3060, 5150 }, { 5010, 5220 }, { 5020, 5240 }
-    };
 
     [Header("Achievement Pages")]
     public Transform cheevBoxContainer;
@@ -39,37 +34,37 @@ public class AchievementManager : MonoBehaviour
         Group(1, "Idle Hands", "Keep the game running for {0} five minute stretches", 12, 2, 8, none);
         Group(50, "Battle Hardened", "Win {0} battles", 10, 3, 8, none);
         Group(250, "Quest Fest", "Complete {0} quests", 5, 2.5, 8, Feature.quests, (3, GlobalModTypes.questNewGenChance, 1.1), (5, GlobalModTypes.questRarity, 1.1), (7, GlobalModTypes.questRequirements, 1.1));
-        Group(251, "Quest Sprinter", "Complete {0} timed quests", 3, 2.5, 6, Feature.quests);
+        Group(251, "Quest Procrastinator", "Let a quest board reset with quests unfinished {0} times", 3, 2.5, 6, Feature.quests);
         Group(450, "Friends in Low Places", "Gain {0} faction levels", 3, 2.5, 8, Feature.factions, (3, GlobalModTypes.xpFaction, 1.1), (7, GlobalModTypes.xpFaction, 1.1));
-        Group(500, "Hero Collector", "Gather a crew of heroes {0} times", 3, 2, 8, none);
+        Group(500, "Roll Call", "Look over your heroes and helpers {0} times", 3, 2, 8, none);
         Group(505, "Union Busting", "Hire {0} heroes from the tavern", 1, 2, 7, Feature.tavern, (0, GlobalModTypes.heroHireCost, 0.95), (1, GlobalModTypes.heroHireCost, 0.95), (2, GlobalModTypes.heroHireCost, 0.95), (3, GlobalModTypes.heroHireCost, 0.95), (4, GlobalModTypes.heroHireCost, 0.95), (5, GlobalModTypes.heroHireCost, 0.95), (6, GlobalModTypes.heroHireCost, 0.95));
         Group(510, "Level Headed", "Gain {0} hero levels", 10, 3, 8, none);
         Group(530, "Class Act", "Gain {0} class levels", 5, 3, 8, none, (2, GlobalModTypes.xpClass, 1.1), (5, GlobalModTypes.xpClass, 1.1));
         Group(600, "Busy Bees", "Gain {0} activity levels", 10, 2.5, 10, none, (2, GlobalModTypes.xpActivity, 1.05), (4, GlobalModTypes.xpActivity, 1.05), (6, GlobalModTypes.xpActivity, 1.05), (8, GlobalModTypes.xpActivity, 1.05), (10, GlobalModTypes.xpActivity, 1.05));
         Group(640, "Damage Dealer", "Have one hero deal {0} damage per second in a battle", 100, 5, 8, none);
-        Group(700, "Prestigious", "Prestige heroes {0} times", 1, 2, 10, none, (4, GlobalModTypes.prestigePoints, 1.1), (6, GlobalModTypes.trialDifficulty, 1.1), (8, GlobalModTypes.trialDifficulty, 1.1), (10, GlobalModTypes.trialDifficulty, 1.1));
+        Group(700, "Prestigious", "Prestige one hero {0} times", 1, 2, 10, none, (4, GlobalModTypes.prestigePoints, 1.1), (6, GlobalModTypes.trialDifficulty, 1.1), (8, GlobalModTypes.trialDifficulty, 1.1), (10, GlobalModTypes.trialDifficulty, 1.1));
         Group(710, "Point Hoarder", "Gain {0} prestige points", 100, 4, 10, none, (6, GlobalModTypes.prestigePoints, 1.1), (8, GlobalModTypes.prestigePoints, 1.1), (10, GlobalModTypes.prestigePoints, 1.1));
-        Group(720, "Something From Nothing", "Prestige {0} times for zero points", 1, 3, 5, none);
+        Group(720, "Something From Nothing", "Prestige a hero {0} times without spending points", 1, 3, 5, none);
         Group(1050, "Overworld Wanderer", "Complete overworld maps {0} times", 5, 3, 8, none);
-        Group(1060, "Dungeon Crawler", "Explore dungeon tiles and events {0} times", 50, 3, 8, none, (2, GlobalModTypes.dungeonCooldown, 1.1), (4, GlobalModTypes.dungeonCooldown, 1.1), (7, GlobalModTypes.dungeonCooldown, 1.1));
+        Group(1060, "Dungeon Crawler", "Explore dungeon tiles, win or lose dungeon events and complete dungeons {0} times", 50, 3, 8, none, (2, GlobalModTypes.dungeonCooldown, 1.1), (4, GlobalModTypes.dungeonCooldown, 1.1), (7, GlobalModTypes.dungeonCooldown, 1.1));
         Group(1061, "Tile Counter", "Explore {0} dungeon tiles", 50, 3, 8, none);
         Group(1062, "Event Planner", "Succeed at {0} dungeon events", 10, 3, 8, none);
         Group(1063, "Event Horizon", "Fail {0} dungeon events", 10, 3, 6, none);
         Group(1070, "Secret Keeper", "Complete secret maps {0} times", 3, 3, 8, none, (2, GlobalModTypes.secretMapDiscoveryChance, 1.1), (4, GlobalModTypes.secretMapTravelSpeed, 1.1), (7, GlobalModTypes.secretMapEnemyNerf, 1.1));
-        Group(1500, "Infinity and Beyond", "Clear infinity portal battles {0} times", 10, 3, 8, Feature.infinityPortals, (2, GlobalModTypes.infPortalEntryCost, 1.1), (4, GlobalModTypes.infPortalFewerEnemies, 1.1), (7, GlobalModTypes.infPortalEnemyGrowth, 1.1));
-        Group(1510, "Crowd Control", "Defeat {0} enemies", 100, 4, 8, none);
+        Group(1500, "Infinity and Beyond", "Finish {0} infinity portal runs", 10, 3, 8, Feature.infinityPortals, (2, GlobalModTypes.infPortalEntryCost, 1.1), (4, GlobalModTypes.infPortalFewerEnemies, 1.1), (7, GlobalModTypes.infPortalEnemyGrowth, 1.1));
+        Group(1510, "Crowd Control", "Defeat {0} enemies in infinity portals", 100, 4, 8, none);
         Group(2100, "Item Junkie", "Use {0} items", 25, 3, 8, Feature.inventory, (3, GlobalModTypes.itemEffectiveness, 1.1));
-        Group(2200, "Potion Popper", "Use {0} potions", 10, 3, 8, Feature.inventory, (4, GlobalModTypes.itemDupeChance, 1.1));
-        Group(2300, "Bag Shuffler", "Use {0} items from the adventure bag", 25, 3, 8, Feature.inventory);
+        Group(2200, "Potion Hoarder", "Gain health potions {0} times", 10, 3, 8, Feature.inventory, (4, GlobalModTypes.itemDupeChance, 1.1));
+        Group(2300, "Pack Rat", "Gain materials {0} times", 25, 3, 8, Feature.inventory);
         Group(3500, "Construction Crew", "Finish {0} constructions", 3, 2.5, 8, Feature.fortress, (2, GlobalModTypes.buildEfficiency, 1.1));
-        Group(4050, "Alchemist Apprentice", "Finish {0} alchemy conversions", 5, 3, 8, Feature.alchemy, (2, GlobalModTypes.alchMaxVatCapacity, 1.1), (4, GlobalModTypes.alchTransmuteSpeed, 1.1), (5, GlobalModTypes.alchTransmuteCost, 1.1), (6, GlobalModTypes.alchTransmogrifySpeed, 1.1), (7, GlobalModTypes.alchTransmogrifyCost, 1.1));
+        Group(4050, "Alchemist Apprentice", "Run alchemy vats for {0} conversion ticks", 5, 3, 8, Feature.alchemy, (2, GlobalModTypes.alchMaxVatCapacity, 1.1), (4, GlobalModTypes.alchTransmuteSpeed, 1.1), (5, GlobalModTypes.alchTransmuteCost, 1.1), (6, GlobalModTypes.alchTransmogrifySpeed, 1.1), (7, GlobalModTypes.alchTransmogrifyCost, 1.1));
         Group(5100, "Smashy Smashy", "Do {0} blacksmith jobs", 10, 3, 8, Feature.blacksmith, (2, GlobalModTypes.blacksmithAllCosts, 1.1), (4, GlobalModTypes.freeRerollChance, 1.1), (6, GlobalModTypes.rerollQuality, 1.1));
-        Group(5140, "Credit Where Due", "Gain apothecary credits {0} times", 10, 3, 8, Feature.apothecary, (2, GlobalModTypes.apothCreditBonus, 1.1), (5, GlobalModTypes.apothDistillSpeed, 1.1));
+        Group(5140, "Credit Where Due", "Earn apothecary credits from purchases, donations or paydays {0} times", 10, 3, 8, Feature.apothecary, (2, GlobalModTypes.apothCreditBonus, 1.1), (5, GlobalModTypes.apothDistillSpeed, 1.1));
         Group(5150, "Brew Crew", "Gain brewed usables {0} times", 10, 3, 8, Feature.apothecary, (2, GlobalModTypes.apothStockQty, 1.1), (5, GlobalModTypes.apothBrewSpeed, 1.1));
         Group(5160, "Shop Till You Drop", "Buy apothecary usables {0} times", 10, 3, 8, Feature.apothecary, (3, GlobalModTypes.apothPurchDiscount, 1.1), (6, GlobalModTypes.apothDistillEff, 1.1));
-        Group(5190, "Storage Wars", "Store usables {0} times", 10, 3, 8, Feature.apothecary, (3, GlobalModTypes.apothStorgeSpace, 1.1));
-        Group(5210, "Withdrawal Symptoms", "Take usables out of storage {0} times", 10, 3, 8, Feature.apothecary, (3, GlobalModTypes.apothBrewCost, 1.1), (6, GlobalModTypes.apothUpgradePoints, 1));
-        Group(5220, "Market Maker", "Gain market credits {0} times", 10, 3, 8, Feature.bazaar);
+        Group(5190, "Storage Wars", "Use the apothecary storage {0} times", 10, 3, 8, Feature.apothecary, (3, GlobalModTypes.apothStorgeSpace, 1.1));
+        Group(5210, "Storage Fees", "Keep the apothecary storage for {0} five minute upkeep periods", 10, 3, 8, Feature.apothecary, (3, GlobalModTypes.apothBrewCost, 1.1), (6, GlobalModTypes.apothUpgradePoints, 1));
+        Group(5220, "Market Maker", "Buy or trade at the bazaar {0} times", 10, 3, 8, Feature.bazaar);
         Group(5230, "Concentrate!", "Gain concentrated usables {0} times", 5, 3, 8, Feature.apothecary, (3, GlobalModTypes.apothBrewSpeed, 1.1), (6, GlobalModTypes.apothBrewSpeed, 1.1));
         Group(5240, "Trade Winds", "Make {0} bazaar trades", 5, 3, 8, Feature.bazaar, (3, GlobalModTypes.bazaarPurchQuality, 1.1), (5, GlobalModTypes.bazaarPurchQuantity, 1.1), (7, GlobalModTypes.bazaarTradeResetSpeed, 1.1));
         Group(5300, "Fusion Cuisine", "Fuse equipment {0} times", 5, 3, 8, Feature.blacksmith, (2, GlobalModTypes.fusionSpeed, 1.1), (4, GlobalModTypes.fusionCost, 1.1), (6, GlobalModTypes.fusionQuality, 1.1));
@@ -77,22 +72,22 @@ public class AchievementManager : MonoBehaviour
         Group(6010, "Charged Up", "Level up artifacts {0} times", 5, 3, 8, Feature.artifacts);
         Group(6050, "Artifact Hunter", "Improve artifacts {0} times", 5, 2.5, 10, Feature.artifacts, (1, GlobalModTypes.artChargeAll, 1.1), (2, GlobalModTypes.artifactUpgCost, 1.1), (10, GlobalModTypes.artifactPower, 1.1));
         Group(7020, "Mission Accomplished", "Complete {0} expeditions", 5, 3, 8, Feature.expedition);
-        Group(7050, "Far Far Away", "Complete expeditions {0} times", 5, 3, 8, Feature.expedition, (4, GlobalModTypes.expedMaxDistance, 1.1), (7, GlobalModTypes.expedSpeed, 1.1));
+        Group(7050, "Far Far Away", "Finish {0} expeditions, won or lost", 5, 3, 8, Feature.expedition, (4, GlobalModTypes.expedMaxDistance, 1.1), (7, GlobalModTypes.expedSpeed, 1.1));
         Group(7100, "Failure Is an Option", "Fail {0} expeditions", 3, 2.5, 11, Feature.expedition, (5, GlobalModTypes.expedSuccess, 1.1), (11, GlobalModTypes.expedSuccess, 1.1));
         Group(8050, "Mad Science", "Run the research lab for {0} research ticks", 50, 3, 8, Feature.research, (5, GlobalModTypes.researchSpeed, 1.1), (6, GlobalModTypes.researchEfficiency, 1.1));
         Group(9050, "Blessed Be", "Receive {0} blessings", 5, 2.5, 11, Feature.blessings, (2, GlobalModTypes.blessingCost, 1.1), (6, GlobalModTypes.blessingPower, 1.1), (11, GlobalModTypes.blessingDuration, 1.1));
         Group(9550, "Deep Diver", "Complete {0} dungeon dives", 3, 2.5, 8, Feature.dungeonDiving, (4, GlobalModTypes.diveSpeed, 1.1), (8, GlobalModTypes.diveUpgPoints, 1.1));
         Group(10050, "Bookworm", "Finish {0} account book chapters", 3, 2.5, 8, Feature.library);
         Group(11050, "Green Thumb", "Harvest {0} garden plots", 5, 3, 8, Feature.garden, (4, GlobalModTypes.gardenHarvestAmount, 1.1), (6, GlobalModTypes.gardenSoilSturdiness, 1.1));
-        Group(11060, "Harvest Moon", "Bring in {0} big harvests", 5, 3, 8, Feature.garden, (2, GlobalModTypes.gardenHarvestAmount, 1.1), (4, GlobalModTypes.gardenPrepTime, 1.1));
-        Group(11070, "Slow Cooker", "Bring in {0} long harvests", 5, 3, 8, Feature.garden, (2, GlobalModTypes.gardenPrepTime, 1.1), (6, GlobalModTypes.gardenHarvestAmount, 1.1));
+        Group(11060, "Harvest Moon", "Bring in {0} harvests", 5, 3, 8, Feature.garden, (2, GlobalModTypes.gardenHarvestAmount, 1.1), (4, GlobalModTypes.gardenPrepTime, 1.1));
+        Group(11070, "Crop Rotation", "Reap {0} garden harvests", 5, 3, 8, Feature.garden, (2, GlobalModTypes.gardenPrepTime, 1.1), (6, GlobalModTypes.gardenHarvestAmount, 1.1));
         Group(11100, "Plant Collector", "Discover {0} plants", 2, 2, 8, Feature.garden, (4, GlobalModTypes.gardenEngineeringSpeed, 1.1), (6, GlobalModTypes.gardenReplantTime, 1.1));
         Group(12100, "Broken Dummies", "Break {0} training items", 3, 2.5, 8, Feature.dojo);
-        Group(13100, "Relic Raiser", "Level up relics {0} times", 3, 2.5, 8, Feature.relics, (4, GlobalModTypes.relicActivateCooldown, 1.1), (8, GlobalModTypes.relicTriggerTime, 1.1));
-        Group(13110, "Relic Charger", "Charge relics to a new level {0} times", 3, 2.5, 8, Feature.relics, (4, GlobalModTypes.relicEquipCooldown, 1.1), (8, GlobalModTypes.relicCharge, 1.1));
+        Group(13100, "Relic Raiser", "Trigger relics {0} times", 3, 2.5, 8, Feature.relics, (4, GlobalModTypes.relicActivateCooldown, 1.1), (8, GlobalModTypes.relicTriggerTime, 1.1));
+        Group(13110, "Relic Harvester", "Collect relic production {0} times", 3, 2.5, 8, Feature.relics, (4, GlobalModTypes.relicEquipCooldown, 1.1), (8, GlobalModTypes.relicCharge, 1.1));
         Group(13200, "Relic Keeper", "Keep the reliquary running for {0} minutes", 60, 3, 8, Feature.relics, (4, GlobalModTypes.relicDrawbackReduce, 1.1), (8, GlobalModTypes.relicPower, 1.1));
-        Group(13210, "Overtime Relics", "Let relics run for {0} extra minutes", 60, 2.5, 9, Feature.relics, (1, GlobalModTypes.relicUpgPoints, 1), (3, GlobalModTypes.relicUpgPoints, 1), (5, GlobalModTypes.relicUpgPoints, 1), (7, GlobalModTypes.relicUpgPoints, 1), (9, GlobalModTypes.relicProduction, 1.1));
-        Group(100050, "Explorer", "Spend {0} seconds exploring maps", 600, 4, 8, none);
+        Group(13210, "Overtime Relics", "Keep the reliquary open for {0} minutes", 60, 2.5, 9, Feature.relics, (1, GlobalModTypes.relicUpgPoints, 1), (3, GlobalModTypes.relicUpgPoints, 1), (5, GlobalModTypes.relicUpgPoints, 1), (7, GlobalModTypes.relicUpgPoints, 1), (9, GlobalModTypes.relicProduction, 1.1));
+        Group(100050, "Explorer", "Spend {0} seconds exploring level 1 maps", 600, 4, 8, none);
         Group(100090, "Roamer Wrangler", "Catch {0} roamers", 5, 3, 8, none);
         Group(100100, "Roamer Rampage", "Catch roamers {0} times", 10, 3, 8, none);
         Group(999999, "A Cheese Mint Collector", "Earn {0} a cheese mints", 5, 2, 10, none, (1, GlobalModTypes.allMullets, 1.05), (2, GlobalModTypes.allWood, 1.05), (3, GlobalModTypes.allOre, 1.05), (4, GlobalModTypes.allGems, 1.05), (5, GlobalModTypes.allOoze, 1.05),
@@ -130,7 +125,6 @@ public class AchievementManager : MonoBehaviour
     // value adds to the group's running total (an event with no value counts once), or is its new best
     public void CheckCheevProgress(int id, double value = 0)
     {
-        if (countsToward.TryGetValue(id, out int groupId)) id = groupId;
         AchievementGroupData data = GM.GetAchievementData(id);
         if (data == null || GM.player == null)
         {

@@ -57,7 +57,7 @@ public class FeatureUpgradeNode : MonoBehaviour
     {
         string text = "<smallcaps>" + data.name + "</smallcaps>\n\n" +
                         data.desc + "\n\nCurrent value: ";
-        if (data.feature == Feature.relics && data.upgradeType == GlobalModTypes.unlock)
+        if (data.feature == Feature.relics && data.upgradeType == UpgradeType.Capacity)
         {
             text += "Nope";
         }
