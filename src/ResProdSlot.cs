@@ -20,7 +20,7 @@ public class ResProdSlot : MonoBehaviour
     {
         this.building = building;
         this.data = data;
-       maxTier = Convert.ToInt32(building.GetBuildingUpgrade(2).effectAmount);
+       maxTier = Convert.ToInt32(building.GetBuildingUpgradeEffectAmount(2, true));
 
         if (Convert.ToInt16(building.GetBuildingUpgradeEffectAmount(1, false)) <= slot)
         {

@@ -275,7 +275,7 @@ public class AlchemistApothecaryTests
         ReachLevel(GM, 1);
         Assert.True(P.distillButton.interactable);
         Drop(GM, 1401, 1); // the stronger one was found once
-        Drop(GM, 1400, 10);
+        Drop(GM, 1400, 12);
         GM.player.GainResource(ResourceType.marketCredits, 100, GM);
         P.EnterDistillMode();
         P.ShowDistillerPanel();
@@ -283,23 +283,23 @@ public class AlchemistApothecaryTests
         P.SetConcentrateOrDilute();
         Assert.True(P.concentrating);
         P.ChangeQuantityButton(99);
-        Assert.Equal(10, P.quantitySelectedForDistilling);
+        Assert.Equal(12, P.quantitySelectedForDistilling);
         Assert.True(P.loadDistillerButton.interactable);
-        double cost = 10 * P.CalculateDistillCost(ItemDB.GetItemData(1400), true);
+        double cost = 12 * P.CalculateDistillCost(ItemDB.GetItemData(1400), true);
         P.LoadDistiller();
 
         Distiller distiller = GM.player.apothecary.distillers[0];
         DistillerSlot slot = P.distillerSlots[0];
         Assert.Equal(0, Usables(GM, 1400));
         Assert.Equal(100 - cost, Res(GM, ResourceType.marketCredits), 6);
-        Assert.Equal((1400, 10d, 1401), (distiller.sourceItemID, distiller.sourceItemQty, distiller.targetItemID));
+        Assert.Equal((1400, 12d, 1401), (distiller.sourceItemID, distiller.sourceItemQty, distiller.targetItemID));
         Assert.True(slot.distilling);
 
-        EngineHost.Run(10 * CustomFunctions.CalculateDistillingTime(2, true, P.apothecaryDistillSpeedBonus) + 2);
+        EngineHost.Run(12 * CustomFunctions.CalculateDistillingTime(2, true, P.apothecaryDistillSpeedBonus) + 2);
         Assert.False(slot.distilling);
         Assert.True(slot.collectButtonPanel.gameObject.activeSelf);
         slot.CollectItemFromDistiller("inventory");
-        Assert.Equal(1 + 3, Usables(GM, 1401)); // ten make three
+        Assert.Equal(1 + 4, Usables(GM, 1401)); // twelve make four, the ticks' thirds summed whole
         Assert.Equal(0, distiller.sourceItemID);
         NoErrors();
     }

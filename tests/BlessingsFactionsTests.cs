@@ -320,4 +320,23 @@ public class BlessingsFactionsTests
         Assert.Equal(5, comb.level); // its level was kept
         Assert.Empty(EngineHost.Errors);
     }
+
+    [Fact]
+    public void AnOfferingPaidInEquipmentTakesOnePieceOfThatKindAndRarity()
+    {
+        GameManager GM = ShrineBuilt("Outfitter");
+        GM.blessingMgr.OpenOfferingPanel();
+        OfferingSlot slot = Offerings(GM)[1];
+        Blessing offering = slot.offering;
+        offering.resCost = null;
+        offering.DetermineEquipmentAndRarity(GM); // an equipment cost, as an offering's cost roll can give
+        Equipment cost = offering.itemCost.ConvertToEquipment();
+        GM.inventoryMgr.GainItem(new Equipment(cost.id, Rarity.awesome));
+        GM.inventoryMgr.GainItem(new Equipment(cost.id, cost.rarity));
+        GM.blessingMgr.UpdateOfferingPanel();
+        MakeOffering(GM, slot);
+        Assert.Same(offering, Assert.Single(GM.player.blessings.activeBlessings));
+        Assert.Equal(Rarity.awesome, Assert.Single(GM.player.inv.equipment, e => e.id == cost.id).rarity);
+        Assert.Empty(EngineHost.Errors);
+    }
 }

@@ -107,8 +107,15 @@ public class FortressTests
         EngineHost.Run(10);
         Assert.InRange(Amount(GM, ResourceType.wood) - wood, 4.9, 5.1);
 
+        slots[0].ResTierUp(); // Advanced Techniques not bought: the first tier is the highest
+        Assert.Equal(0, mill.building.currentlyProducing[0]);
+        GM.player.GainResource(ResourceType.wood, 50, GM);
+        GM.fortressMgr.SelectUpgrade(3); // Advanced Techniques, level 1 for 50 wood
+        GM.fortressMgr.StartConstruction();
+        EngineHost.Run(11);
+        mill.PressManageButton();
         slots[0].ResTierUp();
-        slots[0].ResTierUp(); // Advanced Techniques 0: the second tier is the highest
+        slots[0].ResTierUp(); // Advanced Techniques 1: the second tier is the highest
         Assert.Equal(1, mill.building.currentlyProducing[0]);
         wood = Amount(GM, ResourceType.wood);
         EngineHost.Run(10);

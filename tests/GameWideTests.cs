@@ -194,6 +194,7 @@ public class GameWideTests
         GM.settingsMgr.ChangeVolume();
         Assert.Equal(0.2f, GM.player.settings.audioVolume);
         Assert.Equal(0.2f, Playing().volume);
+        Assert.Equal(0.2f, GM.ReloadThroughTitle().player.settings.audioVolume); // the title keeps the volume last set
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -376,6 +376,7 @@ public class ResearchExpeditionTests
         Assert.All(team.upgradeLevels, l => Assert.Equal(0, l));
         Assert.Equal(0, team.numberOfPointResets);
         Assert.Equal("You Can't Afford That", GM.popupMessages[0].title);
+        Assert.EndsWith("costs 5 platinum mullets.", GM.popupMessages[0].message);
 
         // too poor for any expedition: the details panel won't undertake it, nothing is spent
         double mullets = Res(GM, ResourceType.mullets);

@@ -52,4 +52,22 @@ public class StartTests
         loaded.CloseOfflineProgress();
         Assert.False(loaded.offlineProgressPanel.activeSelf);
     }
+
+    [Fact]
+    public void BackupSavesAreListedUnderTheirLabels()
+    {
+        GameManager GM = Play.NewGame("Bob");
+        EngineHost.Find<PlotPanel>().CloseBox();
+        GM.backupSaveInputLabel.text = "mybk";
+        GM.SaveBackup();
+        GM.backupSaveInputLabel.text = ""; // no label: the time of the backup
+        GM.SaveBackup();
+        string time = GM.gameEpochTime.ToString();
+        GM.ReturnToMainMenu();
+        EngineHost.Run(1);
+        SaveGameBox[] boxes = EngineHost.Find<Menu>().saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true);
+        boxes.First(box => box.save != null).ViewBackupSaves();
+        string[] labels = boxes.Where(box => box.save != null).Select(box => box.usernameLabel.text + " " + box.usernameText.text).ToArray();
+        Assert.Equal(new[] { "Backup Label: " + time, "Backup Label: mybk" }.OrderBy(l => l), labels.OrderBy(l => l));
+    }
 }

@@ -20,6 +20,7 @@ public class Distiller
     {
         sourceItemQty = Math.Max(0, sourceItemQty - sourceUsed);
         targetItemQty += converted;
+        if (sourceItemQty == 0) targetItemQty = Math.Round(targetItemQty, 6); // the ticks' fractions (1/3 each) add up a hair short of a whole
     }
 
     public void LoadData()

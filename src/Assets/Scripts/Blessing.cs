@@ -1748,12 +1748,14 @@ public class Blessing
         {
             Item tempItem = new Item(this.itemCost.id, this.itemCost.quantity);
             tempItem.quantity = System.Convert.ToInt32(System.Math.Ceiling(this.itemCost.quantity / costReduxBonus));
+            tempItem.rarity = this.itemCost.rarity; // an equipment cost keeps its rarity, as its cost box counts it
 
             if (GM.player.CanAffordItem(tempItem, GM))
             {
                 ItemType type = tempItem.GetData().type; // a new Item is no stack in the inventory: spend the quantity
                 if (type == ItemType.consumable) GM.inventoryMgr.DestroyConsumable(tempItem.id, tempItem.quantity, Feature.blessings);
                 else if (type == ItemType.material) GM.inventoryMgr.DestroyMaterial(tempItem.id, tempItem.quantity, Feature.blessings);
+                else if (type == ItemType.equipment) for (int i = 0; i < tempItem.quantity; i++) GM.player.inv.equipment.Remove(GM.inventoryMgr.GetEquipmentFromInventory(tempItem.id, tempItem.rarity)); // as artifacts take theirs
                 else GM.inventoryMgr.RemoveItem(tempItem);
                 return true;
             }

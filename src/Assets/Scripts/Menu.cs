@@ -13,10 +13,12 @@ public class Menu : MonoBehaviour
     public TMP_InputField usernameInput;
     public TextMeshProUGUI messageText;
 
+    static bool volumeSet; // the volume last set stays through the title; 0.5 until one is set
+
     void Start()
     {
         gameEpochTime = Epoch.Current();
-        DataStorage.Volume = 0.5f;
+        if (!volumeSet) { DataStorage.Volume = 0.5f; volumeSet = true; }
         saveLoadPage.LoadSaveBoxes();
     }
 

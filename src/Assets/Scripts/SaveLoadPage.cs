@@ -49,7 +49,11 @@ public class SaveLoadPage : MonoBehaviour
             foreach (string file in Directory.GetFiles(folder, "*.sav"))
             {
                 if (index < Boxes().Length)
-                    Boxes()[index++].LoadBackupSaveDetails(ES3.Load<Save>("auto", file));
+                {
+                    Save save = ES3.Load<Save>("auto", file);
+                    save.backupLabel = Path.GetFileNameWithoutExtension(file); // SaveBackup keeps the label in the file's name
+                    Boxes()[index++].LoadBackupSaveDetails(save);
+                }
             }
         }
         ClearFrom(index);

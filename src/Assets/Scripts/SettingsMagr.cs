@@ -48,6 +48,7 @@ public class SettingsMagr : MonoBehaviour
     public void ChangeVolume()
     {
         GM.player.settings.UpdateVolume(volumeSlider.value);
+        DataStorage.Volume = volumeSlider.value; // a load gives the player the volume last set
         BGMcontroller.Instance.ChangeVolume(volumeSlider.value);
     }
 }

@@ -458,7 +458,7 @@ public class ExpeditionManager : MonoBehaviour
             return;
         if (!GM.player.CanAffordResource(new Resource(ResourceType.mullets5, selectedTeam.CalcResetCost())))
         {
-            GM.PopUpBox("You Can't Afford That", "Resetting this team's upgrades costs " + selectedTeam.CalcResetCost() + " dragon mullets.", 3, Feature.expedition, "Icons/UI/exclamation", null);
+            GM.PopUpBox("You Can't Afford That", "Resetting this team's upgrades costs " + selectedTeam.CalcResetCost() + " platinum mullets.", 3, Feature.expedition, "Icons/UI/exclamation", null);
             return;
         }
         selectedTeam.ResetUpgrades(GM);

@@ -134,7 +134,7 @@ public class Player
     {
         ItemType type = item.GetData().type;
         int owned;
-        if (type == ItemType.equipment) owned = GM.inventoryMgr.GetEquipmentCountFromInventory(item.id, item.ConvertToEquipment().rarity);
+        if (type == ItemType.equipment) owned = GM.inventoryMgr.GetEquipmentCountFromInventory(item.id, item.rarity); // a plain copy of an equipment cost holds its rarity, as CostBoxSimple reads it
         else if (type == ItemType.special) owned = inv.special.Where(i => i.id == item.id).Sum(i => (int)i.quantity);
         else owned = GM.inventoryMgr.GetItemCountFromInventory(item.id, type);
         return owned >= Math.Ceiling(item.quantity * mult);
