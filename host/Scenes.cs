@@ -45,8 +45,8 @@ public static class Scenes
             (GM.blacksmithMgr.upgradeNodeContainer, Feature.blacksmith) })
             Children<FeatureUpgradeNode, int>(tree, Ids(1, 10000, id => FeatureUpgradeData.GetFeatureUpgradeData(feature, id)?.name != null), (n, id) => n.upgradeID = id);
         Children<DiverUpgradeNode, int>(GM.dungeonDiverMgr.upgradeNodeContainer, Enum.GetValues(typeof(DiverUpgradeTypes)).Cast<int>(), (n, id) => n.upgradeID = id);
-        Children<MapNode, int>(GM.mapSelectionMgr.tunnelNodeHolder, Ids(1, 100, w => MapDB.GetMapData(MapType.tunnel, w) != null), (n, w) => n.world = w);
-        Children<MapNode, int>(GM.mapSelectionMgr.infinityNodeHolder, Ids(1, 100, w => MapDB.GetMapData(MapType.infinity, w) != null), (n, w) => n.world = w);
+        Children<MapNode, int>(GM.mapSelectionMgr.tunnelNodeHolder, Ids(1, 100, w => MapDB.GetMapData(MapType.tunnel, w)?.mapType == MapType.tunnel), (n, w) => n.world = w);
+        Children<MapNode, int>(GM.mapSelectionMgr.infinityNodeHolder, Ids(1, 100, w => MapDB.GetMapData(MapType.infinity, w)?.mapType == MapType.infinity), (n, w) => n.world = w);
         Children<ExpedTypeBox, ExpedType>(GM.expeditionMgr.typeBoxContainer, Values<ExpedType>().Where(t => t > ExpedType.any), (b, t) => b.type = t);
         // the fortress: every building in its slot, each taking 10 of the fortress's space (100 at first)
         Keep(GM.fortressMgr.buildingSlots, 0);

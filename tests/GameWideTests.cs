@@ -40,15 +40,16 @@ public class GameWideTests
         Assert.Equal(0, GM.exploreGroup.alpha);
         Assert.Equal("1 / 69", GM.overviewMgr.DoDText.text); // the overview's ActivateTab ran
 
+        Color locked = research.menuButtonText.color;
         GM.menuController.SetAlert(Feature.research, 5);
         GM.menuController.SetAlert(Feature.none, 5);
         Assert.False(overview.alerting); // the tab shown does not flash
         EngineHost.Run(0.1f);
-        Assert.Equal(Color.red, research.buttonImage.color);
+        Assert.NotEqual(locked, research.menuButtonText.color); // a big button flashes its name
         GM.menuController.ClearAlert(Feature.research);
         EngineHost.Run(0.1f);
         Assert.False(research.alerting);
-        Assert.Equal(Color.white, research.buttonImage.color);
+        Assert.Equal(Color.white, research.menuButtonText.color);
 
         GM.player.GetFeature(Feature.fortress).Unlock(GM);
         Assert.True(fortress.menuButton.interactable);

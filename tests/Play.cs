@@ -30,14 +30,14 @@ public static class Play
 
 public static class PlayExtensions
 {
-    // Back to the title screen (the game saves its current slot), where time may pass, then that save is loaded.
+    // Back to the title screen (the game saves), where time may pass, then that save, the most played one, is loaded.
     public static GameManager ReloadThroughTitle(this GameManager GM, float secondsOnTitle = 1)
     {
-        int slot = GM.currentSaveSlot;
         GM.ReturnToMainMenu();
         EngineHost.Run(secondsOnTitle);
         Menu title = EngineHost.Find<Menu>();
-        title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)[slot - 1].LoadSavedGame();
+        title.saveLoadPage.saveBoxContainer.GetComponentsInChildren<SaveGameBox>(true)
+            .Where(box => box.save != null).OrderBy(box => box.save.player.gameTimer).Last().LoadSavedGame();
         EngineHost.Run(1);
         return EngineHost.Find<GameManager>();
     }
