@@ -56,6 +56,7 @@ public class FortressTests
         EngineHost.Run(61);
         Assert.Equal(1, portal.level);
         Assert.True(GM.player.GetFeature(Feature.cartographer).unlocked);
+        Assert.Equal("20 / 100", GM.fortressMgr.buildingSpaceText.text); // each building takes its space
         Assert.Empty(EngineHost.Errors);
     }
 
