@@ -68,7 +68,6 @@ public class AdventureTests
         Assert.Equal(0, GM.player.maps.defaultOverworld);
 
         GM.player.GetFeature(Feature.fortress).Unlock(GM);
-        win.tunnelNodes[0].world = 1; // as the scene sets on the slot
         win.SwitchToTunnels();
         Assert.True(win.tunnelNodes[0].mapNode.gameObject.activeSelf);
         win.tunnelNodes[0].SelectTunnel();
@@ -77,7 +76,6 @@ public class AdventureTests
 
         GM.player.Unlock(Unlocks.infinityPortals);
         GM.player.maps.GetMap(MapType.infinity, 1).Unlock();
-        win.infinityNodes[0].world = 1;
         win.SwitchToInfinityPortals();
         win.infinityNodes[0].SelectInfinity();
         Assert.Equal("Probe Infinity", win.enterAreaButtonText.text);

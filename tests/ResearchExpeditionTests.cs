@@ -370,12 +370,11 @@ public class ResearchExpeditionTests
         Expeditions expeds = GM.player.expeditions;
         ExpeditionTeam team = expeds.expeditionTeams[0];
         ExpeditionSlot slot = em.teamSlots[0];
-        em.typeBoxes[0].type = ExpedType.depot; // boxes of the metrics panel, as the scene sets them
-        em.typeBoxes[1].type = ExpedType.ruins;
+        ExpedTypeBox depot = em.typeBoxes.Single(b => b.type == ExpedType.depot), ruins = em.typeBoxes.Single(b => b.type == ExpedType.ruins);
         GM.ChangeTabs(GM.expeditionGroup);
-        Assert.Equal(Color.white, em.typeBoxes[0].expedImage.color);
-        Assert.Equal(Color.black, em.typeBoxes[1].expedImage.color); // ruins open at level 6
-        Assert.Equal("Currently unavailable", GM.tooltipPopup.tooltips[em.typeBoxes[1].expedImage.name]);
+        Assert.Equal(Color.white, depot.expedImage.color);
+        Assert.Equal(Color.black, ruins.expedImage.color); // ruins open at level 6
+        Assert.Equal("Currently unavailable", GM.tooltipPopup.tooltips[ruins.expedImage.name]);
 
         // no points, no upgrade; a reset without 5 platinum mullets is refused
         slot.ShowTeamDetails();
