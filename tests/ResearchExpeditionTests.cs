@@ -237,7 +237,6 @@ public class ResearchExpeditionTests
         GameManager GM = GameWithBuilding(30, true);
         ExpeditionManager em = GM.expeditionMgr;
         Expeditions expeds = GM.player.expeditions;
-        for (int i = 0; i < 20; i++) em.typeBoxes[i].type = (ExpedType)(i + 2); // a box per type, as the scene has
         GM.ChangeTabs(GM.expeditionGroup);
         Assert.True(em.expedFeature.unlocked);
         ExpeditionTeam team = Assert.Single(expeds.expeditionTeams);
