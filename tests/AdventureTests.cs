@@ -280,8 +280,9 @@ public class AdventureTests
         Assert.Equal(timer - 20, GM.player.wipeoutTimer, 3);
 
         timer = GM.player.wipeoutTimer;
+        GM.player.SpendResource(ResourceType.mullets5, Res(GM, ResourceType.mullets5) - 9); // exactly what 2, 3 and 4 cost
         for (int i = 0; i < 5; i++) adv.BribeNinjas(); // costs 2, 3, 4: then unaffordable
-        Assert.Equal(plat - 10, Res(GM, ResourceType.mullets5));
+        Assert.Equal(0, Res(GM, ResourceType.mullets5));
         Assert.Equal(5, adv.nextWipeoutCost);
         Assert.Equal(timer / 8, GM.player.wipeoutTimer, 3);
         Play(GM, 60, () => !adv.wipedOut);

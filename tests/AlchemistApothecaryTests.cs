@@ -9,7 +9,7 @@ public class AlchemistApothecaryTests
     static int Usables(GameManager GM, int id) => GM.inventoryMgr.GetItemCountFromInventory(id, ItemType.consumable, false);
     static int Materials(GameManager GM, int id) => GM.inventoryMgr.GetItemCountFromInventory(id, ItemType.material, false);
     static void Drop(GameManager GM, int id, int qty) => GM.inventoryMgr.GainItem(new Item(id, qty), false, Feature.adventure, false);
-    static void NoErrors() => Assert.DoesNotContain(EngineHost.Errors, e => !(e.StackTrace ?? "").Contains("HeaderMgr."));
+    static void NoErrors() => Assert.Empty(EngineHost.Errors);
 
     // a new game whose market is built (building 51) and whose alchemist is open, as clearing secret map 2 does
     static GameManager NewAlchemist(double wood, double mullets)
@@ -91,6 +91,7 @@ public class AlchemistApothecaryTests
         A.resConvertToToggles[0].SelectThisRes();
         Assert.Equal(ResourceType.wood2, A.selectedResOut);
         ConversionData cd = A.currentConversionData;
+        Assert.Equal(100 / A.currentTransmuteExchangeUp, cd.amountOut, 6); // a tier up: the up rate
         Assert.Equal(ResourceType.mullets, cd.totalCost.type);
         Assert.True(A.startConversionButton.interactable);
 
@@ -227,6 +228,7 @@ public class AlchemistApothecaryTests
         P.DonateItem();
 
         Assert.Equal(0, Usables(GM, 1400));
+        Assert.Equal(3, GM.player.inv.GetItemMetrics(1400).GetMetricValue(MetricType.donated));
         Assert.Equal(3 * each, Res(GM, ResourceType.marketCredits), 6);
         Assert.True(P.apothecaryFeature.XP > 0);
         NoErrors();
@@ -327,6 +329,12 @@ public class AlchemistApothecaryTests
         P.ChangeQuantityButton(99);
         P.LoadDistiller();
         Assert.Equal(0, Usables(GM, 1401));
+        double credits = Res(GM, ResourceType.marketCredits);
+        P.ShowDistillerPanel(); // the only distiller is busy: nothing is loaded, nothing spent
+        Box(P.inventoryDistillerDisplayBoxes, 0, Feature.apothecary).UseItem();
+        P.ChangeQuantityButton(99);
+        P.LoadDistiller();
+        Assert.Equal((1, credits), (Usables(GM, 1402), Res(GM, ResourceType.marketCredits)));
         EngineHost.Run(2 * CustomFunctions.CalculateDistillingTime(4, false, P.apothecaryDistillSpeedBonus) + 2);
         P.distillerSlots[0].CollectItemFromDistiller("inventory");
         Assert.Equal(4, Usables(GM, 1400));

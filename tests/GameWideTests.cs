@@ -169,8 +169,13 @@ public class GameWideTests
         Assert.Equal(ResourceType.wood, first.resource.type);
 
         GM.headerMgr.LockOrUnlock();
-        Assert.Equal(2, GM.player.settings.lockedHeaderTab);
+        Assert.Equal(3, GM.player.settings.lockedHeaderTab); // the row's index + 1: 0 is unlocked
         Assert.Equal(GM.headerMgr.locked, GM.headerMgr.rotationLockImage.sprite);
+        BGMcontroller bgm = BGMcontroller.Instance;
+        GM = GM.ReloadThroughTitle(); // the locked row shows again, and the one __App lives on
+        Assert.Same(bgm, BGMcontroller.Instance);
+        GM.CloseOfflineProgress();
+        first = GM.headerMgr.resourcesContainer.GetComponentsInChildren<ResourceBox>(true)[0];
         EngineHost.Run(31);
         Assert.Equal(ResourceType.wood, first.resource.type);
         GM.headerMgr.LockOrUnlock();
@@ -178,7 +183,6 @@ public class GameWideTests
         EngineHost.Run(16);
         Assert.Equal(ResourceType.ore, first.resource.type);
 
-        BGMcontroller bgm = BGMcontroller.Instance;
         AudioSource[] sources = new[] { "audioSource1", "audioSource2" }
             .Select(f => (AudioSource)typeof(BGMcontroller).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(bgm)).ToArray();
         AudioSource Playing() => sources[bgm.isPlayingTrack1 ? 0 : 1];
@@ -210,11 +214,11 @@ public class GameWideTests
 
         Assert.Equal(GM.player.lastLoginDay, GM.currentEpochDay);
         Assert.Equal(2, GM.player.loginStreak);
-        Assert.Equal(1, GM.player.uniqueDaysPlayed);
-        Assert.Equal(mullets + 100, GM.player.GetResource(ResourceType.mullets).amount);
+        Assert.Equal(2, GM.player.uniqueDaysPlayed);
+        Assert.Equal(mullets + 200, GM.player.GetResource(ResourceType.mullets).amount);
         Assert.Equal(10, GM.player.GetResource(ResourceType.mullets2).amount);
         Assert.True(GM.dailyPlayBonusPanel.gameObject.activeSelf);
-        Assert.Equal("You've played on 1 different days\nYou're on a streak of 2 days in a row", GM.dailyPlayText.text);
+        Assert.Equal("You've played on 2 different days\nYou're on a streak of 2 days in a row", GM.dailyPlayText.text);
         Assert.True(GM.dailyRewardSlots[1].gameObject.activeSelf);
         Assert.False(GM.dailyRewardSlots[2].gameObject.activeSelf);
         Assert.DoesNotContain(GM.player.quester.dailyQuests, daily.Contains);
@@ -222,7 +226,7 @@ public class GameWideTests
         Assert.False(GM.dailyPlayBonusPanel.gameObject.activeSelf);
 
         EngineHost.Run(30); // the same day: nothing more
-        Assert.Equal(1, GM.player.uniqueDaysPlayed);
+        Assert.Equal(2, GM.player.uniqueDaysPlayed);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -238,7 +242,7 @@ public class GameWideTests
         EngineHost.Run(30);
 
         Assert.Equal(1, GM.player.loginStreak);
-        Assert.Equal(1, GM.player.uniqueDaysPlayed);
+        Assert.Equal(2, GM.player.uniqueDaysPlayed);
         Assert.DoesNotContain(GM.player.quester.weeklyQuests, weekly.Contains);
         Assert.DoesNotContain(GM.player.quester.monthlyQuests, monthly.Contains);
         Assert.Empty(EngineHost.Errors);

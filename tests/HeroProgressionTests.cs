@@ -134,6 +134,10 @@ public class HeroProgressionTests
         Assert.True(int.Parse(tm.upgradeCostText.text) > h.talentPointsEarned - h.talentPointsUsed);
         Assert.Equal(level, h.GetTalent(1000).level);
         Assert.Equal(used, h.talentPointsUsed);
+
+        h.GetTalent(1000).level = TalentDB.GetTalentData(1000).maxLevel; // maxed: its cost reads -1
+        slot.QuickLevel();
+        Assert.Equal(used, h.talentPointsUsed);
         Assert.Empty(EngineHost.Errors);
     }
 

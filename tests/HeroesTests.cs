@@ -169,6 +169,10 @@ public class HeroesTests
         Assert.Equal(0.4f, GM.player.heroes[0].healThreshold);
         Assert.All(GM.player.heroes, h => Assert.Equal(0.2f, h.skillVsItemSetting));
         Assert.Equal("20%", GM.heroMgr.skillItemText.text);
+
+        HeroesTab(GM)[0].ShowMyDetails(); // the starter adventures, one of fewer than five
+        GM.heroMgr.ChangeAvatar();
+        Assert.Equal(offered, GM.player.heroes[0].avatar);
         Assert.Empty(EngineHost.Errors);
     }
 

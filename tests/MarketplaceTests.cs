@@ -57,9 +57,7 @@ public class MarketplaceTests
 
     static int Count(GameManager GM, int id) => GM.inventoryMgr.GetItemCountFromInventory(id, ItemType.material, false);
 
-    // HeaderMgr's own rotation fault (its boxes are read while its container is hidden) is not the market's
-    static void NoMarketErrors() =>
-        Assert.DoesNotContain(EngineHost.Errors, e => !(e.StackTrace ?? "").Contains("HeaderMgr."));
+    static void NoMarketErrors() => Assert.Empty(EngineHost.Errors);
 
     [Fact]
     public void HubOpensEachStallAndItsTickFlagsAnIdleAlchemizer()

@@ -371,7 +371,7 @@ public class ConversionData
 
                 if (transmute)
                 {
-                        if (basicTierDif < 0)
+                        if (fancyTierDif < 0)
                         {
                                 exchangeMult = System.Math.Pow(GM.alchemyMgr.currentTransmuteExchangeUp, fancyTierDif);
                                 amountOut = amountIn * exchangeMult;

@@ -1816,7 +1816,7 @@ public class ApothecaryManager : MonoBehaviour
 		selectedDonateGridSlot.DeselectItem();
 		GM.PopUpMessage("You donated " + quantitySelectedForDonation + " " + selectedDonateItemSlot.item.GetData().name + " for " + DisplayConversions.ConvertNumberForDisplay(selectedItemTotalDonateCredit) + " market credits!");
 
-		GM.player.inv.GetItemMetrics(donation.id).UpdateMetric(MetricType.donated, donation.quantity);
+		GM.player.inv.GetItemMetrics(donation.id).UpdateMetric(MetricType.donated, quantitySelectedForDonation);
 		GM.player.quester.ApplyQuestProgress(QuestType.donate, quantitySelectedForDonation);
 	}
 
@@ -2007,15 +2007,14 @@ public class ApothecaryManager : MonoBehaviour
 			return;
 		}
 
-		marketplaceCredits.Spend(selectedItemTotalDistillCost.amount);
-
-
 		Distiller openDistiller = GM.player.apothecary.FindAvailableDistiller();
 
 		if (openDistiller == null)
 		{
 			return;
 		}
+
+		marketplaceCredits.Spend(selectedItemTotalDistillCost.amount);
 
 		int targetItemID;
 		if (concentrating)

@@ -245,7 +245,8 @@ public class ExploreUI : MonoBehaviour
     public void UpdateMiniHeroAvatars()
     {
         foreach (MiniHeroSlot slot in miniHeroSlots)
-            slot.SetAvatar();
+            if (slot.hero != null)
+                slot.SetAvatar();
     }
 
     public void UpdateMiniHeroes()

@@ -1366,7 +1366,7 @@ public class GameManager : MonoBehaviour
     {
         SaveGame(currentSaveSlot);
         DataStorage.Save = null;
-        SceneManager.LoadScene(0);
+        SceneManager.LoadScene(1);
     }
 
     public void SaveBackup()
@@ -1758,6 +1758,7 @@ public class GameManager : MonoBehaviour
 
         player.lastLoginDay = currentEpochDay;
         player.loginStreak = 1;
+        player.uniqueDaysPlayed = 1;
 
         player.CheckForNewThingsOnLoad(this);
 

@@ -907,7 +907,7 @@ public class AdventureMgr : MonoBehaviour
     #region UI --------UI related stuff
     public void BribeNinjas()
     {
-        if(GM.player.GetResource(ResourceType.mullets5).amount > nextWipeoutCost)
+        if(GM.player.GetResource(ResourceType.mullets5).amount >= nextWipeoutCost)
         {
             GM.player.wipeoutTimer /= 2;
             GM.player.SpendResource(ResourceType.mullets5, nextWipeoutCost);

@@ -269,7 +269,7 @@ public class TalentManager : MonoBehaviour
     public void UpgradeSelectedTalent()
     {
         int cost = DetermineLevelUpCost(selectedTalent, selectedData);
-        if (cost <= GM.heroMgr.selectedHero.talentPointsEarned - GM.heroMgr.selectedHero.talentPointsUsed)
+        if (selectedTalent.level < selectedData.maxLevel && cost <= GM.heroMgr.selectedHero.talentPointsEarned - GM.heroMgr.selectedHero.talentPointsUsed)
         {
             GM.heroMgr.selectedHero.LevelUpTalent(selectedTalent, cost, GM);
             DisplaySelectedTalent(selectedTalentSlot);

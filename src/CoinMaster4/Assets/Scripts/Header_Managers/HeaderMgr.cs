@@ -79,6 +79,8 @@ public class HeaderMgr : MonoBehaviour
         resourceBoxes = resourcesContainer.GetComponentsInChildren<ResourceBox>(true);
         currentTab = typesList.Count - 1;
         rotationTime = 14.5f;
+        if (GM.player.settings.lockedHeaderTab > 0)
+            EndSpecialRotation();
     }
 
     // Update is called once per frame
@@ -157,7 +159,7 @@ public class HeaderMgr : MonoBehaviour
 
         if (GM.player.settings.lockedHeaderTab > 0)
         {
-            currentTab = GM.player.settings.lockedHeaderTab - 1;
+            currentTab = GM.player.settings.lockedHeaderTab - 2;
             InitiateRotation(true);
         }
 
@@ -197,7 +199,7 @@ public class HeaderMgr : MonoBehaviour
         if (GM.player.settings.lockedHeaderTab > 0)
             GM.player.settings.lockedHeaderTab = 0;
         else
-            GM.player.settings.SetLockedHeaderTab(currentTab);
+            GM.player.settings.SetLockedHeaderTab(currentTab + 1);
 
         if (GM.player.settings.lockedHeaderTab > 0)
             rotationLockImage.sprite = locked;
