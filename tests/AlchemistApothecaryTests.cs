@@ -317,7 +317,7 @@ public class AlchemistApothecaryTests
         Assert.Equal(0, Usables(GM, 1401));
         double credits = Res(GM, ResourceType.marketCredits);
         P.ShowDistillerPanel(); // the only distiller is busy: nothing is loaded, nothing spent
-        Box(P.inventoryDistillerDisplayBoxes, 0, Feature.apothecary).UseItem();
+        P.inventoryDistillerDisplayBoxes[0].UseItem();
         P.ChangeQuantityButton(99);
         P.LoadDistiller();
         Assert.Equal((1, credits), (Usables(GM, 1402), Res(GM, ResourceType.marketCredits)));
