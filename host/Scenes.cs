@@ -56,7 +56,7 @@ public static class Scenes
         foreach (CostBoxSimple box in GM.fortressMgr.costBoxContainer.GetComponentsInChildren<CostBoxSimple>()) box.boxLocation = Feature.fortress;
         // the lab's team slots; the available projects show 25 a page (ResearchManager.UpdateAvailableResearches)
         foreach (ResearchSlot slot in GM.researchMgr.currentResearchSlots) slot.slotType = ResearchSlotType.active;
-        Children<ResearchSlot, int>(GM.researchMgr.availableResearchBox, Enumerable.Range(0, 25), (s, i) => { });
+        Children<ResearchSlot>(GM.researchMgr.availableResearchBox, 25);
         // the offering slots: 2, one bought (191), three researched (106), one at shrine level 5, one from its upgrade
         Children<OfferingSlot, int>(GM.blessingMgr.offeringBox, Enumerable.Range(0, 8), (s, i) => s.slot = i);
         // the tab buttons, each showing its tab once its feature is open (big buttons carry a name: MenuButton.CheckUnlock)
@@ -94,11 +94,11 @@ public static class Scenes
         GM.exploreUI.enemyBattleSlots = Keep(GM.exploreUI.enemyBattleSlots, 7);
         GM.bazaarMgr.upgPointCostBoxes = Keep(GM.bazaarMgr.upgPointCostBoxes, 7);
         GM.apothecaryMgr.upgPointCostBoxes = Keep(GM.apothecaryMgr.upgPointCostBoxes, 7);
-        Children<ArtifactSlot, int>(GM.artifactMgr.artifactShelf.transform, Enumerable.Range(0, 18), (s, i) => { });
-        Children<GardenPlotBox, int>(GM.gardenMgr.gardenPlotContainer, Enumerable.Range(0, 10), (s, i) => { });
-        Children<GardenUpgradeSlot, int>(GM.gardenMgr.upgradeBoxContainer, Enumerable.Range(0, 12), (s, i) => { });
-        Children<TMPro.TextMeshProUGUI, int>(GM.cheevMgr.cheevBoxContainer, Enumerable.Range(0, 10), (t, i) => { });
-        Children<UnityEngine.UI.Image, int>(GM.cheevMgr.cheevIconContainer, Enumerable.Range(0, 10), (t, i) => { });
+        Children<ArtifactSlot>(GM.artifactMgr.artifactShelf.transform, 18);
+        Children<GardenPlotBox>(GM.gardenMgr.gardenPlotContainer, 10);
+        Children<GardenUpgradeSlot>(GM.gardenMgr.upgradeBoxContainer, 12);
+        Children<TMPro.TextMeshProUGUI>(GM.cheevMgr.cheevBoxContainer, 10);
+        Children<UnityEngine.UI.Image>(GM.cheevMgr.cheevIconContainer, 10);
 
         // where each box of items sits, which decides what a click on it does (InventorySlot.UseItem, StoreSellSlot)
         InventoryUI ui = GM.inventoryUI;
@@ -128,6 +128,8 @@ public static class Scenes
     {
         return values.Select(value => { T slot = EngineHost.AddChild<T>(container); set(slot, value); return slot; }).ToArray();
     }
+
+    static T[] Children<T>(Transform container, int count) where T : Component => Children<T, int>(container, Enumerable.Range(0, count), (slot, i) => { });
 
     // The first count elements of a serialized table: the stand-in's blank surplus goes.
     static T[] Keep<T>(IEnumerable<T> table, int count) where T : Component
