@@ -2550,7 +2550,7 @@ public partial class ArtifactDB
 		        a37.upgradeCosts.Add(up);
 
                 up = new UpgradeCost(9);
-		        up.resourceCost = new List<Resource>{new Resource(ResourceType.mullets2, 4000), new Resource(ResourceType.runestones2, 2000), new Resource(ResourceType.mullets5, 45)};
+		        up.resourceCost = new List<Resource>{new Resource(ResourceType.mullets2, 40000), new Resource(ResourceType.runestones2, 2000), new Resource(ResourceType.mullets5, 45)};
 		        a37.upgradeCosts.Add(up);
 
                 up = new UpgradeCost(10);
