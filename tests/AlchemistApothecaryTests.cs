@@ -149,11 +149,20 @@ public class AlchemistApothecaryTests
         A.resLoadInputText.text = "100";
         A.ChangeAmountToLoadButton(10);
         Assert.Equal(30, A.enteredValue);
+        A.resLoadInputText.text = "6000"; // more than the vat holds, and more than held
+        A.ChangeAmountToLoadButton(0);
+        Assert.Equal(30, A.enteredValue);
 
         A.resConvertToToggles[0].SelectThisRes();
         A.StartConversion(); // no mullets for the fee
         Assert.Equal(30, Res(GM, ResourceType.wood));
         Assert.False(A.alchemizerSlot[0].alchemyVat.converting);
+
+        GM.player.GainResource(ResourceType.mullets, 5000, GM);
+        GM.player.SpendResource(ResourceType.wood, 10); // spent elsewhere: only the 20 left are loaded
+        A.StartConversion();
+        Assert.Equal(0, Res(GM, ResourceType.wood));
+        Assert.Equal(20 / A.currentTransmuteExchangeUp, A.alchemizerSlot[0].alchemyVat.conversionData.amountOut, 6);
         NoErrors();
     }
 

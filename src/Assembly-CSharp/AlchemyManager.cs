@@ -216,8 +216,9 @@ public class AlchemyManager : MonoBehaviour {
 			//if the entered value is > the max vat size then we need to set it to the max vat size
 			if (enteredValue > currentMaxVatSize) {
 				enteredValue = currentMaxVatSize;
+			}
 			//if the entered value is > amount the player actually has, set it to the amount the player actally has
-			} else if (enteredValue > resAmountAvail) {
+			if (enteredValue > resAmountAvail) {
 				enteredValue = resAmountAvail;
 			}
 		} else if (button == 1) {
@@ -599,8 +600,10 @@ public class AlchemyManager : MonoBehaviour {
 		}
 		Resource contents = new Resource(selectedResToLoad, amount);
 		Resource res = GM.player.GetResource (selectedResToLoad);
-		if (contents.amount > res.amount)
-			contents.amount = res.amount;		
+		if (contents.amount > res.amount) {
+			contents.amount = res.amount;
+			currentConversionData = new ConversionData(GM, selectedResToLoad, selectedResOut, contents.amount);
+		}
 
 		//only let it convert if the player can really afford it!
 		if (GM.player.CanAffordResource (currentConversionData.totalCost)) {
