@@ -88,10 +88,12 @@ public static class Scenes
             });
         prestige.passiveUpgBox.upgradeType = PrestigeUpgradeType.passive;
 
-        // tables of a fixed size: the battle's seven enemies (ExploreUI.PopulateEnemies), the seven upgrade points
-        // (BazaarMgr.CalculateUpgradePointCost), the shelf of 18 artifacts (ArtifactMgr.GetPageCount), the garden's 10
-        // plots at most and its troll page of 12, pages of 10 achievements and of 30 items (a new game holds 24), the bag's 6
+        // tables of a fixed size: the battle's seven enemies (ExploreUI.PopulateEnemies), the five explore sliders
+        // (AdventureMgr.SetMapSliderZone), the seven upgrade points (BazaarMgr.CalculateUpgradePointCost), the shelf of 18
+        // artifacts (ArtifactMgr.GetPageCount), the garden's 10 plots at most and its troll page of 12, pages of 10
+        // achievements and of 30 items (a new game holds 24), the bag's 6
         GM.exploreUI.enemyBattleSlots = Keep(GM.exploreUI.enemyBattleSlots, 7);
+        GM.adventureMgr.exploreProgressSlider = Keep(GM.adventureMgr.exploreProgressSlider, 5);
         GM.bazaarMgr.upgPointCostBoxes = Keep(GM.bazaarMgr.upgPointCostBoxes, 7);
         GM.apothecaryMgr.upgPointCostBoxes = Keep(GM.apothecaryMgr.upgPointCostBoxes, 7);
         Children<ArtifactSlot>(GM.artifactMgr.artifactShelf.transform, 18);

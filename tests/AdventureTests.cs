@@ -283,9 +283,48 @@ public class AdventureTests
         Assert.Equal(0, Res(GM, ResourceType.mullets5));
         Assert.Equal(5, adv.nextWipeoutCost);
         Assert.Equal(timer / 8, GM.player.wipeoutTimer, 3);
+
+        // a buff's box is on show, as after a load, and the party goes back to its default world while the heroes tab is shown
+        GM.player.AddBuff(new Buff(GlobalModTypes.strength, 1.1, 600, 0, EffectSource.roamer), true, GM);
+        adv.SetUpOnStartup();
+        GM.mapSelectionMgr.mapNodes[1].SetAsDefault();
+        GM.ChangeTabs(GM.heroesGroup);
         Play(GM, 60, () => !adv.wipedOut);
         Assert.False(adv.wipedOut);
         Assert.All(adv.adventureParty.heroes, h => Assert.NotEqual(CombatStatus.dead, h.status));
+        Play(GM, 600, () => GM.combat.inCombat);
+        Play(GM, 2);
+        Assert.True(adv.inMap);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void FleeingAnInfinityPortalGoesToTheDefaultWorldIfThereIsOne()
+    {
+        GameManager GM = global::Play.NewGame();
+        EngineHost.Find<PlotPanel>().CloseBox();
+        AdventureMgr adv = GM.adventureMgr;
+        MapSelectionManager win = GM.mapSelectionMgr;
+        GM.player.Unlock(Unlocks.infinityPortals);
+        GM.player.maps.GetMap(MapType.infinity, 1).Unlock();
+        GM.ChangeTabs(GM.exploreGroup);
+        foreach (bool withDefault in new[] { false, true })
+        {
+            if (withDefault)
+            {
+                win.SwitchToRegularMaps();
+                win.mapNodes[0].SetAsDefault();
+            }
+            GM.player.GainResource(ResourceType.mathFragments, 1000, GM);
+            win.SwitchToInfinityPortals();
+            win.infinityNodes[0].SelectInfinity();
+            adv.ExploreMapButtonClick();
+            Assert.Equal(MapType.infinity, adv.curMap.mapType);
+            adv.FleeButtonPressed(); // not in combat yet
+            Assert.Equal(withDefault, adv.inMap);
+            Assert.Equal(withDefault ? MapType.overworld : MapType.none, GM.player.maps.curMapType);
+        }
+        Assert.True(adv.resupplyActive);
         Assert.Empty(EngineHost.Errors);
     }
 

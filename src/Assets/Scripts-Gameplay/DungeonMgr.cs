@@ -586,7 +586,10 @@ public class DungeonMgr : MonoBehaviour
             {
                 ExitDungeon();
                 GM.adventureMgr.EnterDefaultMap();
-                GM.adventureMgr.StartResupply(false);
+                if (GM.adventureMgr.curMap != null)
+                {
+                    GM.adventureMgr.StartResupply(false);
+                }
             }
             return;
         }

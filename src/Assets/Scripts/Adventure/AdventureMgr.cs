@@ -336,16 +336,18 @@ public class AdventureMgr : MonoBehaviour
         }
 
         //Need to clear out boosthboxes and then regen them from player saved boosts.  needed to ensure references all nice and tidy
-        foreach (BuffBox box in heroGlobalBuffBoxHolder)
+        foreach (Transform child in heroGlobalBuffBoxHolder)
         {
+            BuffBox box = child.GetComponent<BuffBox>();
             if (box.buff != null)
             {
                 box.buff.buffDuration = 0.01f;
             }
         }
 
-        foreach (BuffBox box in enemyGlobalBuffBoxHolder)
+        foreach (Transform child in enemyGlobalBuffBoxHolder)
         {
+            BuffBox box = child.GetComponent<BuffBox>();
             if (box.buff != null)
             {
                 box.buff.buffDuration = 0.01f;
@@ -426,13 +428,16 @@ public class AdventureMgr : MonoBehaviour
                 fleeButton.interactable = true;
                 GM.tooltipPopup.tooltips["FallbackButton"] = "Bravely run away from this battle.  It will take time and not always succeed.";
 
-                if(exploreBoostTime > 0)
+                if (exploreZone >= 0 && exploreZone < exploreProgressSlider.Length)
                 {
-                    exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("run");
-                }
-                else
-                {
-                    exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("walk");
+                    if(exploreBoostTime > 0)
+                    {
+                        exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("run");
+                    }
+                    else
+                    {
+                        exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("walk");
+                    }
                 }
 
                 SetMapHeader();
@@ -1055,15 +1060,16 @@ public class AdventureMgr : MonoBehaviour
             return;
         }
         exploreBoostTime += duration;
+        bool inZone = exploreZone >= 0 && exploreZone < exploreProgressSlider.Length;
         if (exploreBoostTime > 0)
         {
             exploreBoostImage.gameObject.SetActive(true);
-            exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("run");
+            if (inZone) exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("run");
 
         }
         else
         {
-            exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("walk");
+            if (inZone) exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("walk");
             exploreBoostImage.gameObject.SetActive(false);
         }
     }
@@ -1615,7 +1621,10 @@ public class AdventureMgr : MonoBehaviour
         mapWindowOverride = false;
         GM.mapSelectionMgr.returnToAdventuringButton.gameObject.SetActive(false);
         EnterDefaultMap();
-        StartResupply(false);
+        if (curMap != null)
+        {
+            StartResupply(false);
+        }
         
     }
     public void EndResupply(bool flee = false)
@@ -1755,8 +1764,11 @@ public class AdventureMgr : MonoBehaviour
             else
             {
                 DisplayInfinitySummary(true);
-                selectedMap = null;
-                GM.player.maps.curMapType = MapType.none;
+                if (!inMap)
+                {
+                    selectedMap = null;
+                    GM.player.maps.curMapType = MapType.none;
+                }
                 PlayMusic();
             }
         }
@@ -2665,7 +2677,10 @@ public class AdventureMgr : MonoBehaviour
                     waitingForCombatTime = 1.15f;
                     waitingForCombatType = eventType;
                     waitingForEnemyBoost = enemyBoost;
-                    exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("idle");
+                    if (exploreZone >= 0 && exploreZone < exploreProgressSlider.Length)
+                    {
+                        exploreProgressSlider[exploreZone].GetComponentInChildren<ImageAnimation>().ChangeAction("idle");
+                    }
                 }
                 fleeButton.interactable = false;
                 fleeButtonImage.sprite = fleeBattle;
