@@ -901,7 +901,10 @@ public class BattleSlot : MonoBehaviour
         }
         targetedImage.gameObject.SetActive(false);
         character.ConvertToEnemy().targeted = false;
-        GM.combat.currentTargetedEnemy = null;
+        if (GM.combat.currentTargetedEnemy == character.ConvertToEnemy())
+        {
+            GM.combat.currentTargetedEnemy = null;
+        }
     }
 
     public void UpdateActionGuage()
@@ -1054,8 +1057,8 @@ public class BattleSlot : MonoBehaviour
                 {
                     cooldownOverlay[index].gameObject.SetActive(false);
                 }
+                index++;
             }
-            index++;
         }        
     }
 
