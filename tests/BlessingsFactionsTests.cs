@@ -50,7 +50,7 @@ public class BlessingsFactionsTests
 
     static void Gain(GameManager GM, Blessing b, int times)
     {
-        if (b.resCost != null) GM.player.GainResource(b.resCost.type, b.resCost.amount * times, GM);
+        if (b.resCost != null) GM.player.GainResource(b.resCost.type, b.resCost.amount * times, GM, true); // above the warehouse's cap
         else GM.inventoryMgr.GainItem(new Item(b.itemCost.id, b.itemCost.quantity * times));
     }
 
@@ -73,6 +73,7 @@ public class BlessingsFactionsTests
         Assert.True(Offerings(GM)[2].lockImage.gameObject.activeSelf); // two offering slots at first
         Blessing offering = slot.offering;
         Assert.Equal(1, offering.slot);
+        Assert.InRange(offering.costMod, 0.999f, 5.001f); // a roll from its floor to its ceiling costs 1 to 5 times as much
 
         B.ShowPossibleTypesWindow(1);
         Assert.Equal("Possible Blessings For Slot 2", B.typesHeaderText.text);
@@ -153,6 +154,14 @@ public class BlessingsFactionsTests
         return blessing;
     }
 
+    // runs a blessing's time out, until it ends or renews: over many hours the tick's float sums leave a second or two
+    static void RunOut(Blessing blessing, BlessingManager B)
+    {
+        float total = blessing.totalDuration;
+        for (int i = 0; i < 3 && blessing.durationRemaining > 0 && blessing.totalDuration == total; i++)
+            EngineHost.Run(blessing.durationRemaining * B.blessingDurationBonus + 2);
+    }
+
     [Fact]
     public void AnActiveBlessingShowsItsDetailsRunsDownAutoRenewsAndIsRejected()
     {
@@ -204,7 +213,7 @@ public class BlessingsFactionsTests
         EngineHost.Run(100);
         Assert.InRange(left - blessing.durationRemaining, 99 / B.blessingDurationBonus, 101 / B.blessingDurationBonus);
         double have = Have(GM, blessing), cost = Cost(blessing);
-        EngineHost.Run(blessing.durationRemaining * B.blessingDurationBonus + 2);
+        RunOut(blessing, B);
         Assert.Same(blessing, Assert.Single(GM.player.blessings.activeBlessings));
         Assert.Equal(total * 0.9f, blessing.totalDuration, 1);
         Assert.True(Cost(blessing) > cost); // renewed at a higher cost, and charged it
@@ -232,7 +241,7 @@ public class BlessingsFactionsTests
         Assert.Equal(0, Have(GM, blessing));
         Assert.True(B.GetSpecificBlessingValue(blessing.bonusType) > 1);
 
-        EngineHost.Run(blessing.durationRemaining * B.blessingDurationBonus + 2);
+        RunOut(blessing, B);
         Assert.Empty(GM.player.blessings.activeBlessings);
         Assert.Equal(1, B.GetSpecificBlessingValue(blessing.bonusType));
         Assert.Equal("EMPTY", BlessingSlots(GM)[0].effectText.text);

@@ -84,7 +84,7 @@ public class Blessing
 
     public void CalculateCostMod(float floor, float ceiling)
     {
-        this.costMod = (float)Mathf.Pow(5, (float)(this.bonusAmount - floor) / (ceiling - floor));
+        this.costMod = (float)Mathf.Pow(5, (float)(this.bonusAmount * 100 - floor) / (ceiling - floor));
     }
 
     public void GenerateRandomBlessingValues(int blessingsLevel, int whichSlot, GameManager GM)
