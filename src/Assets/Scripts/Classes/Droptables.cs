@@ -236,6 +236,10 @@ public class Drop
     public int CheckForMassDrops(double baseChance, double dropChanceBonus, int numKills)
     {
         int num = 0;
+        if (theftItem)
+        {
+            return num;
+        }
         double num2 = baseChance * dropChance * dropChanceBonus * numKills;
         while (num2 > 1.0)
         {
