@@ -168,7 +168,7 @@ public class Battle
                     {
                         minionId = CustomFunctions.GetRandomItemInList(GM.adventureMgr.curMap.data.enemiesEncountered);
                     }
-                    Enemy minion = GenerateNewRandomEnemy(EnemyType.minion, i, GM.adventureMgr.curMap.data, minionId, GM.adventureMgr.curMap.data.minionMultFactor);
+                    Enemy minion = GenerateNewRandomEnemy(EnemyType.minion, j, GM.adventureMgr.curMap.data, minionId, GM.adventureMgr.curMap.data.minionMultFactor);
                     minion.enemyType = EnemyType.minion;
                     battleEnemies.Add(minion);
                 }
