@@ -115,6 +115,7 @@ public class HeroProgressionTests
         h.GetTalent(1000).level = TalentDB.GetTalentData(1000).maxLevel; // maxed: its cost reads -1
         slot.QuickLevel();
         Assert.Equal(used, h.talentPointsUsed);
+
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -248,6 +249,17 @@ public class HeroProgressionTests
         Assert.True(pm.reinmulletateButton.gameObject.activeSelf);
         double levelPoints = pm.remainingPoints;
         Assert.True(levelPoints > 0);
+
+        // the passive's last level may pass its maximum: it is paid for all the same
+        HeroPassiveData passive = HeroPassiveData.GetHeroPassiveData(h.passiveAbility.passiveType);
+        h.passiveAbility.value = passive.GetHighestPossibleValue(h.heroRarity) - passive.GetPerLevelPassiveIncrease(h.heroRarity) / 2;
+        pm.ChangeHero(0);
+        pm.passiveUpgBox.AddLevel();
+        pm.passiveUpgBox.AddLevel(); // room for one level only
+        Assert.Equal(1, pm.passiveUpgBox.currentLevelsSelected);
+        Assert.Equal(5, pm.currentlySpent);
+        pm.passiveUpgBox.RemoveLevel();
+        Assert.Equal(levelPoints, pm.remainingPoints);
         pm.ChangeResetOnOff("class");
         Assert.True(pm.classPointsGainedFromPrestige > 0);
         double points = pm.remainingPoints;

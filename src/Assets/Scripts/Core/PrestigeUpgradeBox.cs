@@ -364,6 +364,7 @@ public class PrestigeUpgradeBox : MonoBehaviour
                     if (hero.passiveAbility.value + (passivePerLevelIncrease * currentLevelsSelected) > max)
                     {
                         increaseValue.text = "-> +" + DisplayConversions.Percentage(max - hero.passiveAbility.value, 2);
+                        GetPrestigePointCostPassive();
                         upgCost.text = "--";
                     }
                     else
