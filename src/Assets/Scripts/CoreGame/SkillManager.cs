@@ -84,8 +84,7 @@ public class SkillManager : MonoBehaviour
             maxEquippedSkills += svRes.level;
         }
         Building d20 = GM.player.fortress.GetBuilding(65);
-        if (d20 == null) return;
-        if (d20.level > 0)
+        if (d20 != null && d20.level > 0)
         {
             maxEquippedSkills += 1;
         }
@@ -108,13 +107,13 @@ public class SkillManager : MonoBehaviour
         if (direction < 0)
         {
             if (currentEquippablePage == 0)
-                currentEquippablePage = maxEquippablePage;
+                currentEquippablePage = maxEquippablePage - 1;
             else
                 currentEquippablePage--;
         }
         else
         {
-            if (currentEquippablePage == maxEquippablePage)
+            if (currentEquippablePage >= maxEquippablePage - 1)
                 currentEquippablePage = 0;
             else
                 currentEquippablePage++;
@@ -128,13 +127,13 @@ public class SkillManager : MonoBehaviour
         if (direction < 0)
         {
             if (currentUnequippablePage == 0)
-                currentUnequippablePage = maxUnequippablePage;
+                currentUnequippablePage = maxUnequippablePage - 1;
             else
                 currentUnequippablePage--;
         }
         else
         {
-            if (currentUnequippablePage == maxUnequippablePage)
+            if (currentUnequippablePage >= maxUnequippablePage - 1)
                 currentUnequippablePage = 0;
             else
                 currentUnequippablePage++;
