@@ -97,7 +97,7 @@ public class DungeonAnimation : MonoBehaviour
                 currentSpriteList = walkWest;
                 break;
         }
-        image.sprite = currentSpriteList[0];
+        if (direction != 0) image.sprite = currentSpriteList[0];
         index = 0;
         frame = 0;
     }
