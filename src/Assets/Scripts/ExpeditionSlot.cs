@@ -87,7 +87,10 @@ public class ExpeditionSlot : MonoBehaviour
         foreach (Resource res in expedition.costToUndertake)
         {
             Resource adjCost = new Resource(res.type, res.amount);
-            adjCost.amount = adjCost.amount / selectedTeam.GetCostDiscount(GM);
+            if (selectedTeam != null)
+            {
+                adjCost.amount = adjCost.amount / selectedTeam.GetCostDiscount(GM);
+            }
             if (adjCost.amount < 1)
             {
                 adjCost.amount = 1;
