@@ -70,7 +70,7 @@ public class FeatureUpgrade
                 result = DisplayConversions.FormatTime_D_H_M_S(value, 2);
                 break;
             case UpgradeDisplayType.reduxPercent:
-                result = "-" + DisplayConversions.Percentage(1 / value, 1);
+                result = "-" + DisplayConversions.Percentage(1 - (1 / value), 1);
                 break;
             default:
                 result = value.ToString();
