@@ -82,7 +82,7 @@ public class Tavern : MonoBehaviour
 
     public float GetRefreshTime()
     {
-        double speed = tavernBuilding.GetBuildingUpgradeEffectAmount(2, false) / GM.GetGlobalModValue(GlobalModTypes.hireHeroRefreshRate, true, ModType.mult);
+        double speed = tavernBuilding.GetBuildingUpgradeEffectAmount(2, false) * GM.GetGlobalModValue(GlobalModTypes.hireHeroRefreshRate, true, ModType.mult);
         return (float)(baseRefreshTime / speed);
     }
 
