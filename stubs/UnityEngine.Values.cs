@@ -115,6 +115,7 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static float Ceil(float f) => (float)Math.Ceiling(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+        public static float Floor(float f) => (float)Math.Floor(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static float Log10(float f) => (float)Math.Log10(f);
         public static int Max(int a, int b) => Math.Max(a, b);

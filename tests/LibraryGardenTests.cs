@@ -152,6 +152,8 @@ public class LibraryGardenTests
         Assert.Equal(GardenPlotFunction.grow, plot.currentActivity);
         double harvest = plot.GetCurrentHarvestAmount(GM), corn = Res(GM, ResourceType.garden1), xp = G.gardenFeature.XP;
         Assert.True(harvest > 100);
+        float cycle = PlantData.GetPlantData(1).minimumGrowthDuration / (float)G.gardenGrowthCycleTime;
+        Assert.Equal(1 + 1.25 + 1.25 / 2, plot.DetermineDurationMult(GM, 1, 2.5f * cycle, 0), 4); // half a cycle counts half
         G.gardenPlotBoxes[0].ShowManagePlotPanel();
         G.Replant();
         G.ConfirmAction();

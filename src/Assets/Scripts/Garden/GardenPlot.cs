@@ -79,7 +79,7 @@ public class GardenPlot {
             }
         }
 
-        growth += growthMult * (numberOfCycles - 1);
+        growth += growthMult * (numberOfCycles - Mathf.Floor(numberOfCycles));
         return growth;
     }
 
