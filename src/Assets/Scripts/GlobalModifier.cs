@@ -733,19 +733,19 @@ public class GlobalModifier
 			case GlobalModTypes.artChargeAll:
 				if(calcMultValue > 10)
                 {
-					calcMultValue = 9 + (calcMultValue - 9) * 0.8;
+					calcMultValue = 10 + (calcMultValue - 10) * 0.8;
                 }
 				break;
 			case GlobalModTypes.artifactPower:
 				if (calcMultValue > 2)
 				{
-					calcMultValue = 1 + (calcMultValue - 1) * 0.6;
+					calcMultValue = 2 + (calcMultValue - 2) * 0.6;
 				}
 				break;
 			case GlobalModTypes.blessingPower:
 				if (calcMultValue > 3)
 				{
-					calcMultValue = 2 + (calcMultValue - 2) * 0.7;
+					calcMultValue = 3 + (calcMultValue - 3) * 0.7;
 				}
 				break;
 			case GlobalModTypes.diveSpeed:
@@ -757,13 +757,13 @@ public class GlobalModifier
 			case GlobalModTypes.workerEffectiveness:
 				if (calcMultValue > 2)
 				{
-					calcMultValue = 1 + (calcMultValue - 1) * 0.6;
+					calcMultValue = 2 + (calcMultValue - 2) * 0.6;
 				}
 				break;
 			case GlobalModTypes.xpHero:
 				if (calcMultValue > 10)
 				{
-					calcMultValue = 9 + (calcMultValue - 9) * 0.8;
+					calcMultValue = 10 + (calcMultValue - 10) * 0.8;
 				}
 				break;
 			case GlobalModTypes.xpActivity:
@@ -773,7 +773,7 @@ public class GlobalModifier
 			case GlobalModTypes.xpFeature:
 				if (calcMultValue > 3)
 				{
-					calcMultValue = 2 + (calcMultValue - 2) * 0.7;
+					calcMultValue = 3 + (calcMultValue - 3) * 0.7;
 				}
 				break;
 		}
