@@ -216,6 +216,32 @@ public class InventoryBlacksmithTests
     }
 
     [Fact]
+    public void BagStacksKeepWhatAFullInventoryCannotTakeAndReclaimedItemsFillThem()
+    {
+        GameManager GM = NewGame();
+        Inventory inv = GM.inventoryMgr;
+        GM.ChangeTabs(GM.inventoryGroup);
+        inv.GainItem(new Item(1030, 40), false, Feature.adventure);
+        inv.MoveItemToExploreBag(GM.player.inv.consumables[0]);
+        inv.MoveItemToExploreBag(GM.player.inv.consumables[0]);
+        Assert.Equal(new[] { 20, 20 }, Stacks(GM.player.inv.advBag, 1030));
+
+        inv.GainItem(new Item(1000, 50 * inv.invConsumableSize), false, Feature.adventure); // no room left for another kind
+        inv.AdjustConsumeMoveAmount(10);
+        GM.inventoryUI.exploreBagSlots[0].UseItem();
+        Assert.Equal(new[] { 20, 20 }, Stacks(GM.player.inv.advBag, 1030));
+
+        // an item a hero took into battle and did not use comes back: one stack gets it, a full one none
+        GM.player.inv.advBag.ForEach(stack => stack.quantity = 15);
+        inv.ConsumableDirectToBag(new Item(1030));
+        Assert.Equal(new[] { 16, 15 }, Stacks(GM.player.inv.advBag, 1030));
+        GM.player.inv.advBag.ForEach(stack => stack.quantity = 20);
+        inv.ConsumableDirectToBag(new Item(1030));
+        Assert.Equal(41, Stacks(GM.player.inv.advBag, 1030).Sum());
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void SortingFilteringConsolidatingAndPagesOrderTheInventory()
     {
         GameManager GM = NewGame();

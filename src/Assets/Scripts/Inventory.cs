@@ -465,6 +465,7 @@ public class Inventory : MonoBehaviour
                 }
             }
 
+            relicPageBox.gameObject.SetActive(true);
             relicPageText.text = (pageCount + 1).ToString();
         }
 
@@ -742,14 +743,16 @@ public class Inventory : MonoBehaviour
         bool addToStack = false;
         foreach (Item adventureItem in GM.player.inv.advBag)
         {
-            if (adventureItem.id == item.id)
+            if (adventureItem.id == item.id && adventureItem.quantity < maxBagStackSize)
             {
-                adventureItem.quantity = adventureItem.quantity + item.quantity;
-                if (adventureItem.quantity > maxBagStackSize)
+                int added = Math.Min(item.quantity, maxBagStackSize - adventureItem.quantity);
+                adventureItem.quantity = adventureItem.quantity + added;
+                item.quantity = item.quantity - added;
+                if (item.quantity <= 0)
                 {
-                    adventureItem.quantity = maxBagStackSize;
+                    addToStack = true;
+                    break;
                 }
-                addToStack = true;
             }
         }
 
@@ -1806,7 +1809,7 @@ public class Inventory : MonoBehaviour
 
         if (move > 0)
         {
-            itemToMoveToInventory.quantity = move;
+            move = itemToMoveToInventory.quantity;
             GM.PopUpBox("Useable Inventory Full", "You did not have enough room in your inventory to hold all of those " + itemToMoveToInventory.GetData().name + " - " + move + " are still in the explore bag!", 3, Feature.inventory, "Icons/UI/exclamation");
         }
 
@@ -2836,6 +2839,7 @@ public class Inventory : MonoBehaviour
         {
             if (count >= firstPerPage)
             {
+                if (set >= relicSlots.Count()) { break; }
                 relicSlots[set].LoadRelic(relic);
                 set++;
             }
