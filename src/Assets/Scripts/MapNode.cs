@@ -71,8 +71,8 @@ public class MapNode : MonoBehaviour
         dungeonMap = GM.player.maps.GetMap(MapType.dungeon, mapLevel);
         if (dungeonMap == null)
         {
-            dungeonButton.interactable = true;
-            dungeonLockImage.gameObject.SetActive(false);
+            dungeonButton.interactable = false;
+            dungeonLockImage.gameObject.SetActive(true);
         }
         else
         {
