@@ -56,6 +56,7 @@ public class Party
         foreach (Hero hero in heroes)
         {
             double heroActyBoost = 1.0;
+            heroDiv = 1.0;
 
             switch (activity)
             {
