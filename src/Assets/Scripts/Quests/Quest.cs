@@ -1496,7 +1496,8 @@ public class Quest
             progressRequired /= GM.GetGlobalModValue(GlobalModTypes.questRequirements, false, ModType.mult);
         }
 
-        DetermineReward(GM, tier, randomPercentile, questLevel, increaseMult);
+        if (type != QuestType.login) DetermineReward(GM, tier, randomPercentile, questLevel, increaseMult);
+        else reward = Math.Round(reward * GM.player.quester.GetQuestUpgrade(6).value);
 
         progressRequired = Math.Ceiling(progressRequired);
     }
