@@ -184,8 +184,8 @@ public class Character
         //calculate blessed/jinxed modile here
         float hasBlessed = CheckSpecificStatus(StatusEffects.blessed);
         float hasJinxed = CheckSpecificStatus(StatusEffects.jinxed);
-        if (hasBlessed > 0.0f && hasJinxed <= 0.0f) { return block * (1.0f + blockVariance); }
-        else if (hasBlessed <= 0.0f && hasJinxed > 0.0f) { return block * (1.0f - blockVariance); }
+        if (hasBlessed > 0.0f && hasJinxed <= 0.0f) { return block * (1.0f + blockVariance) * blockEffectiveMod; }
+        else if (hasBlessed <= 0.0f && hasJinxed > 0.0f) { return block * (1.0f - blockVariance) * blockEffectiveMod; }
         return Random.Range(block * (1.0f - blockVariance), block * (1.0f + blockVariance)) * blockEffectiveMod;
     }
 
@@ -242,7 +242,7 @@ public class Character
             switch (this.type)
             {
                 case CombatantType.Hero:
-                    chance *= ((float)GM.player.GetGlobalHeroBuffValue(type) * (ConvertToHero().attacksSinceLastCrit * ((float)ConvertToHero().GetTalent(5030).calculatedValue - 1.0f))) + 1.0f;
+                    chance *= (float)GM.player.GetGlobalHeroBuffValue(type) * ((ConvertToHero().attacksSinceLastCrit * ((float)ConvertToHero().GetTalent(5030).calculatedValue - 1.0f)) + 1.0f);
                     break;
                 case CombatantType.Enemy:
                     chance *= (float)GM.player.GetGlobalEnemyBuffValue(type) * (float)GetPropertyValue(type) * GM.adventureMgr.curMap.data.GetEnemyChanceBoost();
