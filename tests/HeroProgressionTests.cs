@@ -116,6 +116,12 @@ public class HeroProgressionTests
         slot.QuickLevel();
         Assert.Equal(used, h.talentPointsUsed);
 
+        // a chance talent triggers about as often as its screen shows: the bonus over 1
+        Talent dive = h.GetTalent(5070);
+        dive.level = 20;
+        double chance = dive.GetTalentBonus(h) - 1;
+        int hits = Enumerable.Range(0, 4000).Count(_ => dive.TalentRollSuccess(h));
+        Assert.InRange(hits / 4000.0, chance - 0.05, chance + 0.05);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -31,7 +31,7 @@ public class Talent
         string subString = "";
         int count = 0;
 
-        if (nextLevel)
+        if (nextLevel && data.bonusBase != null)
         {
             returnString = "";
             foreach (double d in data.bonusBase)
@@ -270,7 +270,13 @@ public class Talent
             return false;
         }
 
-        if (1 /  (1 - GetTalentBonus(hero, false, whichBonus) * extraOutsideChance) > CustomFunctions.GetRandomNumber(0, 1))
+        double chance = GetTalentBonus(hero, false, whichBonus);
+        if (data == null || data.bonusModType[whichBonus] != ModType.flat)
+        {
+            chance -= 1;
+        }
+
+        if (chance * extraOutsideChance > CustomFunctions.GetRandomNumber(0, 1))
         {
             return true;
         };
