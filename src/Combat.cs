@@ -695,6 +695,8 @@ public class Combat : MonoBehaviour
                                         CheckForVictory();
                                         CheckForDefeat();
                                     }
+
+                                    if (GM.adventureMgr.activeEvent == null) { return; }
                                 }
                             }
                         }
@@ -1397,6 +1399,9 @@ public class Combat : MonoBehaviour
                     }
                 }
 
+                tempList.Shuffle();
+                targetList = BuildTargetListFromAvailableTargets(tempList, targets, false);
+
                 break;
             case TargetType.adversaryStatusCleanse:
 
@@ -1432,6 +1437,9 @@ public class Combat : MonoBehaviour
 
                     referenceType = CombatantType.Hero;
                 }
+
+                tempList.Shuffle();
+                targetList = BuildTargetListFromAvailableTargets(tempList, targets, false);
 
                 break;
 
@@ -1525,7 +1533,7 @@ public class Combat : MonoBehaviour
     public double CalculateDamageRoll(Character attacker, Character defender, DamageType damageType)
     {
         float defenderBlock = 0;
-        if (defender.type == CombatantType.Hero && GM.adventureMgr.curMap.GetData().CheckForModifier(MapModifier.noBlock) > 0) { defenderBlock = 0; }
+        if (defender.type == CombatantType.Hero && GM.adventureMgr.curMap.GetData().CheckForModifier(MapModifier.noBlock) > -1) { defenderBlock = 0; }
         else
         {
             if (CustomFunctions.GetRandomNumber(0, 1) > attacker.GetPierceChance(GM))
@@ -1562,7 +1570,7 @@ public class Combat : MonoBehaviour
         // Change damageType based on the attackers base damageType if needed
         if (damageType == DamageType.none) { damageType = attacker.damageType; }
 
-        switch (attacker.damageType)
+        switch (damageType)
         {
             // Physical damage - so in that regard we check if a target is burned or bleeding, and then, we set a base based off strength vs toughness.  From there, additional buffs for just any increase physical damage with regards to skills, techniques, critical hits or stance, etc, and then finally we apply defenses.  Elemental resistence is doen seperately.
             case DamageType.physical:
@@ -2960,7 +2968,7 @@ public class Combat : MonoBehaviour
                     foundEnemy = enemy;
                     lowHPEnemy = enemy.GetStat(Stats.maxHP).amountLeft;
                 }
-                else
+                else if (aoe == false && buffer == false)
                 {
                     foundEnemy = enemy;
                     lowHPEnemy = enemy.GetStat(Stats.maxHP).amountLeft;
@@ -2968,6 +2976,8 @@ public class Combat : MonoBehaviour
 
             }
         }
+
+        if (foundEnemy == null && (aoe || buffer)) { return FindLowestHPEnemy(); }
 
         return foundEnemy;
     }
@@ -2979,6 +2989,8 @@ public class Combat : MonoBehaviour
 
         foreach (Enemy enemy in GM.adventureMgr.activeEvent.battle.battleEnemies)
         {
+            if (enemy.status == CombatStatus.dead || enemy.status == CombatStatus.fled) { continue; }
+
             double thisEnemyStat = enemy.GetEffectiveStat(enemy.attackStat, GM);
 
             if (thisEnemyStat > maxEnemyHP)
