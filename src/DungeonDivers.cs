@@ -109,11 +109,11 @@ public class DungeonDivers
             case GlobalModTypes.defendCrit:
                 return GetDiverUpgrade(5041).GetValue();
             case GlobalModTypes.defendMagical:
-                return GetDiverUpgrade(5035).GetValue();
+                return GetDiverUpgrade(5045).GetValue();
             case GlobalModTypes.defendPhysical:
                 return GetDiverUpgrade(5044).GetValue();
             case GlobalModTypes.defendPsionic:
-                return GetDiverUpgrade(5036).GetValue();
+                return GetDiverUpgrade(5046).GetValue();
             case GlobalModTypes.defendRegular:
                 return GetDiverUpgrade(5040).GetValue();
             case GlobalModTypes.defendSkill:
@@ -181,7 +181,7 @@ public class DungeonDivers
             case GlobalModTypes.gems6:
                 return GetDiverUpgrade(7065).GetValue();
             case GlobalModTypes.allGems:
-                return GetDiverUpgrade(7065).GetValue();
+                return GetDiverUpgrade(7066).GetValue();
             case GlobalModTypes.heroHireCost:
                 return GetDiverUpgrade(7100).GetValue();
             case GlobalModTypes.infPortalEnemyGrowth:
