@@ -683,6 +683,7 @@ public class GardenMgr : MonoBehaviour
                 if(box.gardenPlot.currentlyGrowing == GM.player.garden.quickPlant)
                 {
                     box.gardenPlot.Replant(GM);
+                    continue;
                 }
                 else
                 {
