@@ -196,7 +196,7 @@ public class Book
         {
             chapterMasteryAdjust -= data.numChapters;
         }
-        currentChapterRequired = data.baseTimePerChapter * (1 + chapterMasteryAdjust/8) * Math.Pow(GM.libraryMgr.masterySpeedBonus, masteryTimeMult);
+        currentChapterRequired = data.baseTimePerChapter * (1 + chapterMasteryAdjust/8.0) * Math.Pow(GM.libraryMgr.masterySpeedBonus, masteryTimeMult);
     }
 
 }
