@@ -76,7 +76,7 @@ public class BuildingUpgrade
                     calculatedAmount *= amountAdd;
                     break;
                 case IncreaseType.exponential:
-                    calculatedAmount = Math.Pow(effectAmount, amountAdd);
+                    calculatedAmount = Math.Pow(calculatedAmount, amountAdd);
                     break;
             }
         }
