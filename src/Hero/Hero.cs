@@ -1847,7 +1847,7 @@ public class Hero : Character {
 		// toughness
 		bookBonus = GM.player.library.GetBookBonus(513, GM, this);
 		dojoBonus = GetDojoProgress(105).GetEffect( 0);
-		tal = GetTalent(1012).calculatedValue * GM.GetGlobalModValue(GlobalModTypes.toughness, false, ModType.mult) * multc;
+		tal = GetTalent(1012).calculatedValue * GM.GetGlobalModValue(GlobalModTypes.toughness, false, ModType.mult) * multc * multi;
 		GetStat(Stats.toughness).CalcStat(
 			this, tal, currentClassData.GetModValue(Stats.toughness, currentClass.level),
 			tal2, flat + bookBonus, dojoBonus
