@@ -44,7 +44,7 @@ public class QuestUpgradeData
 			case 220: return new QuestUpgradeData{ id = id, maxLevel = 1, desc = "Unlock a new distiller", initialCost = 30, unlock = true, featureReq = Feature.apothecary, icon = "Icons/UI/apothecary/distiller" };
 			case 300: return new QuestUpgradeData{ id = id, maxLevel = 1, desc = "+1 forge queue", initialCost = 25, unlock = true, featureReq = Feature.blacksmith, icon = "Icons/buildings/Forge" };
 
-			case 400: return new QuestUpgradeData{ id = id, maxLevel = 3, desc = "Unlock a new artifact", initialCost = 40, perLevelInc = 40, unlock = true, featureReq = Feature.artifacts, icon = "Icons/Resources/artifact" };
+			case 400: return new QuestUpgradeData{ id = id, maxLevel = 3, desc = "Unlock a new artifact", initialCost = 40, costIncPerLevel = 40, unlock = true, featureReq = Feature.artifacts, icon = "Icons/Resources/artifact" };
 			case 410: return new QuestUpgradeData{ id = id, maxLevel = 1, desc = "Unlock a new artifact charger", initialCost = 100, unlock = true, featureReq = Feature.artifacts, icon = "Icons/UI/artifacts/battery" };
 
 			case 500: return new QuestUpgradeData{ id = id, maxLevel = 1, desc = "Unlock a new expedition team", initialCost = 100, unlock = true, featureReq = Feature.expedition, icon = "Icons/Expedition/cart" };
@@ -53,7 +53,7 @@ public class QuestUpgradeData
 
 			case 600: return new QuestUpgradeData{ id = id, maxLevel = 1, desc = "Unlock a new research team", initialCost = 150, unlock = true, featureReq = Feature.research, icon = "Icons/Resources/Research" };
 			case 700: return new QuestUpgradeData{ id = id, maxLevel = 1, desc = "Unlock a new blessing slot", initialCost = 150, unlock = true, featureReq = Feature.blessings, icon = "Icons/Resources/blessing" };
-			case 800: return new QuestUpgradeData{ id = id, maxLevel = 3, desc = "Unlock a new book", initialCost = 50, perLevelInc = 50, unlock = true, featureReq = Feature.library, icon = "Icons/Buildings/Library" };
+			case 800: return new QuestUpgradeData{ id = id, maxLevel = 3, desc = "Unlock a new book", initialCost = 50, costIncPerLevel = 50, unlock = true, featureReq = Feature.library, icon = "Icons/Buildings/Library" };
 			case 1000: return new QuestUpgradeData{ id = id, maxLevel = 1, desc = "Unlock a new garden plot", initialCost = 150, unlock = true, featureReq = Feature.garden, icon = "Icons/UI/Garden/dirtPlot" };
 			case 1010: return new QuestUpgradeData{ id = id, maxLevel = 5, desc = "Lure a new troll to the garden", initialCost = 50, costIncPerLevel = 50, featureReq = Feature.garden, unlock = true, icon = "Icons/UI/Garden/feedTrolls" };
 			case 1200: return new QuestUpgradeData{ id = id, maxLevel = 1, desc = "Unlock a Relic Pedestal", initialCost = 300, featureReq = Feature.relics, unlock = true, icon = "Icons/UI/relics/pedestal" };
