@@ -129,7 +129,7 @@ public class Relic
 
 	public void Deactivate(GameManager GM)
 	{
-		activeCooldown = GetActivationCooldown(GM);
+		activeCooldown = GetActivationCooldown(GM) * (float)GM.relicMgr.relicActivateCooldownBonus;
 		currentActivatedTime = 0;
 		active = false;
 	}

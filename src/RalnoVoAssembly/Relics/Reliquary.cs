@@ -159,7 +159,7 @@ public class Reliquary
 	public void UnequipRelic(int id, GameManager GM)
 	{
 		Relic relic = GetRelic(id);
-		relic.equipCooldown = relic.GetEquipCooldown(GM);
+		relic.equipCooldown = relic.GetEquipCooldown(GM) * (float)GM.relicMgr.relicUnequipCooldownBonus;
 		relic.assignedHero = null;
 	}
 
