@@ -357,6 +357,16 @@ public class PresitgeMgr : MonoBehaviour
         return Math.Floor(total);
     }
 
+    private double SumLevelPoints(int level, double exponentValue)
+    {
+        double total = 0;
+        for (int i = 1; i <= level; i++)
+        {
+            total += Math.Pow(i, exponentValue);
+        }
+        return total;
+    }
+
     public Item GetEmblemCost()
     {
         int cost = (int)sanctumBuilding.GetBuildingUpgrade((int) PrestigeSanctumUpgrades.prestigeHeroRarityCost).effectAmount;
@@ -374,7 +384,7 @@ public class PresitgeMgr : MonoBehaviour
 
         foreach (Activity activity in selectedHero.activityProgress)
         {
-            total += CalculatePrestigePointsFromLevel(activity.level, .98);
+            total += SumLevelPoints(activity.level, .98);
         }
         
         total += GM.GetGlobalModValue(GlobalModTypes.prestigePoints, false, ModType.flat);
@@ -388,7 +398,7 @@ public class PresitgeMgr : MonoBehaviour
         
         foreach (HeroClass heroClass in selectedHero.classProgress)
         {
-            total += CalculatePrestigePointsFromLevel(heroClass.level, 1.15);
+            total += SumLevelPoints(heroClass.level, 1.15);
         }
         
         total += GM.GetGlobalModValue(GlobalModTypes.prestigePoints, false, ModType.flat);
@@ -401,12 +411,12 @@ public class PresitgeMgr : MonoBehaviour
         double total = 0;
         foreach (Skill skill in selectedHero.skills)
         {
-            total += CalculatePrestigePointsFromLevel(skill.level, .93);
+            total += SumLevelPoints(skill.level, .93);
         }
 
         foreach (Skill skill in selectedHero.equippedSkills)
         {
-            total += CalculatePrestigePointsFromLevel(skill.level, .93);
+            total += SumLevelPoints(skill.level, .93);
         }
 
         total += GM.GetGlobalModValue(GlobalModTypes.prestigePoints, false, ModType.flat);
