@@ -51,6 +51,15 @@ public class StartTests
         Assert.InRange(loaded.player.settings.advBoostTimeLeft - boost, 350, 370);
         loaded.CloseOfflineProgress();
         Assert.False(loaded.offlineProgressPanel.activeSelf);
+
+        // the only hero idles: nobody explores while away
+        loaded.heroMgr.heroPanel.GetComponentsInChildren<HeroManagerSlot>()[0].ShowMyDetails();
+        loaded.heroMgr.SwitchHeroDetailsPanel("activity");
+        loaded.heroMgr.activityBoxes.First(b => b.gameObject.activeSelf && b.activity.activity == Activities.idle).SelectActivity();
+        Assert.Equal(0, loaded.heroMgr.GetParty(Activities.adventure).GetPartySize());
+        loaded = loaded.ReloadThroughTitle(600);
+        Assert.StartsWith("You were offline for 10m", loaded.offlineTimeText.text);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]

@@ -112,7 +112,7 @@ public class OfflineProgress : MonoBehaviour
 
         if (GM.player.wipeoutTimer > 0) //counts down swoon timer first, then uses remainders for exp, etc.
         {
-            effectiveDurationForAdventureActivity -= GM.player.wipeoutTimer;
+            effectiveDurationForAdventureActivity = Mathf.Max(0f, effectiveDurationForAdventureActivity - GM.player.wipeoutTimer);
             GM.player.wipeoutTimer -= effectiveDuration;
 
             if (GM.player.wipeoutTimer < 0)
@@ -345,49 +345,52 @@ public class OfflineProgress : MonoBehaviour
         List<Drop> tempDropsListing = new List<Drop>();
 
         //enemy drops, if the hero party had any contact with enemies
-        int numberOfUniqueEnemies = mapDataToUse.enemiesEncountered.Count;
-        int eachContribution = Convert.ToInt32(Math.Floor(killsTotal / numberOfUniqueEnemies)); //even spread between enemies
-        GM.player.quester.ApplyQuestProgress(QuestType.killAny, killsTotal);
-
-        if (eachContribution > 0)
+        if (mapDataToUse != null)
         {
-            foreach (int enemyID in mapDataToUse.enemiesEncountered)
+            int numberOfUniqueEnemies = mapDataToUse.enemiesEncountered.Count;
+            int eachContribution = Convert.ToInt32(Math.Floor(killsTotal / numberOfUniqueEnemies)); //even spread between enemies
+            GM.player.quester.ApplyQuestProgress(QuestType.killAny, killsTotal);
+
+            if (eachContribution > 0)
             {
-                GM.player.GetBeastiaryEntry(enemyID, GM).metrics.UpdateMetric(MetricType.kills, eachContribution);
-
-                //feat
-                GM.player.quester.ApplyKillProgress(enemyID, eachContribution);
-            }
-        }
-
-        //rares
-        foreach (Drop tempRare in mapDataToUse.rareEnemies.drops)
-        {
-            int thisRareEnemyEncountered = Convert.ToInt32(Math.Floor(killsTotal * tempRare.dropChance));
-
-            if (thisRareEnemyEncountered > 0)
-            {
-                GM.player.GetBeastiaryEntry(tempRare.itemID, GM).metrics.UpdateMetric(MetricType.kills, thisRareEnemyEncountered);
-                GM.player.quester.ApplyKillProgress(tempRare.itemID, thisRareEnemyEncountered);
-
-                EnemyData tempRareData = EnemyDB.GetEnemyData(tempRare.itemID);
-                List<Drop> thisRaresDrops = tempRareData.dropTable.DetermineMassDrops(1, itemMult, thisRareEnemyEncountered);
-
-                foreach (Drop itemToAdd in thisRaresDrops)
+                foreach (int enemyID in mapDataToUse.enemiesEncountered)
                 {
-                    tempDropsListing.Add(itemToAdd);
+                    GM.player.GetBeastiaryEntry(enemyID, GM).metrics.UpdateMetric(MetricType.kills, eachContribution);
+
+                    //feat
+                    GM.player.quester.ApplyKillProgress(enemyID, eachContribution);
                 }
             }
-        }
 
-        GM.borkIndexText.text = "28b";
+            //rares
+            foreach (Drop tempRare in mapDataToUse.rareEnemies.drops)
+            {
+                int thisRareEnemyEncountered = Convert.ToInt32(Math.Floor(killsTotal * tempRare.dropChance));
 
-        //enemy mats
-        List<Drop> enemyItemDrops = mapDataToUse.matDrops.DetermineMassDrops(mapDataToUse.baseMatDrop, itemMult, Convert.ToInt32(Math.Floor(killsTotal)));
+                if (thisRareEnemyEncountered > 0)
+                {
+                    GM.player.GetBeastiaryEntry(tempRare.itemID, GM).metrics.UpdateMetric(MetricType.kills, thisRareEnemyEncountered);
+                    GM.player.quester.ApplyKillProgress(tempRare.itemID, thisRareEnemyEncountered);
 
-        foreach (Drop tempDrop in enemyItemDrops)
-        {
-            tempDropsListing.Add(tempDrop);
+                    EnemyData tempRareData = EnemyDB.GetEnemyData(tempRare.itemID);
+                    List<Drop> thisRaresDrops = tempRareData.dropTable.DetermineMassDrops(1, itemMult, thisRareEnemyEncountered);
+
+                    foreach (Drop itemToAdd in thisRaresDrops)
+                    {
+                        tempDropsListing.Add(itemToAdd);
+                    }
+                }
+            }
+
+            GM.borkIndexText.text = "28b";
+
+            //enemy mats
+            List<Drop> enemyItemDrops = mapDataToUse.matDrops.DetermineMassDrops(mapDataToUse.baseMatDrop, itemMult, Convert.ToInt32(Math.Floor(killsTotal)));
+
+            foreach (Drop tempDrop in enemyItemDrops)
+            {
+                tempDropsListing.Add(tempDrop);
+            }
         }
 
         List<Drop> massBattleConsumeDrops = new List<Drop>();
@@ -1183,8 +1186,8 @@ public class OfflineProgress : MonoBehaviour
                 }
                 else
                 {
-                    effectiveBuildDuration -= building.buildTimeToGo;
-                    building.buildTimeToGo = 0;
+                    effectiveBuildDuration -= tempBuild.buildTimeToGo;
+                    tempBuild.buildTimeToGo = 0;
                     buildingsCompleted++;
                     return effectiveBuildDuration;
                 }
