@@ -525,6 +525,7 @@ public class DungeonDiverMgr : MonoBehaviour
 		divesToNextLevelText.text = "";
 		dungeonEnemyStrengthText.text = "--";
 		diveButton.interactable = false;
+		selectedDungeonData = null;
 		foreach (InventorySlot slot in standardRewardsBoxes) {
 			slot.gameObject.SetActive(false);
 		}
