@@ -543,7 +543,7 @@ public class TradeOption
         }
         else
         {
-            itemGiven.quantity = Convert.ToInt32(itemGiven.quantity * Math.Pow(ratio, 1.5d) / GM.bazaarMgr.bazaarExchangeRate);
+            itemGiven.quantity = Convert.ToInt32(itemGiven.quantity * Math.Pow(1d / ratio, 1.5d) / GM.bazaarMgr.bazaarExchangeRate);
             if (itemGiven.quantity < 1)
             {
                 itemGiven.quantity = 1;
