@@ -465,6 +465,7 @@ public class ExecuteCombatEffects : MonoBehaviour
             case CombatEffectType.drain:
             case CombatEffectType.syphonRez:
                 double allDamageDone = 0;
+                double bombBaseMult = effectiveMult;
 
                 foreach (Character person in charTargetList)
                 {
@@ -472,7 +473,7 @@ public class ExecuteCombatEffects : MonoBehaviour
                     {
                         if (effect.effectType == CombatEffectType.bomb)
                         {
-                            effectiveMult *= effect.baseEffect; //blow, blow, damn blow
+                            effectiveMult = bombBaseMult * effect.baseEffect; //blow, blow, damn blow
                         }
 
                         if (character.type != CombatantType.Hero && person.type == CombatantType.Hero)
@@ -591,6 +592,7 @@ public class ExecuteCombatEffects : MonoBehaviour
                 {
                     if (person != null && person.status != CombatStatus.dead && person.status != CombatStatus.fled)
                     {
+                        newStatus = new StatusEffect(effect.statusEffect.statusEffect, effect.statusEffect.durationLeft);
                         if(effect.effectSource == EffectSource.item)
                         {
                             newStatus.durationLeft *= (float)durationMult;
