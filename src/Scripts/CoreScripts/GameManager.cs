@@ -1951,7 +1951,7 @@ public class GameManager : MonoBehaviour
         {
             player.inv.GetItemMetrics(8105).UnlockCrafting();
         }
-        if (int.Parse(version[1]) <= 10 && int.Parse(version[2]) <= 8) // fix for losing some research by a change in the tempered
+        if (IsVersionAtOrBelow(version, 10, 8)) // fix for losing some research by a change in the tempered
         {
             if (player.GetFeature(Feature.dungeonDiving).level >= 20)
             {
@@ -1975,7 +1975,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        if (int.Parse(version[1]) <= 10 && int.Parse(version[2]) <= 7) // fix for ungoldable/unachievable feature levels
+        if (IsVersionAtOrBelow(version, 10, 7)) // fix for ungoldable/unachievable feature levels
         {
 
             //Adjust features to be closer to actual max level 50
@@ -2012,7 +2012,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        if (int.Parse(version[1]) <= 10 && int.Parse(version[2]) <= 6) // fixing starter backups no gainst, no automatic gaining of backup books above level 10
+        if (IsVersionAtOrBelow(version, 10, 6)) // fixing starter backups no gainst, no automatic gaining of backup books above level 10
         {
             int level = player.GetFeature(Feature.library).level;
             if (level >= 4)
@@ -2045,5 +2045,13 @@ public class GameManager : MonoBehaviour
         {
             player.researchLab.UnlockResearch(60, this, false);
         }
+    }
+
+    private static bool IsVersionAtOrBelow(string[] version, int minor, int patch)
+    {
+        if (version.Length < 2 || !int.TryParse(version[1], out int saveMinor)) return false;
+        int savePatch = 0;
+        if (version.Length > 2 && !int.TryParse(version[2], out savePatch)) return false;
+        return saveMinor < minor || (saveMinor == minor && savePatch <= patch);
     }
 }
