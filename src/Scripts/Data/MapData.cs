@@ -230,6 +230,7 @@ public class MapData
     public double GetMonsterStrengthMod()
     {
         var count = 0;
+        if (mapModifier == null) return 1.00;
         foreach (var _ in mapModifier)
         {
             if (_ == MapModifier.strongerEnemies)
