@@ -329,6 +329,19 @@ public class AdventureTests
     }
 
     [Fact]
+    public void AnAirshipEventGivesThePartsItFindsOnce()
+    {
+        GameManager GM = NewGameInMap();
+        GM.adventureMgr.activeEvent = new Event(1, EventType.airship, GM); // what a map of level 11 or more may choose
+        Event airship = GM.adventureMgr.activeEvent;
+        GM.adventureMgr.CompleteEvent();
+        Resource found = Assert.Single(airship.rewardResources);
+        Assert.True(found.amount > 0);
+        Assert.Equal(found.amount, Res(GM, found.type), 6);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void BattleSlotTargetsAnEnemyAndChangesStanceAfterAMinute()
     {
         GameManager GM = NewGameInMap();

@@ -467,7 +467,6 @@ public class Event
                         {
                             x = CustomFunctions.GetRandomNumber(battleEnemyCount, eventLevel * battleEnemyCount);
                             ResourceType rType = CustomFunctions.GetRandomBasicResourceType();
-                            x = GM.player.GainResource(rType, x, GM);
 
                             AddResourceToRewards(rType, x);
                         }
@@ -803,7 +802,6 @@ public class Event
 
                 Resource airship = new Resource(rt, x);
                 AddResourceToRewards(rt, x);
-                GM.player.GainResource(rt, x, GM);
 
 
                 logMessage = party.RandomHeroName() + " went to find a napping nook and found " + DisplayConversions.Display_KMBT(airship.amount) + " " + airship.DisplayName() + " in a corner!  Lucky!";
