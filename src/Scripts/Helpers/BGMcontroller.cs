@@ -184,11 +184,11 @@ public class BGMcontroller : MonoBehaviour
             default:
                 return;
         }
-        if (this.isPlayingTrack1 && audioSource1.clip == newClip)
+        if (this.isPlayingTrack1 && audioSource1.clip == newClip && audioSource1.isPlaying)
         {
             return;
         }
-        else if (!this.isPlayingTrack1 && audioSource2.clip == newClip)
+        else if (!this.isPlayingTrack1 && audioSource2.clip == newClip && audioSource2.isPlaying)
         {
             return;
         }
