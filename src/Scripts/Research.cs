@@ -290,7 +290,7 @@ public class Research
                                 multiplier = 1+data.perLevelIncrease;
                                 for (int i = 1; i < level; i++)
                                 {
-                                    multiplier = Math.Pow(multiplier, data.perLevelIncrease);
+                                    multiplier = Math.Pow(multiplier, 1 + data.perLevelIncrease);
                                 }
                                 return (multiplier-1) * GM.researchMgr.researchPowerBonus + 1;
                             }
