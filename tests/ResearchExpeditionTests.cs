@@ -203,6 +203,11 @@ public class ResearchExpeditionTests
         Assert.Equal(0, Res(GM, ResourceType.mullets5));
         Assert.Equal(25, team.CalcResetCost());
         Assert.Equal("3", rm.availablePointsText.text);
+        ReachLevel(GM, rm.researchFeature, 10);
+        rm.ShowTeamDetailsPanel(team);
+        for (int i = 0; i < 4; i++) rm.UpgradeTeam(4); // 1, 2, 3 and 4 points
+        Assert.Equal(4, team.upgradeLevels[4]);
+        Assert.Equal("0", rm.availablePointsText.text);
 
         rm.ShowTeamDetailsPanel(team);
         rm.ClearResearchOnCurrentTeam();

@@ -269,11 +269,11 @@ public class ResearchTeam
         }
         for (int i = 0; i < upgradeLevels[2]; i++)       //combat exp
         {
-            if (i <= 4)
+            if (i <= 5)
                 points += 1;
-            else if (i <= 8)
+            else if (i <= 10)
                 points += 2;
-            else if (i <= 12)
+            else if (i <= 15)
                 points += 3;
             else
                 points += 4;
@@ -294,13 +294,13 @@ public class ResearchTeam
                 points += 6;
                 break;
             case 4:
-                points += 9;
+                points += 10;
                 break;
             case 5:
-                points += 14;
+                points += 15;
                 break;
             case 6:
-                points += 19;
+                points += 20;
                 break;
         }
         switch (upgradeLevels[5])       //type resonance
@@ -323,11 +323,11 @@ public class ResearchTeam
         }
         for (int i = 0; i < upgradeLevels[6]; i++)       //allrounder
         {
-            if (i <= 4)
+            if (i <= 5)
                 points += 1;
-            else if (i <= 8)
+            else if (i <= 10)
                 points += 2;
-            else if (i <= 12)
+            else if (i <= 15)
                 points += 3;
             else
                 points += 4;
