@@ -694,7 +694,7 @@ public class ArtifactMgr : MonoBehaviour
         ArtifactData data = artifact.GetData();
 
         //refresh selected charger if it is shown
-        if(selectedChargerSlot != null)
+        if(selectedChargerSlot != null && (selectedChargerSlot.charger.artifactId <= 0 || selectedChargerSlot.charger.artifact == artifact))
             ShowChargerDetails(selectedChargerSlot);
 
         CustomFunctions.ShowObject(detailPanel.gameObject, 0.5f, GM.player.settings.IsEnabled(SettingType.leanTween));
