@@ -679,7 +679,7 @@ public class Roamer : MonoBehaviour
                 break;
             case RoamerType.exploreSpeed:
                 float exploreTime = UnityEngine.Random.Range(13, (21 + roamerLevel) * (float)globalModifier);
-                GM.adventureMgr.CheckExploreBoost(exploreTime * (float)globalModifier);
+                GM.adventureMgr.CheckExploreBoost(exploreTime);
                 desc = "+" + exploreTime.ToString("n0") + " seconds of faster exploring - " + RandGen.GetExclamation();
                 img = exploreSpeed;
 
