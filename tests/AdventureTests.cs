@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 13: maps, exploring, battles, interventions, roamers, bestiary, through the handlers a click calls.
+// Maps, exploring, battles, interventions, roamers, bestiary, through the handlers a click calls.
 public class AdventureTests
 {
     // Runs game time as a player would, closing each plot box that pauses the game.

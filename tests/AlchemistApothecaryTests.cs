@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 18: the marketplace's alchemist and apothecary, run through their click handlers.
+// The marketplace's alchemist and apothecary, run through their click handlers.
 public class AlchemistApothecaryTests
 {
     static double Res(GameManager GM, ResourceType type) => GM.player.GetResource(type).amount;

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 21: artifacts, chargers, the artifactory's upgrade nodes and workers, and relics, played as a user would.
+// Artifacts, chargers, the artifactory's upgrade nodes and workers, and relics, played as a user would.
 public class ArtifactsRelicsTests
 {
     // A new game whose fortress is open, with the artifactory (25) or the reliquary (50) built for mullets.

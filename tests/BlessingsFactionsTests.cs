@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 23: blessings (offerings, active blessings, auto-renew, workers) and factions, played as a user would.
+// Blessings (offerings, active blessings, auto-renew, workers) and factions, played as a user would.
 public class BlessingsFactionsTests
 {
     static void CloseStory()

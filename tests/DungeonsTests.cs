@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 14: dungeons, tunnels and trials, their events, tickets, stairs and leaving; dungeon diving and its upgrades.
+// Dungeons, tunnels and trials, their events, tickets, stairs and leaving; dungeon diving and its upgrades.
 public class DungeonsTests
 {
     static readonly int[] Doors = { 1, 2, 4, 8 };

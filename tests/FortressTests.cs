@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 15: the fortress, its buildings, production, workers, upgrades, foremen and the cartographer, played as a user would.
+// The fortress, its buildings, production, workers, upgrades, foremen and the cartographer, played as a user would.
 public class FortressTests
 {
     // A new game whose fortress opens the way beating the first miniboss opens it, with the tab shown.

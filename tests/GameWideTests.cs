@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 24: tabs, overview, settings, header, music, days, particle milestones, patch notes, help and hints, time warp.
+// Tabs, overview, settings, header, music, days, particle milestones, patch notes, help and hints, time warp.
 public class GameWideTests
 {
     static GameManager Start()

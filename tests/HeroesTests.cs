@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the Heroes tab (details, activities, customising, firing, order, the hero tick), tavern hiring and classes.
+// The Heroes tab (details, activities, customising, firing, order, the hero tick), tavern hiring and classes.
 public class HeroesTests
 {
     static GameManager Start()

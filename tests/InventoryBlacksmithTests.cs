@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 16: inventory, equipment, the adventure bag and the blacksmith, through the handlers a click calls.
+// Inventory, equipment, the adventure bag and the blacksmith, through the handlers a click calls.
 public class InventoryBlacksmithTests
 {
     static GameManager NewGame()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 22: the library (studying books, upgrades, workers) and the garden (plots, all-plot actions, trolls), played as a user would.
+// The library (studying books, upgrades, workers) and the garden (plots, all-plot actions, trolls), played as a user would.
 public class LibraryGardenTests
 {
     const float Hour = 3600;

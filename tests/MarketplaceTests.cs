@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 17: the marketplace hub, the armory and the bazaar, run through their click handlers.
+// The marketplace hub, the armory and the bazaar, run through their click handlers.
 public class MarketplaceTests
 {
     // A new game whose market building is done (FortressMgr calls UnlockMarket for building 51).

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 19: Quester's Fest (quest board, claims, flushes, upgrades), the dragon-mullet store, achievements.
+// Quester's Fest (quest board, claims, flushes, upgrades), the dragon-mullet store, achievements.
 public class QuestsStoreAchievementsTests
 {
     // The marketplace as its finished building opens it (quests and achievements with it), Quester's Fest on screen.

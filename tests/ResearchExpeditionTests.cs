@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 20: research, research teams and expeditions, through the handlers a click calls.
+// Research, research teams and expeditions, through the handlers a click calls.
 public class ResearchExpeditionTests
 {
     // Runs game time in steps, closing each plot box that pauses the game.
