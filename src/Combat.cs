@@ -559,7 +559,7 @@ public class Combat : MonoBehaviour
                                                             else
                                                             {
                                                                 // Otherwise choose other way
-                                                                if (GM.player.settings.combatPriority == CombatPriority.Standard)
+                                                                if (GM.player.settings.combatPriority == CombatPriority.Standard || GM.player.settings.combatPriority == CombatPriority.LowHP)
                                                                 {
                                                                     targetted = FindLowestHPEnemy(false);
                                                                 }
