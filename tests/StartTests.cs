@@ -57,7 +57,7 @@ public class StartTests
         loaded.heroMgr.SwitchHeroDetailsPanel("activity");
         loaded.heroMgr.activityBoxes.First(b => b.gameObject.activeSelf && b.activity.activity == Activities.idle).SelectActivity();
         Assert.Equal(0, loaded.heroMgr.GetParty(Activities.adventure).GetPartySize());
-        loaded = loaded.ReloadThroughTitle(600);
+        loaded = loaded.ReloadThroughTitle(605);
         Assert.StartsWith("You were offline for 10m", loaded.offlineTimeText.text);
         Assert.Empty(EngineHost.Errors);
     }
