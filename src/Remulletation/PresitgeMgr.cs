@@ -347,11 +347,7 @@ public class PresitgeMgr : MonoBehaviour
         {
             return 0;
         }
-        double total = 0;
-        for (int i = 1; i <= level; i++)
-        {
-            total += Math.Pow(i, exponentValue);
-        }
+        double total = SumLevelPoints(level, exponentValue);
         total += GM.GetGlobalModValue(GlobalModTypes.prestigePoints, false, ModType.flat);
         total *= GM.GetGlobalModValue(GlobalModTypes.prestigePoints, false, ModType.mult) * sanctumBuilding.GetBuildingUpgradeEffectAmount((int)PrestigeSanctumUpgrades.prestigePointUpgrade);
         return Math.Floor(total);
