@@ -237,6 +237,17 @@ public class ResearchExpeditionTests
     }
 
     [Fact]
+    public void AHighLevelExpeditionHallOffersDivineExpeditionsAboveMythicOnes()
+    {
+        GameManager GM = Play.NewGame();
+        GM.player.GetFeature(Feature.expedition).level = 20;
+        for (int i = 0; i < 20000; i++) GM.expeditionMgr.GenerateNewAvailableExpedition(); // 0.1% divine, 0.4% mythic
+        var offered = GM.player.expeditions.availableExpeditions;
+        Assert.Contains(offered, e => e.expedRarity == Rarity.divine);
+        Assert.Contains(offered, e => e.expedRarity == Rarity.mythic);
+    }
+
+    [Fact]
     public void AnExpeditionIsPaidForTravelsGivesItsRewardsAndAnotherIsAbandoned()
     {
         GameManager GM = GameWithBuilding(30, true);

@@ -87,16 +87,16 @@ public class Expedition
 			maxResourceRewards += 5;
 			topResourceType = 7;
 		}
-		else if (roll > mythicCutoff)
+		else if (roll > divineCutoff)
 		{
-			expedRarity = Rarity.mythic;
+			expedRarity = Rarity.divine;
 			minResourceRewards += 3;
 			maxResourceRewards += 4;
 			topResourceType = 7;
 		}
-		else if (roll > divineCutoff)
+		else if (roll > mythicCutoff)
 		{
-			expedRarity = Rarity.divine;
+			expedRarity = Rarity.mythic;
 			minResourceRewards += 2;
 			maxResourceRewards += 4;
 			topResourceType = 6;
