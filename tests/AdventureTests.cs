@@ -149,6 +149,25 @@ public class AdventureTests
     }
 
     [Fact]
+    public void ABattleStartKeepsTheHerosDeflectChance()
+    {
+        GameManager GM = global::Play.NewGame();
+        EngineHost.Find<PlotPanel>().CloseBox();
+        Hero hero = GM.player.heroes[0];
+        (hero.passiveAbility.passiveType, hero.passiveAbility.value) = (HeroPassiveType.deflectChance, 0.1); // a hero rolled as a Deflector
+        hero.UpdateModifiedStats(GM);
+        float deflect = hero.deflectChance;
+        GM.ChangeTabs(GM.exploreGroup);
+        GM.mapSelectionMgr.mapNodes[0].SelectMap((int)MapType.overworld);
+        GM.adventureMgr.ExploreMapButtonClick();
+        Play(GM, 300, () => GM.adventureMgr.activeEvent?.battle != null);
+        Play(GM, 1);
+        Assert.NotNull(GM.adventureMgr.activeEvent?.battle);
+        Assert.Equal(deflect, hero.deflectChance); // its multipliers apply once, not again at each battle
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void FleeFormationAndAutoSettings()
     {
         GameManager GM = NewGameInMap();

@@ -268,11 +268,11 @@ public class Character
                 else if (damageType == DamageType.psionic) {  chanceNotInCombat *= 2.0f; }
                 break;
             case GlobalModTypes.chanceDeflect:
-                chanceNotInCombat = deflectChance;
+                chanceNotInCombat = this.type == CombatantType.Hero ? (characterAsHero.GetEquipped(GM, EquipSlot.shield)?.splashDeflectChance ?? .005f) : deflectChance; // the equipment's base, not the last result
                 if (this.type == CombatantType.Hero) { chanceNotInCombat *= (float)ConvertToHero().GetPrestigeUpgrade(PrestigeUpgradeType.chanceDeflect).GetValue(0); }
                 break;
             case GlobalModTypes.chanceSplash:
-                chanceNotInCombat = splashChance;
+                chanceNotInCombat = this.type == CombatantType.Hero ? (characterAsHero.GetEquipped(GM, EquipSlot.weapon)?.splashDeflectChance ?? .005f) : splashChance; // the equipment's base, not the last result
                 if (this.type == CombatantType.Hero) { chanceNotInCombat *= (float)ConvertToHero().GetPrestigeUpgrade(PrestigeUpgradeType.chanceSplash).GetValue(0); }
                 break;
             case GlobalModTypes.chanceCanx:
