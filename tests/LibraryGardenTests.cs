@@ -179,6 +179,10 @@ public class LibraryGardenTests
         Assert.Equal(GardenPlotFunction.none, plot.currentActivity);
         Assert.True(Res(GM, ResourceType.garden1) > corn);
 
+        G.gardenPlotBoxes[0].ShowManagePlotPanel();
+        G.StartEngineering(); // an idle plot starts bioengineering
+        G.ConfirmAction();
+        Assert.Equal(GardenPlotFunction.engineer, plot.currentActivity);
         PlantCorn(GM);
         G.StartEngineering();
         G.ConfirmAction();

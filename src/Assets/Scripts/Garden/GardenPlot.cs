@@ -385,7 +385,7 @@ public class GardenPlot {
     }
 
     public void StartEngineering(){
-        if (currentActivity == GardenPlotFunction.none) {
+        if (currentActivity == GardenPlotFunction.engineer) {
             return;
         }
         currentActivity = GardenPlotFunction.engineer;
