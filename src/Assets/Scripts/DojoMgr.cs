@@ -365,11 +365,10 @@ public class DojoMgr : MonoBehaviour
         foreach (Hero hero in GM.player.heroes)
         {
             if (i >= dojoHeroSlots.Length) break;
+            if (hideHeroesToggle.isOn && hero.IsTraining(GM)) continue; // don't show heroes who are already doing training
 
             if (startHeroId <= heroOnPage)
             {
-                if (hideHeroesToggle.isOn && hero.IsTraining(GM)) continue; // don't show heroes who are already doing training
-
                 dojoHeroSlots[i].LoadHero(hero);
                 i++;
             }
