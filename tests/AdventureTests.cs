@@ -135,7 +135,7 @@ public class AdventureTests
                 cast |= battle.battleCharacters.Any(c => c.status == CombatStatus.casting);
                 status |= battle.battleCharacters.Any(c => c.statusEffects.Count > 0);
             }
-            buffed |= hero.buffs.Any(b => b.buff == GlobalModTypes.strength);
+            buffed |= hero.buffs.Any(b => b.buff == GlobalModTypes.strength) && hero.GetEffectiveStat(Stats.strength, GM) > hero.GetStat(Stats.strength).calculatedValue; // the pill makes it stronger
             return cast && buffed && status && GM.player.metrics.GetMetricValue(MetricType.kills) >= 5;
         });
 

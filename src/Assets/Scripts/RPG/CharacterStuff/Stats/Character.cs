@@ -656,7 +656,7 @@ public class Character
         double buffModifier = 1.0;
         foreach (Buff buff in buffs)
         {
-            if (buff.buff == mod) { buffModifier += (1.0 - buff.modAmount); }
+            if (buff.buff == mod) { buffModifier += (buff.modAmount - 1.0); }
         }
         return buffModifier;
     }
@@ -705,14 +705,14 @@ public class Character
         GlobalModTypes modTypeForStat = CustomFunctions.ConvertStatToGlobalMod(stat);
         foreach (Buff buff in buffs)
         {
-            if (buff.buff == modTypeForStat || buff.buff == GlobalModTypes.allstats) { buffModifier += (1.0 - buff.modAmount); }
+            if (buff.buff == modTypeForStat || buff.buff == GlobalModTypes.allstats) { buffModifier += (buff.modAmount - 1.0); }
         }
         List<Buff> globalBuffs = new List<Buff>();
         if (type == CombatantType.Hero) { globalBuffs = GM.player.globalHeroBuffs; }
         else if (type == CombatantType.Enemy) { globalBuffs = GM.player.globalEnemyBuffs; }
         foreach (Buff buff in globalBuffs)
         {
-            if (buff.buff == modTypeForStat || buff.buff == GlobalModTypes.allstats) { buffModifier += (1.0 - buff.modAmount); }
+            if (buff.buff == modTypeForStat || buff.buff == GlobalModTypes.allstats) { buffModifier += (buff.modAmount - 1.0); }
         }
         if (stat != Stats.maxHP)
         {
