@@ -318,6 +318,17 @@ public class ResearchExpeditionTests
         Assert.All(team.upgradeLevels, l => Assert.Equal(0, l));
         Assert.Equal(plat - 5, Res(GM, ResourceType.mullets5));
         Assert.Equal(team.DetermineAvailablePoints(GM) + " points", em.teamPointsText.text);
+
+        // ruins give each find they name: a crafted item, then the map drops that remain
+        for (int i = 0; i < 500; i++)
+        {
+            Expedition ruins = new Expedition(ExpedType.ruins, 40, GM);
+            int won = team.completedExpeds;
+            ruins.CompleteExpedition(GM, team);
+            if (team.completedExpeds == won) continue;
+            string found = em.rewardsText.text.Split(" just laying around")[0];
+            Assert.Equal(found.Split(" and ").Length, ruins.expeditionItemRewards.Count);
+        }
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -790,7 +790,7 @@ public class Expedition
 						desc += " just laying around in those ruins!  " + RandGen.GetExclamation();
 					
 				}
-				else
+				if (numRewards > 0) // the finds that a crafted item leaves to the map drops
 				{
 					List<Map> maps0 = new List<Map>();
 					
